@@ -1,0 +1,13 @@
+using System.Threading.Tasks;
+using MideNex.Shared.ValueTypes;
+namespace MideNex
+{
+    public interface IEventService
+    {
+        void Start();
+        /// <summary>
+        /// Returns whether an event applies at the given location.
+        /// </summary>
+        Task<bool> CheckForEvent(Xamarin.Essentials.Location location);
+    }
+}

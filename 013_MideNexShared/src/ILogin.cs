@@ -1,0 +1,10 @@
+namespace MideNex.Shared
+{
+    public interface ILogin
+    {
+        /// <summary>
+        /// Synchronous, and takes no reason or context.
+        /// </summary>
+        void ForceLogin();
+    }
+}

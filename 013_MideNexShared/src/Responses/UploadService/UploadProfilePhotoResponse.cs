@@ -1,0 +1,7 @@
+namespace MideNex.Shared.Responses.UploadService
+{
+    public class UploadProfilePhotoResponse : BaseResponse
+    {
+        public string PhotoUrl { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Way.Xam.Mvx.UIHelpers.Helpers
+{
+    /// <summary>
+    /// Exposes only a title for display.
+    /// </summary>
+    public interface IVerticalFilter
+    {
+        string Title { get; }
+    }
+}

@@ -1,0 +1,30 @@
+using Android.Content;
+using Android.Views;
+using Android.Views.InputMethods;
+
+namespace Way.Xam.Plugin.UIHelpers.Droid.Helpers
+{
+	public static class KeyboardHelper
+	{
+		/// <summary>
+		/// Uses the window token of any attached view; a detached view has no token and the
+		/// keyboard stays open.
+		/// </summary>
+		public static void HideKeyboard(Context context, View rootView)
+		{
+			InputMethodManager imm = context.GetSystemService(Context.InputMethodService) as InputMethodManager;
+			imm.HideSoftInputFromWindow(rootView.WindowToken, HideSoftInputFlags.None);
+		}
+
+		public static void ShowKeyboard(Context context, View focusView)
+		{
+			InputMethodManager inputManager = (InputMethodManager)context.GetSystemService(Context.InputMethodService);
+			// Forced display keeps the keyboard open even after focus moves away, until it is
+			// hidden explicitly.
+			inputManager.ShowSoftInput(focusView, ShowFlags.Forced);
+			// Toggling right after showing can close a keyboard that was just shown, so the two
+			// calls together depend on its current state.
+			inputManager.ToggleSoftInput(ShowFlags.Forced, HideSoftInputFlags.ImplicitOnly);
+		}
+	}
+}
