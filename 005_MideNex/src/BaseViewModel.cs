@@ -37,7 +37,7 @@ namespace MideNex
         {
            _openNotificationsCommand = new MvxAsyncCommand(NavigateToNotifications);
            _closeCommand = new MvxAsyncCommand(CloseViewModel);
-           TrackViewCommand = new MvxAsyncCommand(TrackView);
+           TrackViewCommand = new MvxAsyncCommand(DoTrackView);
         }
 
         public override async Task Initialize()
@@ -104,7 +104,7 @@ namespace MideNex
 
         public IMvxAsyncCommand TrackViewCommand { get; set; }
 
-        protected virtual async Task TrackView()
+        protected virtual async Task DoTrackView()
         {
             // Views without a TrackId are not tracked.
             if(TrackId.HasValue)

@@ -24,7 +24,7 @@ namespace MideNex.Core.Services
         const string BASEISREACHABLE = "BaseIsReachable";
         const string PARSEISREACHABLE = "ParseIsReachable";
 
-        [MvxInject] IEnvironmentVariables EnvironmentVariables { get; }
+        [MvxInject] public IEnvironmentVariables EnvironmentVariables { get; set; }
 
         public void Debug(string message) 
         {

@@ -154,6 +154,8 @@ namespace MideNex.ViewModels.Account
 
         public IMvxCommand ResetEmailAddressColorCommand => _resetEmailAddressColorCommand;
 
+        public IMvxAsyncCommand NavigateToLoginCommand { get; }
+
         #endregion
 
         #region Validation

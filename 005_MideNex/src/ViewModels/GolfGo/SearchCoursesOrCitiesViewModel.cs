@@ -172,7 +172,7 @@ namespace MideNex.ViewModels.GolfGo
                 {
                     Connect.MakeCall(courseViewModel.Course.Name, courseViewModel.Course.PhoneNumber);
                     
-                    await Tracker.TrackEvent("call_golf_course", parameter: new Dictionary<string, string>
+                    await Tracker.TrackEvent("call_golf_course", customDimensions: new Dictionary<string, string>
                     {
                         {"promotion_name", courseViewModel.Course.Name}
                     });

@@ -129,13 +129,13 @@ namespace MideNex.ViewModels.Profile
             }
             catch (InvalidOldPasswordException invalidOldPasswordException)
             {
-                LogManager.Error(invalidOldPasswordException, nameof(ChangeEmailViewModel), nameof(_submitCommand), "Occurrence 1");
+                LogManager.Error(invalidOldPasswordException, nameof(ChangeUsernameViewModel), nameof(_submitCommand), "Occurrence 1");
                 ShowLoadingIndicator = false;
                 UserInteraction.Alert("Voer je wachtwoord in en probeer het nog een keer.", () => { }, "Het ingevulde wachtwoord is niet correct\u200B", "OK");
             }
             catch (System.Exception e)
             {
-                LogManager.Error(e, nameof(ChangeEmailViewModel), nameof(_submitCommand), "Occurrence 2");
+                LogManager.Error(e, nameof(ChangeUsernameViewModel), nameof(_submitCommand), "Occurrence 2");
                 ShowLoadingIndicator = false;
                 UserInteraction.Alert("Het is door een onbekende fout op dit moment niet mogelijk om je gebruikersnaam te wijzigen. Probeer het later nog eens", () => { }, "Er is een fout opgetreden", "OK");
             }

@@ -1,0 +1,11 @@
+using MvvmCross.ViewModels;
+
+namespace MideNex.Core.PresentationHints
+{
+    /// <summary>
+    /// Clears the back stack, so the next screen shown becomes the root.
+    /// </summary>
+    public class SetRootViewPresentationHint : MvxPresentationHint
+    {
+    }
+}
