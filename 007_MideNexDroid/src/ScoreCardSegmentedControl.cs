@@ -28,7 +28,7 @@ namespace MideNex.Droid
             set
             {
                 _viewState = value;
-                FirstSegmentOpen = value == ScoreCardViewState.Card;
+                FirstSegmentOpen = value == ScoreCardViewState.MyScores;
             }
         }
     }

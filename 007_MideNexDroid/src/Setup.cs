@@ -85,7 +85,7 @@ namespace MideNex.Droid
             // CrossNotifications.Current is read only once something asks for the service.
             MvxSingleton<IMvxIoCProvider>.Instance.LazyConstructAndRegisterSingleton<INotificationHandleService>(() => CrossNotifications.Current);
 
-            new AndroidAssemblyReference().RegisterServicesForAssembly(IoCPlatform.Andriod);
+            new AndroidAssemblyReference().RegisterServicesForAssembly(IoCPlatform.Android);
             
             MvxSingleton<IMvxIoCProvider>.Instance.RegisterType<IConnectPlugin, DroidConnectPlugin>();
             MvxSingleton<IMvxIoCProvider>.Instance.LazyConstructAndRegisterSingleton<IDeepLinkService>(() => CrossDeepLink.Current);

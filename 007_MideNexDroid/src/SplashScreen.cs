@@ -18,7 +18,6 @@ using Plugin.CurrentActivity;
 using Acr.UserDialogs;
 using MideNex.Core;
 using Fenmenix.Plugin.DeepLink;
-using MideNex.Droid.Notifications;
 
 namespace MideNex.Droid
 {

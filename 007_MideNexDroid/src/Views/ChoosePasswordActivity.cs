@@ -55,7 +55,7 @@ namespace MideNex.Droid.Views
         {
             get { return false; }
 
-            set { HidePassword(value, _password, _passwordButton); }
+            set { base.HidePassword(value, _password, _passwordButton); }
         }
 
         /// <summary>

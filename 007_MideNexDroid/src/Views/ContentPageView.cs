@@ -2,7 +2,7 @@ using Android.App;
 using Android.Content.PM;
 using Android.OS;
 using Android.Views;
-using Android.WebKit;
+using Android.Webkit;
 using MideNex.Core.Extensions;
 using MideNex.Core.ViewModels;
 

@@ -50,7 +50,7 @@ namespace MideNex.Droid.Views
         {
             get { return false; }
 
-            set { HidePassword(value, _password, _passwordButton); }
+            set { base.HidePassword(value, _password, _passwordButton); }
         }
     }
 }

@@ -7,7 +7,6 @@ using Android.Widget;
 using AndroidX.CoordinatorLayout.Widget;
 using Google.Android.Material.BottomSheet;
 using MideNex.Core.Extensions;
-using MideNex.Droid.Logging;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.DroidX.RecyclerView;
 using MideNex.Core.ViewModels;

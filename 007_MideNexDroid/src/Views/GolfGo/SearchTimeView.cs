@@ -10,7 +10,6 @@ using MideNex.Core.Extensions.Converters;
 using MideNex.GolfGo.Domain.Entitites;
 using MideNex.ViewModels.GolfGo;
 using MvvmCross.Binding.BindingContext;
-using MideNex.Droid.Logging;
 using MvvmCross.Converters;
 using MvvmCross.DroidX.RecyclerView;
 using MideNex.GolfGo.Domain.Entitites.Enums;
