@@ -8,7 +8,7 @@ namespace MideNex.Shared
     public class AccountAlreadyExistsException : WebserviceException
     {
         public AccountAlreadyExistsException()
-            : base((int)ErrorCode.AccountAlreadyExists, "Account already exists")
+            : base((int)Shared.ErrorCode.AccountAlreadyExists, "Account already exists")
         { }
     }
 }

@@ -8,7 +8,7 @@ namespace MideNex.Shared
     public class EmailAlreadyExistsException : WebserviceException
     {
         public EmailAlreadyExistsException()
-            : base((int)ErrorCode.EmailAlreadyExists, "Email already exists")
+            : base((int)Shared.ErrorCode.EmailAlreadyExists, "Email already exists")
         { }
     }
 }

@@ -30,7 +30,7 @@ namespace MideNex.Shared
             var response = await _apiHelper.MakeGet<SearchForFriendsResponse>("/api/account/1.0/GetMembersForFriend", new Dictionary<string, string>
             {
                 { "SearchTerm", searchTerm }
-            }, ConfigureAwait: true).ConfigureAwait(AsyncHelper.Parameters.DefaultConfigureAwait);
+            }, tokenRequired: true).ConfigureAwait(AsyncHelper.Parameters.DefaultConfigureAwait);
             token.ThrowIfCancellationRequested();
 
 			var searchResult = new List<FriendSearchResult>();
@@ -46,7 +46,7 @@ namespace MideNex.Shared
         /// </summary>
         public async Task<List<FriendResult>> GetFriendsAsync(int memberId)
         {
-            var response = await _apiHelper.MakeGet<GetFriendsResponse>("/api/account/1.0/GetFriends", ConfigureAwait: true).ConfigureAwait(AsyncHelper.Parameters.DefaultConfigureAwait);
+            var response = await _apiHelper.MakeGet<GetFriendsResponse>("/api/account/1.0/GetFriends", tokenRequired: true).ConfigureAwait(AsyncHelper.Parameters.DefaultConfigureAwait);
 
 			var friends = new List<FriendResult>();
             // A missing friend list becomes an empty list.
@@ -65,7 +65,7 @@ namespace MideNex.Shared
             await _apiHelper.MakePost<BaseResponse>("/api/account/1.0/AddFriend", null, new Dictionary<string, string>
             {
                 { "FriendId", friendId.ToString() }
-            }, ConfigureAwait: true).ConfigureAwait(AsyncHelper.Parameters.DefaultConfigureAwait);
+            }, tokenRequired: true).ConfigureAwait(AsyncHelper.Parameters.DefaultConfigureAwait);
         }
 
         /// <summary>
@@ -78,7 +78,7 @@ namespace MideNex.Shared
 				{
 						{ "StatusNumber", System.Convert.ToInt32(FriendRequestStatus.Approved).ToString() },
 						{ "NotificationId", notificationId.ToString() }
-				}, ConfigureAwait: true).ConfigureAwait(AsyncHelper.Parameters.DefaultConfigureAwait);
+				}, tokenRequired: true).ConfigureAwait(AsyncHelper.Parameters.DefaultConfigureAwait);
 		}
 
         /// <summary>
@@ -91,7 +91,7 @@ namespace MideNex.Shared
 				{
 						{ "StatusNumber", System.Convert.ToInt32(FriendRequestStatus.Rejected).ToString() },
 						{ "NotificationId", notificationId.ToString() }
-				}, ConfigureAwait: true).ConfigureAwait(AsyncHelper.Parameters.DefaultConfigureAwait);
+				}, tokenRequired: true).ConfigureAwait(AsyncHelper.Parameters.DefaultConfigureAwait);
 		}
 
         /// <summary>
@@ -103,7 +103,7 @@ namespace MideNex.Shared
 			await _apiHelper.MakeDelete<BaseResponse>("/api/account/1.0/RemoveFriend", new Dictionary<string, object>
 			{
 				{ "FriendId", friendId }
-			}, ConfigureAwait: true).ConfigureAwait(AsyncHelper.Parameters.DefaultConfigureAwait);
+			}, tokenRequired: true).ConfigureAwait(AsyncHelper.Parameters.DefaultConfigureAwait);
 		}
 
 

@@ -8,7 +8,7 @@ namespace MideNex.Shared
     public class MemberDoesNotExistException : WebserviceException
     {
         public MemberDoesNotExistException()
-            : base((int)ErrorCode.MemberDoesNotExist, "Member does not exist")
+            : base((int)Shared.ErrorCode.MemberDoesNotExist, "Member does not exist")
         { }
     }
 }

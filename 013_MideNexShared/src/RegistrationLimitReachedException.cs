@@ -8,7 +8,7 @@ namespace MideNex.Shared
     public class RegistrationLimitReachedException : WebserviceException
     {
         public RegistrationLimitReachedException()
-            : base((int)ErrorCode.RegistrationLimitReachedException, "Registration limit reached")
+            : base((int)Shared.ErrorCode.RegistrationLimitReachedException, "Registration limit reached")
         { }
     }
 }

@@ -9,7 +9,7 @@ namespace MideNex.Shared
     public class UnknownEmailException : WebserviceException
     {
         public UnknownEmailException()
-            : base((int)ErrorCode.UnknownEmail, "Email account not known")
+            : base((int)Shared.ErrorCode.UnknownEmail, "Email account not known")
         { }
     }
 }

@@ -8,7 +8,7 @@ namespace MideNex.Shared
     public class UsernameInUseException : WebserviceException
     {
         public UsernameInUseException()
-            : base((int)ErrorCode.UsernameInUse, "The username is already in use")
+            : base((int)Shared.ErrorCode.EmailAlreadyExists, "The username is already in use")
         { }
     }
 }

@@ -10,5 +10,7 @@ namespace MideNex.Shared.Enums
         Blue,
         Red,
         Orange,
+        OnBaan,
+        GeenTee,
     }
 }

@@ -154,7 +154,7 @@ namespace MideNex.Shared.Mappers
                     Id = $"{course.CourseNumber}|{dateTime.ToString("dd-MM-yyyy")}|{dateTime.ToString("HHmm")}|{loop.Name.Trim()}",
                     Price = CalcFee(course, holes),
                     Category = $"{holes} holes/{loop.Name.Trim().ToLower()}/{course.City.Trim().ToLower()}/{course.Name.Trim().ToLower()}",
-                    Variant = exclusiveAvailable ? Variant.Exclusive : Variant.NonExclusive,
+                    Variant = exclusiveAvailable ? Variant.exclusive : Variant.non_exclusive,
                     Quantity = quantity
                 }
             };
@@ -177,7 +177,7 @@ namespace MideNex.Shared.Mappers
                 Id = $"{course.CourseNumber}|{dateTime.ToString("dd-MM-yyyy")}|{dateTime.ToString("HHmm")}|{loop.Name.Trim()}",
                 Price = CalcFee(course, holes),
                 Category = $"{holes} holes/{loop.Name.Trim().ToLower()}/{course.City.Trim().ToLower()}/{course.Name.Trim().ToLower()}",
-                Variant = exclusiveAvailable ? Variant.Exclusive : Variant.NonExclusive,
+                Variant = exclusiveAvailable ? Variant.exclusive : Variant.non_exclusive,
                 Quantity = quantity
             };
 

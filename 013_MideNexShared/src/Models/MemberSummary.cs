@@ -7,5 +7,6 @@ namespace MideNex.Shared.Models
     {
         public string FullName { get; set; }
         public string FirstName { get; set; }
+        public string LastName { get; set; }
     }
 }

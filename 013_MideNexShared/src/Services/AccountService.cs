@@ -6,7 +6,6 @@ using MideNex.Shared.Helpers;
 using MideNex.Shared.Helpers.Services;
 using MideNex.Shared.Interfaces;
 using MideNex.Shared.Interfaces.Services;
-using MideNex.Shared.ExceptionHandlers;
 using MideNex.Shared.Models;
 using MideNex.Shared.Responses;
 using MideNex.Shared.Responses.AccountService;
@@ -212,7 +211,7 @@ namespace MideNex.Shared.Services
 
                 // The membership error can arrive either in the response body or as a thrown
                 // webservice exception; both map to the same exception.
-                if (response.ErrorCode == (int)ParseErrorHandler.APIErrorCodes.INVALID_OR_ACTIVE_MEMBERSHIP)
+                if (response.ErrorCode == (int)ErrorCode.NoActiveMemberShip)
                 {
                     throw new NoActiveMembershipException();
                 }
@@ -227,14 +226,14 @@ namespace MideNex.Shared.Services
             }
             catch (WebserviceException webserviceException)
             {
-                if (webserviceException.ErrorCode == (int)ParseErrorHandler.APIErrorCodes.INVALID_OR_ACTIVE_MEMBERSHIP)
+                if (webserviceException.ErrorCode == (int)ErrorCode.NoActiveMemberShip)
                 {
                     throw new NoActiveMembershipException();
                 }
 
                 // An upgrade-required status becomes an app-out-of-date exception so callers can
                 // prompt for an update.
-                if (webserviceException.ErrorCode == (int)HttpStatusCodes.UPGRADE_REQUIRED)
+                if (webserviceException.ErrorCode == (int)ErrorCode.AppOutOfDate)
                 {
                     throw new AppOutOfDateException();
                 }
@@ -304,7 +303,7 @@ namespace MideNex.Shared.Services
             }
             catch (WebserviceException webserviceException)
             {
-                if (webserviceException.ErrorCode == (int)ParseErrorHandler.APIErrorCodes.INVALID_OLD_PASSWORD)
+                if (webserviceException.ErrorCode == (int)ErrorCode.InvalidOldPassword)
                 {
                     throw new InvalidOldPasswordException();
                 }
@@ -337,7 +336,7 @@ namespace MideNex.Shared.Services
             }
             catch (WebserviceException webserviceException)
             {
-                if (webserviceException.ErrorCode == (int)ParseErrorHandler.APIErrorCodes.CHANGE_USERNAME_TOKEN_UNKNOWN)
+                if (webserviceException.ErrorCode == (int)ErrorCode.InvalidToken)
                 {
                     throw new ChangeUsernameTokenUnknownException(webserviceException.ErrorMessage);
                 }
@@ -362,9 +361,9 @@ namespace MideNex.Shared.Services
         {
             var response = await _apiHelper.MakePut<BaseResponse>(
                 $"/api/account/1.0/PutProfile",
-                body: profile,
-                headers: null,
-                hasSessionToken: true).ConfigureAwait(AsyncHelper.Parameters.DefaultConfigureAwait);
+                content: profile,
+                parameters: null,
+                tokenRequired: true).ConfigureAwait(AsyncHelper.Parameters.DefaultConfigureAwait);
 
             // Mirrors the saved fields into a cached profile so the next read within five minutes
             // matches what was sent.
@@ -402,7 +401,7 @@ namespace MideNex.Shared.Services
 
                 var changePasswordResponse = await _apiHelper.MakePut<ChangePasswordResponse>(
                     $"/api/account/1.0/ChangePassword",
-                    body: null,
+                    content: null,
                     new Dictionary<string, string>
                     {
                             { "OldPassword", oldPassword },
@@ -416,7 +415,7 @@ namespace MideNex.Shared.Services
             }
             catch (WebserviceException webserviceException)
             {
-                if (webserviceException.ErrorCode == (int)ParseErrorHandler.APIErrorCodes.INVALID_OLD_PASSWORD)
+                if (webserviceException.ErrorCode == (int)ErrorCode.InvalidOldPassword)
                 {
                     throw new InvalidOldPasswordException();
                 }
@@ -457,7 +456,7 @@ namespace MideNex.Shared.Services
         {
             var response = await _apiHelper.MakePut<MemberPreferencesResponse>(
                 $"/api/account/1.0/PutMemberPreferences",
-                body: preferences,
+                content: preferences,
                 null,
                 true).ConfigureAwait(AsyncHelper.Parameters.DefaultConfigureAwait);
 

@@ -2,7 +2,6 @@ using System.Threading.Tasks;
 using MideNex.Shared.Helpers;
 using MideNex.Shared.Interfaces.Services;
 using MideNex.Shared.Models.Club;
-using MideNex.Shared.Responses.ClubService;
 
 namespace MideNex.Shared.Services
 {

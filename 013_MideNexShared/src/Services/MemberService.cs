@@ -27,7 +27,7 @@ namespace MideNex.Shared.Services
             return result.Members;
         }
 
-        public async Task<List<MarkerInfo>> GetLatestMarkersAsync()
+        public async Task<List<FriendResult>> GetLatestMarkersAsync()
         {
             var result = await _apiHelper.MakeGet<GetLatestMarkerResponse>("/api/account/1.0/GetLatestMarkers")
                 .ConfigureAwait(AsyncHelper.Parameters.DefaultConfigureAwait);

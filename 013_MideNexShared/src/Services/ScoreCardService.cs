@@ -373,7 +373,7 @@ namespace MideNex.Shared.Services
 
     public async Task<Responses.BinaryResponse> GetScoringRecordImageAsync(ImageSize size, ImageType type, decimal scale)
     {
-      var response = await _apiHelper.MakeGet<Responses.BinaryResponse>("/api/score/1.0/GetScoringRecord", methodParameters: new Dictionary<string, string>
+      var response = await _apiHelper.MakeGet<Responses.BinaryResponse>("/api/score/1.0/GetScoringRecord", parameters: new Dictionary<string, string>
       {
         {"imagesize", size.ToString().ToLower()},
         {"imagetype", type.ToString().ToLower()},

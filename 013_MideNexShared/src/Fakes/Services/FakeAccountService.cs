@@ -1,10 +1,8 @@
 using System;
 using MideNex.Shared.Enums;
 using MideNex.Shared.Interfaces.Services;
-using MideNex.Shared.Managers;
 using MideNex.Shared.Models;
 using MideNex.Shared.Models.Club;
-using MideNex.Shared.Requests.AccountService;
 using MideNex.Shared.Responses.AccountService;
 using System.Collections.Generic;
 using System.Linq;

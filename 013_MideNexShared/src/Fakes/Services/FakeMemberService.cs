@@ -57,23 +57,23 @@ namespace MideNex.Shared.Fakes.Services
         /// The ids and cities match the members above, but the name for id 2 here is "Maarten Bos"
         /// while the member records use "Marieke Bos".
         /// </summary>
-        public async Task<List<MarkerInfo>> GetLatestMarkersAsync()
+        public async Task<List<FriendResult>> GetLatestMarkersAsync()
         {
-            return new List<MarkerInfo>
+            return new List<FriendResult>
             {
-                new MarkerInfo
+                new FriendResult
                 {
                     Id = 1,
                     FullName = "Pieter Jansen",
                     City = "Gorinchem"
                 },
-                new MarkerInfo
+                new FriendResult
                 {
                     Id = 2,
                     FullName = "Maarten Bos",
                     City = "Vught"
                 },
-                new MarkerInfo
+                new FriendResult
                 {
                     Id = 3,
                     FullName = "Kees Visser",

@@ -24,7 +24,7 @@ namespace MideNex.Shared.Interfaces.Services
         /// Gets the latest markers async.
         /// </summary>
         /// <returns>The latest markers async.</returns>
-        Task<List<MarkerInfo>> GetLatestMarkersAsync();
+        Task<List<FriendResult>> GetLatestMarkersAsync();
 
         /// <summary>
         /// Gets the member details async.

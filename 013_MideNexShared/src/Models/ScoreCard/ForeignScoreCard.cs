@@ -21,7 +21,7 @@ namespace MideNex.Shared.Models.ScoreCard
         public int Par { get; set; }
         public int Stableford { get; set; }
         public bool IsQualifying { get; set; }
-        public MarkerSummary Marker { get; set; }
+        public MemberSummary Marker { get; set; }
         /// <summary>
         /// Free-text marker, for when no member marker is chosen.
         /// </summary>

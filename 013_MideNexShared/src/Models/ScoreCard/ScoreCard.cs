@@ -43,9 +43,9 @@ namespace MideNex.Shared.Models.ScoreCard
 
         public string CardNumber { get; set; }
 
-        public MarkerSummary Marker { get; set; }
+        public MemberSummary Marker { get; set; }
 
-        public MarkerSummary MarkingFor { get; set; }
+        public MemberSummary MarkingFor { get; set; }
 
         public Source Source { get; set; }
 

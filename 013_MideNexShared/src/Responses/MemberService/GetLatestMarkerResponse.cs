@@ -8,6 +8,6 @@ namespace MideNex.Shared.Responses.MemberService
     /// </summary>
     public class GetLatestMarkerResponse : BaseResponse
     {
-        public List<MarkerInfo> LatestMarkers { get; set; }
+        public List<FriendResult> LatestMarkers { get; set; }
     }
 }

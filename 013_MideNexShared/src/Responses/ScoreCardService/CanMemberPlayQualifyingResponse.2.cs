@@ -1,11 +1,10 @@
-using MideNex.Shared.Responses.Base;
 
 namespace MideNex.Shared.Responses.ScoreCardService
 {
 	/// <summary>
 	/// Can member play qualifying response.
 	/// </summary>
-	public class CanMemberPlayQualifyingResponse : BaseResponse
+	public partial class CanMemberPlayQualifyingResponse : BaseResponse
 	{
 		/// <summary>
 		/// Gets the qualifying status.
@@ -32,6 +31,7 @@ namespace MideNex.Shared.Responses.ScoreCardService
 		SoftwareSupplierNotConnected = 5,
 		ClubDoesntAllowQualifying = 6,
 		MemberDoesNotHaveAHomecourse = 7,
+		MemberHasBeenBlacklisted = 8,
 		/// <summary>
 		/// Values are explicit and not contiguous; keep the numbers as they are, since stored or
 		/// received values depend on them.

@@ -3,7 +3,7 @@ namespace MideNex.Shared.Responses.ScoreCardService
     /// <summary>
     /// The marker flag applies when qualifying play is allowed; Reason explains the answer.
     /// </summary>
-    public class CanMemberPlayQualifyingResponse : BaseResponse
+    public partial class CanMemberPlayQualifyingResponse : BaseResponse
     {
         public bool CanPlayQualifying { get; set; }
 
