@@ -1,12 +1,10 @@
 using MvvmCross.ViewModels;
 using MvvmCross.Navigation;
-using MideNex.Shared.Interfaces.ViewModels;
 using System.Threading.Tasks;
 using MvvmCross;
 using MideNex.Core.Services;
 using MideNex.Core.Constants;
 using System;
-using Way.Xam.MvxPlugins.UIHelpers.Notification.Hints;
 using Way.Xam.Plugin.Notifications.Abstractions;
 using MideNex.Shared.Interfaces;
 using MvvmCross.Presenters.Hints;
@@ -15,7 +13,6 @@ using Fenmenix.Plugin.DeepLink;
 using MvvmCross.Navigation.EventArguments;
 using MideNex.PresentationHints;
 using MideNex.Core.ViewModels;
-using MideNex.Core.Models.Friend;
 using MideNex.Shared;
 using MideNex.Helpers;
 

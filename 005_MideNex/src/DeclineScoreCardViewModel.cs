@@ -6,7 +6,6 @@ using MvvmCross.Commands;
 using MvvmCross.ViewModels;
 using MideNex.Core.Interfaces;
 using MideNex.Core.Services;
-using MideNex.Resources;
 using MvvmCross.IoC;
 using MideNex.Shared.Exceptions.Forbidden;
 using MideNex.Core.PresentationHints;

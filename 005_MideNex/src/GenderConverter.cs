@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using MideNex.Common.Model;
 using MideNex.Shared.Enums;
 using MideNex.Shared.Helpers;
 using MvvmCross.Converters;

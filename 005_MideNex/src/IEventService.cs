@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using MideNex.Shared.ValueTypes;
 namespace MideNex
 {
     public interface IEventService

@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
-using MideNex.Constants;
 using MideNex.Core.Services;
 using MideNex.Helpers;
 using MvvmCross.Commands;
 using MvvmCross.IoC;
 using MvvmCross.ViewModels;
-using MideNex.Extensions;
 
 namespace MideNex
 {

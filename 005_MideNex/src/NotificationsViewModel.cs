@@ -7,7 +7,6 @@ using MideNex.Core.Interfaces;
 using MideNex.Core.ViewModels;
 using MideNex.Helpers;
 using MideNex.PresentationHints;
-using MideNex.Resources;
 using MideNex.Shared;
 using MideNex.Shared.Models.Notification;
 using MvvmCross.Base;

@@ -1,5 +1,4 @@
 using MideNex.Shared.Models.ScoreCard;
-using MideNex.Shared.Resources;
 using MvvmCross.Commands;
 using MvvmCross.ViewModels;
 using System.Collections.Generic;

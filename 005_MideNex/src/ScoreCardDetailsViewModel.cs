@@ -2,7 +2,6 @@ using System;
 using MvvmCross.Base;
 using MideNex.PresentationHints;
 using MideNex.Helpers;
-using MideNex.Shared.Models.Golfer;
 using System.Globalization;
 using MideNex.Core.Helpers;
 using MideNex.Shared.Enums;

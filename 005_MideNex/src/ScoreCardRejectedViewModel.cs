@@ -10,7 +10,6 @@ using MideNex.Shared.Models.ScoreCard;
 using MvvmCross.IoC;
 using MideNex.Shared.Exceptions.Forbidden;
 using System.Collections.ObjectModel;
-using MideNex.Resources;
 using MideNex.Helpers;
 using MideNex.Shared;
 using MideNex.PresentationHints;

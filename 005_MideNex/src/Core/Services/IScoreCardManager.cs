@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using MideNex.Shared.Interfaces;
 using MideNex.Shared.Models.ScoreCard;
 using MideNex.Shared.Responses.ScoreCardService;
-using MideNex.Shared.ValueTypes;
 using MideNex.Core.Models;
 using MideNex.Shared.Models;
 namespace MideNex.Core.Services

@@ -7,7 +7,6 @@ using MideNex.Shared.Interfaces.Services;
 using MideNex.Helpers;
 using MideNex.Shared.Interfaces;
 using MideNex.Shared.Models.Notification;
-using MideNex.Shared.Models.Scorecard;
 using MideNex.Shared.Domain.Contracts;
 using MideNex.Shared.Domain.Entities;
 using MideNex.Shared.Enums;

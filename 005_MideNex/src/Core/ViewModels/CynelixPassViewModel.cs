@@ -8,14 +8,12 @@ using MvvmCross;
 using MvvmCross.Commands;
 using MvvmCross.IoC;
 
-using MideNex.Extensions;
 using MideNex.Interfaces;
 using MideNex.Shared;
 using MideNex.Shared.Exceptions;
 using MideNex.Shared.Interfaces;
 using MideNex.Shared.Interfaces.Services;
 using MideNex.Shared.Models.MemberCard;
-using MideNex.Shared.Requests;
 using MideNex.Shared.Responses;
 using MideNex.Shared.Services;
 using MideNex.ViewModels.Profile;

@@ -16,7 +16,7 @@ using MideNex.Shared.Interfaces;
 using MideNex.Shared.Models.ScoreCard;
 using MvvmCross.Commands;
 using MvvmCross.IoC;
-using Settings = MideNex.Shared.Helpers.Settings;
+using Settings = MideNex.Helpers.Settings;
 using System.Collections.Generic;
 using System.Linq;
 using MvvmCross.ViewModels;

@@ -7,7 +7,6 @@ using MideNex.Helpers;
 using MideNex.Shared;
 using MideNex.Shared.Interfaces.Services;
 using MideNex.Shared.Models.Course;
-using MideNex.Shared.Models.Flows;
 using MvvmCross;
 using MvvmCross.Commands;
 using MvvmCross.IoC;

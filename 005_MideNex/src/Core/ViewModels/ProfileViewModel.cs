@@ -27,7 +27,6 @@ using MideNex.Services.AccountManager.NotificationPreferences;
 using Way.Xam.Plugin.Notifications.Abstractions;
 using Way.Xam.Mvx.Plugin.UIHelpers;
 using Xamarin.Essentials;
-using MideNex.Restrictions;
 using MideNex.Shared.Interfaces;
 using Preferences = MideNex.Shared.Enums.Preferences;
 

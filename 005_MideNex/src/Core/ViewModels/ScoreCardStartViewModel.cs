@@ -13,7 +13,6 @@ using MideNex.Services.Location;
 using MvvmCross;
 using MvvmCross.IoC;
 using MvvmCross.Base;
-using MideNex.ViewModels.A3A;
 using MideNex.ViewModels.GolfGo;
 using MideNex.Shared.Helpers;
 using MideNex.Helpers;

@@ -1,4 +1,3 @@
-using MideNex.Application.Services.Http;
 using MideNex.Shared.Interfaces.Services;
 using MvvmCross.IoC;
 

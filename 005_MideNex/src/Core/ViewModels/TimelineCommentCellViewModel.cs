@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using MideNex.Core.Interfaces;
 using MideNex.Models;
 using MideNex.Shared.Models;
-using MideNex.Shared.Utility;
 using MideNex.ViewModels.Friends;
 using MvvmCross.Commands;
 using MvvmCross.IoC;

@@ -10,7 +10,6 @@ using MideNex.Models;
 using MvvmCross.Commands;
 using MvvmCross.IoC;
 using MideNex.Core.Interfaces;
-using MideNex.Common.Interfaces;
 using MideNex.Shared;
 using System.Collections.Generic;
 using Object = System.Object;
@@ -18,7 +17,6 @@ using System.Drawing;
 using MvvmCross;
 using MideNex.Core.PresentableModels.Timeline;
 using MideNex.Shared.Models;
-using MideNex.Shared.Exceptions.Service;
 using MideNex.Shared.Exceptions.Forbidden;
 
 namespace MideNex.Core.ViewModels

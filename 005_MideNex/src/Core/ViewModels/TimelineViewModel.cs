@@ -8,7 +8,6 @@ using MvvmCross.IoC;
 using MvvmCross.ViewModels;
 using MideNex.Models;
 using MideNex.ViewModels.Friends;
-using MideNex.Shared.Services.Service;
 using System;
 using Object = System.Object;
 using MideNex.Core.Services;

@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
-using MideNex.Core.Extensions;
 using MideNex.GolfGo.Application.Contracts;
 using MideNex.GolfGo.Application.UseCases.Requests;
 using MideNex.GolfGo.Domain.Entitites.Booking;

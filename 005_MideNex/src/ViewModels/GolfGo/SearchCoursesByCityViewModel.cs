@@ -15,6 +15,7 @@ using MideNex.Helpers;
 using MideNex.Entities.Ecommerce.EcommerceObjects;
 using MideNex.Shared.Enums.Tracker;
 using MideNex.Shared.Models.TeeTimes;
+using Course = MideNex.GolfGo.Domain.Entities.Course;
 using MideNex.ViewModels.GolfGo.Base;
 using MideNex.ViewModels.GolfGo.SearchViewCells;
 using Fenmenix.Mvx.Plugin.Connect;

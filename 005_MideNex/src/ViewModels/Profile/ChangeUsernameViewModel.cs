@@ -2,8 +2,6 @@ namespace MideNex.ViewModels.Profile
 {
     using System.Drawing;
     using System.Threading.Tasks;
-    using MideNex.Common.Data;
-    using MideNex.Common.Logging.Interfaces;
     using MideNex.Core.Interfaces;
     using MideNex.Shared;
     using MideNex.Shared.Exceptions.Account;

@@ -8,7 +8,6 @@ using Acr.UserDialogs;
 using MideNex.ForeignScorecard.Application.Contracts;
 using MideNex.ForeignScorecard.Application.UseCases.Requests;
 using MideNex.ForeignScorecard.Domain.Entities;
-using MideNex.Services.Address.Contracts;
 using MideNex.Shared;
 using MideNex.Shared.Enums;
 using MideNex.Shared.Models;

@@ -3,7 +3,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using MideNex.Countries.Application.Contracts.UseCases;
 using MideNex.Countries.Application.UseCases.Requests;
-using MideNex.Extensions;
 using MideNex.Shared;
 using MideNex.Shared.Models.Course;
 using MvvmCross.IoC;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Threading.Tasks;
 using System.Web;
-using MideNex.Core.Enumerators;
 using MideNex.Core.Interfaces;
 using MideNex.Core.PresentationHints;
 using MideNex.Core.Services;
@@ -44,7 +43,7 @@ namespace MideNex.ViewModels.Golf.ScoreCardResult
 
         private ScoreCard _scoreCard;
 
-        private Profile _profile;
+        private Shared.Models.Profile _profile;
         private List<ScoreCardResultItem> _resultItems;
         private string _heading;
         private string _shareText;
@@ -258,7 +257,7 @@ namespace MideNex.ViewModels.Golf.ScoreCardResult
             }
         }
 
-        public Profile Profile
+        public Shared.Models.Profile Profile
         {
             get => _profile;
             set

@@ -1,6 +1,5 @@
 namespace MideNex.ViewModels.MyGame.Scores
 {
-    using MideNex.Common.Data;
     using MideNex.Shared;
     using MideNex.Shared.Models.ScoreCard;
     using MvvmCross;
