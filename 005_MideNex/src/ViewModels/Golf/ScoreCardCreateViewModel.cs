@@ -704,7 +704,7 @@ namespace MideNex.ViewModels.Golf
                     memberId: Settings.MemberId,
                     courseId: Course.Id,
                     loopId: Loop.Id,
-                    category: TeeHelper.DetermineCategoryByTeeAndGender(Tee.Tee, profile.Gender),
+                    gender: TeeHelper.DetermineCategoryByTeeAndGender(Tee.Tee, profile.Gender),
                     isQualifying: IsQualifying,
                     isCompetition: IsCompetition,
                     markerId: MarkerId,
