@@ -79,7 +79,7 @@ namespace MideNex
 		protected override async Task Search(string searchTerm, CancellationToken token)
         {
             // Only verified markers are searched for the current member.
-            var members = await MemberService.FindMarkersAsync(Helpers.Settings.MemberId, searchTerm, wantsVerifiedMarkers: true, token);
+            var members = await MemberService.FindMarkersAsync(Helpers.Settings.MemberId, searchTerm, activeMembersOnly: true, token);
             if (members == null)
             {
                 members = new System.Collections.Generic.List<Member>();

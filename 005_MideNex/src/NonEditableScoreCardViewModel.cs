@@ -170,7 +170,7 @@ namespace MideNex
             { 
                 if (ScoreCard != null)
                 {
-                    return ScorecardTotalsHelper.GetTotalHitsText(ScoreCard);
+                    return ScorecardTotalsHelper.GetTotalHitsText(ScoreCard, false);
                 }
 
                 return "";

@@ -20,6 +20,6 @@ namespace MideNex.Core.Interfaces
         void MultipleChoiceAlert(string message, Action<int> answer, string title, string buttonA, string buttonB,
             string cancelButton);
 
-        void Alert(string message, Action done = null, string title = "", string okButton = "OK");
+        void Alert(string message, Action okCallback = null, string title = "", string okButton = "OK");
     }
 }

@@ -46,7 +46,7 @@ namespace MideNex.Core.Services
         {
             // Stored before the profile call, which relies on the session token already being set.
             Settings.SessionToken = sessionToken;
-            var profileResponse = await AccountService.GetProfileAsync(memberId: memberId).ConfigureAwait(false);
+            var profileResponse = await AccountService.GetProfileAsync(memberGuid: memberId).ConfigureAwait(false);
 
             Settings.MemberId = profileResponse.MemberId;
             Settings.MemberGuidId = profileResponse.MemberGuid;

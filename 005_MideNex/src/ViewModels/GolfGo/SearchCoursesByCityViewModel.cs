@@ -77,7 +77,7 @@ namespace MideNex.ViewModels.GolfGo
         {
             // The city id narrows the query beyond the trimmed name; a failed response yields an
             // empty list, so the screen shows no sections rather than an error.
-            var response = await GetCoursesUseCase.Do(new GetCoursesRequest(new AllCoursesQuery(), searchTerm, null, _city.Id)).ConfigureAwait(false);
+            var response = await GetCoursesUseCase.Do(new GetCoursesRequest(new AllCoursesQuery(), searchTerm, null, _city.Id, null)).ConfigureAwait(false);
 
             if (!response.Success)
             {

@@ -91,7 +91,7 @@ namespace MideNex.ViewModels.GolfGo
 
         private async Task<List<Course>> GetCourses(string searchTerm)
         {
-            var response = await GetCoursesUseCase.Do(new GetCoursesRequest(new AllCoursesQuery(), searchTerm)).ConfigureAwait(false);
+            var response = await GetCoursesUseCase.Do(new GetCoursesRequest(new AllCoursesQuery(), searchTerm, null, null, null)).ConfigureAwait(false);
 
             if (!response.Success)
             {
