@@ -8,6 +8,7 @@ using MideNex.Shared.Enums;
 using System.Drawing;
 using MideNex.Shared.Models.ScoreCard;
 using MideNex.Shared.Models;
+using MideNex.Shared.Extensions;
 
 namespace MideNex
 {
@@ -739,7 +740,7 @@ namespace MideNex
 
         public Tee TeeEnum => ScoreCard != null ? ScoreCard.Tee : Shared.Enums.Tee.GeenTee;
 
-        public string Tee => ScoreCard?.Tee.GetNameForTee() ?? string.Empty;
+        public string Tee => ScoreCard?.Tee.Name() ?? string.Empty;
 
         /// <summary>
         /// The image name comes from the enum member name in lowercase, so renaming a Tee member
