@@ -61,7 +61,7 @@ namespace Way.Xam.Plugin.UIHelpers.Droid
 			}
 		}
 
-		public static void SetSmoothNestedScrolling(Context context)
+		public static void SetSmoothNestedScrolling(this Context context)
 		{
 			// The manager is built and configured but never attached to any view.
 			var layout = new AndroidX.RecyclerView.Widget.LinearLayoutManager(context, AndroidX.RecyclerView.Widget.LinearLayoutManager.Vertical, true);
