@@ -5,6 +5,7 @@ namespace MideNex.Shared.Enums
     /// </summary>
     public enum NotificationType
     {
+        OpenNotifications = 0,
         ValidateScoreCard = 1,
         ScoreCardApproved = 3,
         ScoreCardRejected = 2,
@@ -14,5 +15,14 @@ namespace MideNex.Shared.Enums
         TimelineLike = 7,
         Award = 8,
         TimelineItem = 9,
+        NewClubInvite = 10,
+        ClubInviteAccepted = 11,
+        InviteRequestic = 12,
+        ClubRequestAccepted = 13,
+        InviteAccepted = 14,
+        TeamInvite = 15,
+        TameRequest = 16,
+        ChangePasswordAccepted = 17,
+        ChangeEmailAccepted = 18,
     }
 }

@@ -1,10 +1,12 @@
 namespace MideNex.Shared.Enums
 {
     /// <summary>
-    /// NoReturn is 99, outside the 1–7 run of the other statuses.
+    /// New is 0, a card without a status yet; NoReturn is 99, outside the 1–8 run of the other
+    /// statuses.
     /// </summary>
     public enum ScoreCardStatus
     {
+        New = 0,
         InProgress = 1,
         Finished = 2,
         WaitingForApproval = 3,
@@ -12,6 +14,7 @@ namespace MideNex.Shared.Enums
         RejectedByMarker = 5,
         RejectedByClub = 6,
         ApprovedWaitingForPCC = 7,
+        Registered = 8,
         NoReturn = 99
     }
 }

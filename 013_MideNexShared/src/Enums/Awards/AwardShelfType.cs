@@ -1,7 +1,7 @@
 namespace MideNex.Shared.Enums.Awards
 {
     /// <summary>
-    /// Numbered 1 to 9, so the default 0 names no shelf.
+    /// Shelves are numbered 1 to 9, so the default 0 names no shelf; 10 to 16 are list item kinds.
     /// </summary>
     public enum AwardShelfType
     {
@@ -13,6 +13,13 @@ namespace MideNex.Shared.Enums.Awards
         PlayedCourses = 6,
         HandicapProgression = 7,
         Events = 8,
-        SingleScore = 9
+        SingleScore = 9,
+        Recent = 10,
+        Achieved = 11,
+        Progress = 12,
+        Unachieved = 13,
+        Loading = 14,
+        SingleEntry = 15,
+        Empty = 16
     }
 }

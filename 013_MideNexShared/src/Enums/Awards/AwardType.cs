@@ -1,7 +1,7 @@
 namespace MideNex.Shared.Enums.Awards
 {
     /// <summary>
-    /// One numbering mixes medal levels (1–3) with award kinds (4–8).
+    /// One numbering mixes medal levels (1–3) with award kinds (4–9).
     /// </summary>
     public enum AwardType
     {
@@ -12,6 +12,7 @@ namespace MideNex.Shared.Enums.Awards
         EighteenHoles = 5,
         PlayedCourse = 6,
         Event = 7,
-        SingleType = 8
+        SingleType = 8,
+        Handicap = 9
     }
 }

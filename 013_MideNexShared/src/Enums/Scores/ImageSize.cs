@@ -6,6 +6,7 @@ namespace MideNex.Shared.Enums.Scores
     public enum ImageSize
     {
         Desktop,
-        Mobile
+        Mobile,
+        Default
     }
 }

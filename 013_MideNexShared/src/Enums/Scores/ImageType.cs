@@ -7,6 +7,7 @@ namespace MideNex.Shared.Enums.Scores
     {
         Svg,
         Png,
-        Jpg
+        Jpg,
+        Enhanced
     }
 }

@@ -1,10 +1,11 @@
 namespace MideNex.Shared.Enums.TeeTimes
 {
     /// <summary>
-    /// Numbered 1 and 2, so the default 0 names neither type.
+    /// The types are flags 1 and 2; 0 means the course sets no limit.
     /// </summary>
     public enum AllowedPlayerTypes
     {
+        NoLimits = 0,
         GreenFee = 1,
         HomeCourse = 2
     }

@@ -3,6 +3,7 @@ using MideNex.Shared.Enums;
 namespace MideNex.Shared.Models.ScoreCard
 {
     using System;
+    using System.Collections.Generic;
     using Course;
 
     /// <summary>
@@ -20,6 +21,8 @@ namespace MideNex.Shared.Models.ScoreCard
         public int SlopeRate { get; set; }
         public int Par { get; set; }
         public int Stableford { get; set; }
+        public int Strokes { get; set; }
+        public List<Score> HoleScores { get; set; }
         public bool IsQualifying { get; set; }
         public MemberSummary Marker { get; set; }
         /// <summary>
