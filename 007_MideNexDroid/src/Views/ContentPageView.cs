@@ -3,7 +3,6 @@ using Android.Content.PM;
 using Android.OS;
 using Android.Views;
 using Android.Webkit;
-using MideNex.Core.Extensions;
 using MideNex.Core.ViewModels;
 
 namespace MideNex.Droid.Views

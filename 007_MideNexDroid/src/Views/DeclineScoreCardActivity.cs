@@ -5,7 +5,6 @@ using Android.Views.InputMethods;
 
 using AndroidX.AppCompat.Widget;
 using Google.Android.Material.BottomSheet;
-using MideNex.Core.Extensions;
 
 using MvvmCross;
 using MvvmCross.Binding.BindingContext;

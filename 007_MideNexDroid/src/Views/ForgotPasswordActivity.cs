@@ -5,7 +5,6 @@ using Android.Text;
 using Android.Views;
 using Android.Widget;
 
-using MideNex.Core.Extensions;
 using MvvmCross;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Commands;

@@ -6,7 +6,6 @@ using Android.Widget;
 
 using AndroidX.CoordinatorLayout.Widget;
 using Google.Android.Material.BottomSheet;
-using MideNex.Core.Extensions;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.DroidX.RecyclerView;
 using MideNex.Core.ViewModels;
@@ -19,7 +18,6 @@ using Com.Clans.Fab;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 
 using Android.Webkit;
-using MideNex.Core.Extensions.Converters;
 
 using AndroidX.Core.Widget;
 using AndroidX.Core.App;

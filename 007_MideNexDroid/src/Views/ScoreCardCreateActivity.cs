@@ -1,4 +1,4 @@
-using System;
+using Acr.UserDialogs;
 using Android.App;
 using Android.Content.PM;
 using Android.OS;
@@ -7,8 +7,8 @@ using MideNex.ViewModels.Golf;
 namespace MideNex.Droid.Views
 {
     /// <summary>
-    /// Setting up a new scorecard: date, markers, qualifying and remarks. The date button opens a
-    /// date picker whose choice goes to SetDateCommand.
+    /// Setting up a new scorecard: date, markers, qualifying and remarks. The date button opens the
+    /// date picker, whose choice goes to SetDateCommand; on cancel the date stays as it is.
     /// </summary>
     [Activity(ScreenOrientation = ScreenOrientation.Portrait)]
     public class ScoreCardCreateActivity : BaseActivity<ScoreCardCreateViewModel>
@@ -21,11 +21,16 @@ namespace MideNex.Droid.Views
             SetupToolbar(true);
             SetupStatusBar();
 
-            FindViewById<CustomButton>(Resource.Id.dateButton).Click += (sender, e) =>
+            FindViewById<CustomButton>(Resource.Id.dateButton).Click += async (sender, e) =>
             {
-                var date = ViewModel.Date;
-                // The picker counts months from 0.
-                new DatePickerDialog(this, (s, args) => ViewModel.SetDateCommand.Execute(args.Date), date.Year, date.Month - 1, date.Day).Show();
+                var result = await UserDialogs.Instance.DatePromptAsync(new DatePromptConfig
+                {
+                    OkText = ViewModel.DateButtonChoose,
+                    CancelText = ViewModel.DateButtonCancel,
+                    SelectedDate = ViewModel.Date
+                });
+                if (result.Ok)
+                    ViewModel.SetDateCommand.Execute(result.SelectedDate);
             };
         }
     }

@@ -4,7 +4,6 @@ using Android.Content.Res;
 using Android.OS;
 using Android.Views;
 using Google.Android.Material.BottomSheet;
-using MideNex.Core.Extensions;
 using MideNex.ViewModels.GolfGo;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.DroidX.RecyclerView;

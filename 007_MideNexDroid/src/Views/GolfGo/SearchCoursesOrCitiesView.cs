@@ -5,7 +5,6 @@ using Android.Content.Res;
 using Android.Views;
 using AndroidX.RecyclerView.Widget;
 using Com.Clans.Fab;
-using MideNex.Core.Extensions;
 
 using MvvmCross;
 using MvvmCross.Binding.BindingContext;

@@ -5,8 +5,6 @@ using Android.Graphics;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using MideNex.Core.Extensions;
-using MideNex.Core.Extensions.Converters;
 using MideNex.GolfGo.Domain.Entitites;
 using MideNex.ViewModels.GolfGo;
 using MvvmCross.Binding.BindingContext;
