@@ -258,20 +258,17 @@ namespace MideNex.Droid
             public const int AppEnvironment = 2131623938;
             public const int awards = 2131623939;
             public const int close = 2131623940;
-            public const int contact = 2131623941;
-            public const int default_font_file_bold = 2131623942;
-            public const int default_font_file_regular = 2131623943;
-            public const int default_fonts_path = 2131623944;
-            public const int default_notification_channel_id = 2131623945;
-            public const int logout = 2131623946;
-            public const int minus = 2131623947;
-            public const int next = 2131623948;
-            public const int plus = 2131623949;
-            public const int previous = 2131623950;
-            public const int proceed = 2131623951;
-            public const int reactions = 2131623952;
-            public const int remove_profile = 2131623953;
-            public const int search = 2131623954;
+            public const int default_font_file_bold = 2131623941;
+            public const int default_font_file_regular = 2131623942;
+            public const int default_fonts_path = 2131623943;
+            public const int default_notification_channel_id = 2131623944;
+            public const int minus = 2131623945;
+            public const int next = 2131623946;
+            public const int plus = 2131623947;
+            public const int previous = 2131623948;
+            public const int proceed = 2131623949;
+            public const int reactions = 2131623950;
+            public const int search = 2131623951;
         }
 
         public partial class Style
