@@ -80,7 +80,8 @@ namespace MideNex.StubServer
                 var booker = c.Body?["Booker"] as JsonObject;
                 var others = (c.Body?["AdditionalPlayers"] as JsonArray ?? new JsonArray()).OfType<JsonObject>().ToList();
                 if (course == null || !course.IsBookable || booker == null || !DateTimeOffset.TryParse(c.Get("DateTime"), out var when)) throw new ApiError(1202, "Deze starttijd is niet beschikbaar");
-                var start = when.LocalDateTime; start = start.AddTicks(-(start.Ticks % TimeSpan.TicksPerSecond));
+                // The course's wall-clock time, as the app searched it.
+                var start = when.DateTime; start = start.AddTicks(-(start.Ticks % TimeSpan.TicksPerSecond));
                 var loop = course.Loops.FirstOrDefault(l => l.LoopId == c.Int("LoopNumber1"));
                 if (loop == null || start <= DateTime.Now || !Sheet(course, start).Contains(start)) throw new ApiError(1202, "Deze starttijd is niet beschikbaar");
                 if (others.Count + 1 > FlightSize) throw new ApiError(3003, "Te veel spelers voor deze starttijd");

@@ -264,7 +264,7 @@ namespace MideNex.StubServer
                 if (status == 3)
                 {
                     if (!k.IsQualifying || k.MarkerId == null) throw new ApiError(400, "Alleen een qualifying kaart met marker gaat ter goedkeuring");
-                    foreach (var n in S.Notifications.Where(n => n.Type == 1 && n.ReferenceId == k.Id)) n.Completed = true;
+                    foreach (var n in S.Notifications.Where(n => (n.Type == 1 || n.Type == 2) && n.ReferenceId == k.Id)) n.Completed = true;
                     k.Status = 3; k.Comment = null;
                     S.Notify(k.MarkerId.Value, 1, $"{c.Me.FullName} vraagt je de scorekaart van {S.Course(k.CourseId).Name} ({k.Date:dd-MM-yyyy}) goed te keuren", k.Id, from: c.Me.Id);
                 }
