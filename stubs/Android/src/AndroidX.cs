@@ -243,7 +243,8 @@ namespace AndroidX.Fragment.App
         public Fragment FindFragmentByTag(string tag) => _added.FirstOrDefault(a => a.tag == tag).fragment;
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
 
-        internal void Add(ViewGroup container, Fragment fragment, string tag)
+        /// <summary>Adds the fragment into the given container (what a transaction's Add does once the container is found).</summary>
+        public void Add(ViewGroup container, Fragment fragment, string tag)
         {
             if (_added.Any(a => a.fragment == fragment))
                 return;
@@ -281,7 +282,7 @@ namespace AndroidX.Fragment.App
         readonly FragmentManager _manager;
         readonly List<Action> _ops = new List<Action>();
         internal FragmentTransaction(FragmentManager manager) { _manager = manager; }
-        ViewGroup Container(int id) => id == 0 ? null : (_manager.Parent?.View ?? _manager.Host?.ContentView)?.FindViewById<FrameLayout>(id);
+        ViewGroup Container(int id) => id == 0 ? null : (_manager.Parent?.View ?? _manager.Host?.ContentView)?.Find(id) as ViewGroup;
         public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag) { _ops.Add(() => _manager.Add(Container(containerViewId), fragment, tag)); return this; }
         public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag)
         {

@@ -26,7 +26,8 @@ namespace Android.Content
         public virtual string PackageName => PackageManager.Instance.PackageName;
         public virtual ApplicationInfo ApplicationInfo => new ApplicationInfo { PackageName = PackageName };
         public virtual Context ApplicationContext => Application.Context;
-        public virtual Java.IO.File CacheDir => new Java.IO.File(Directory.CreateDirectory(Path.Combine(AppContext.BaseDirectory, "cache")).FullName);
+        /// <summary>The cache folder in the phone's data folder (the setting MIDENEX_DATA, default ./data).</summary>
+        public virtual Java.IO.File CacheDir => new Java.IO.File(Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(StandIns.HostSettings.DataFile("cache")), "cache")).FullName);
 
         public string GetString(int resId) => Resources.GetString(resId);
 
