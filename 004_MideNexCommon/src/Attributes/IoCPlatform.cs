@@ -8,6 +8,10 @@ namespace MideNex.Common.Attributes
         /// Attribute wildcard that matches whatever platform registration runs for.
         /// </summary>
         All,
-        None
+        None,
+        /// <summary>
+        /// The portable (shared) assemblies; their registration takes the attributes left at All.
+        /// </summary>
+        XamarinPcl
     }
 }

@@ -1,0 +1,9 @@
+using MideNex.GolfGo.Application.UseCases.Requests;
+using MideNex.Shared.Domain;
+
+namespace MideNex.GolfGo.Application.Contracts
+{
+    public interface IUpdateBookingUseCase : IAsyncRequestHandler<UpdateBookingRequest, BaseResponse>
+    {
+    }
+}
