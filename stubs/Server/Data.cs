@@ -35,8 +35,10 @@ public class Loop
     public List<double[]> Tees;    // tee, gender, course rating, slope rating
     [JsonIgnore] public List<Hole> H;
     public int Par => H.Sum(h => h.Par);
-    /// <summary>The category index the app's TeeHelper computes: gender * 10 + tee.</summary>
-    public double[] Rating(int categoryIndex) => Tees.FirstOrDefault(t => (int)t[1] * 10 + (int)t[0] == categoryIndex);
+    /// <summary>The category index of a tee, as the app's TeeHelper numbers it: men 8 (white) to 12 (orange), women 13 (yellow) to 16 (orange).</summary>
+    public static int CategoryIndex(int tee, int gender) => gender == 2 ? 12 + tee : 8 + tee;
+    public static int TeeOf(int categoryIndex) => categoryIndex >= 13 ? categoryIndex - 12 : categoryIndex - 8;
+    public double[] Rating(int categoryIndex) => Tees.FirstOrDefault(t => CategoryIndex((int)t[0], (int)t[1]) == categoryIndex);
 }
 public class Hole { public int Id, Par, StrokeIndex, Distance; }
 

@@ -68,7 +68,7 @@ namespace MideNex.StubServer
 
         object CategoryJson(Loop l, double[] t, Member m)
         {
-            var ph = Store.PlayingHandicap(m.Handicap, t, l); var rec = Store.Received(l, ph); var index = (int)t[1] * 10 + (int)t[0];
+            var ph = Store.PlayingHandicap(m.Handicap, t, l); var rec = Store.Received(l, ph); var index = Loop.CategoryIndex((int)t[0], (int)t[1]);
             return new
             {
                 Id = l.Id * 100 + index, CategoryIndex = index, CourseRating = t[2], SlopeRating = (int)t[3], PlayingHandicap = ph, IsQualifying = l.CanPlayQualifying,
@@ -100,7 +100,7 @@ namespace MideNex.StubServer
                 : string.IsNullOrEmpty(k.CustomMarker) ? null : new { Id = 0, FirstName = k.CustomMarker, LastName = "", FullName = k.CustomMarker };
             return new
             {
-                k.Id, k.MemberId, Course = CourseSummary(course), LoopId = loop.Id, LoopName = loop.Name, Tee = k.CategoryIndex % 10, TimelineGuid = k.TimelineGuid,
+                k.Id, k.MemberId, Course = CourseSummary(course), LoopId = loop.Id, LoopName = loop.Name, Tee = Loop.TeeOf(k.CategoryIndex), TimelineGuid = k.TimelineGuid,
                 k.IsQualifying, k.CardNumber, Marker = marker, MarkingFor = k.MarkingForId is int f ? Summary(S.MemberById(f)) : null, k.Source, k.Status, k.Date,
                 Scores = st.Select((h, i) => new { Id = k.Id * 100 + i + 1, Hole = HoleJson(h.Hole, i, h.PersonalPar, h.Strokes > 0), NumberOfStrokes = h.Strokes, AdjustedStrokes = h.Strokes == 0 ? 0 : h.Adjusted, h.Stableford }),
                 ScoresOfMarkee = Array.Empty<object>(), k.PlayingHandicap, HandicapBeforeScoreCard = k.HandicapBefore, ScoreDifferential = k.Differential ?? 0,
@@ -277,6 +277,7 @@ namespace MideNex.StubServer
                 var k = OwnCard(c, c.Int("ScorecardId"));
                 if (k.IsQualifying) throw new ApiError(403, "Een qualifying kaart kan niet worden verwijderd");
                 S.Cards.Remove(k);
+                S.Timeline.RemoveAll(t => t.Guid == k.TimelineGuid);
                 return new { };
             });
             Post(SC + "ChangeScoreCardStatus", true, c =>
