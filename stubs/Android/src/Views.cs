@@ -223,14 +223,95 @@ namespace Android.Views
         public View Inflate(int resource, ViewGroup root) => Inflate(resource, root, root != null);
 
         /// <summary>
-        /// The layout's root (a frame the layout's views are found in on lookup); attached to root it returns root, as Android does.
+        /// The views of Resources/layout/&lt;name&gt;.xml beside the app (their classes, ids, text, hint and visibility; bindings
+        /// are not read). Without the file, a frame whose views are made on lookup. Attached to root it returns root.
         /// </summary>
         public View Inflate(int resource, ViewGroup root, bool attachToRoot)
         {
-            if (root != null && attachToRoot)
-                return root;
-            return new FrameLayout(_context) { LayoutResource = resource };
+            var element = LoadLayout(resource);
+            if (element == null)
+                return root != null && attachToRoot ? root : new FrameLayout(_context) { LayoutResource = resource };
+            if (element.Name.LocalName == "merge")
+            {
+                var parent = root ?? new FrameLayout(_context) { LayoutResource = resource };
+                AddChildren(element, parent);
+                return parent;
+            }
+            var view = Create(element);
+            if (view is FrameLayout frame)
+                frame.LayoutResource = resource;
+            if (root == null || !attachToRoot)
+                return view;
+            root.AddView(view);
+            return root;
         }
+
+        static XElement LoadLayout(int resource)
+        {
+            var name = ResourceTable.Name("Layout", resource);
+            var file = name == null ? null : Path.Combine(AppContext.BaseDirectory, "Resources", "layout", name + ".xml");
+            return file != null && File.Exists(file) ? XDocument.Load(file).Root : null;
+        }
+
+        static int IdOf(string reference) => reference == null ? 0 : ResourceTable.Id(reference.Contains("layout/") ? "Layout" : "Id", reference.Substring(reference.IndexOf('/') + 1));
+
+        View Create(XElement element)
+        {
+            var tag = element.Name.LocalName;
+            var type = AndroidHost.FindType(tag) ?? AndroidHost.FindType("Android.Widget." + tag) ?? AndroidHost.FindType("Android.Views." + tag)
+                ?? AndroidHost.FindType("Android.Webkit." + tag) ?? (tag.StartsWith("com.") ? AndroidHost.FindType(tag.Substring(4)) : null);
+            var view = (type == null ? null : ViewFactory.Create(type, _context)) ?? new FrameLayout(_context);
+            foreach (var attribute in element.Attributes())
+            {
+                var value = attribute.Value;
+                switch (attribute.Name.LocalName)
+                {
+                    case "id" when value.StartsWith("@+id/") || value.StartsWith("@id/"):
+                        view.Id = IdOf(value);
+                        break;
+                    case "visibility":
+                        view.Visibility = value == "gone" ? ViewStates.Gone : value == "invisible" ? ViewStates.Invisible : ViewStates.Visible;
+                        break;
+                    case "text" when view is TextView text:
+                        text.Text = Resolve(value);
+                        break;
+                    case "hint" when view is TextView hinted:
+                        hinted.Hint = Resolve(value);
+                        break;
+                }
+            }
+            AddChildren(element, view);
+            return view;
+        }
+
+        /// <summary>The element's child views; an include adds the included layout (its views, for a merge).</summary>
+        void AddChildren(XElement element, View parent)
+        {
+            foreach (var child in element.Elements())
+            {
+                if (child.Name.LocalName != "include")
+                {
+                    parent.Attach(Create(child));
+                    continue;
+                }
+                var included = LoadLayout(IdOf((string)child.Attribute("layout")));
+                if (included == null)
+                    continue;
+                if (included.Name.LocalName == "merge")
+                {
+                    AddChildren(included, parent);
+                    continue;
+                }
+                var view = Create(included);
+                var id = IdOf(child.Attributes().FirstOrDefault(a => a.Name.LocalName == "id")?.Value);
+                if (id != 0)
+                    view.Id = id;
+                parent.Attach(view);
+            }
+        }
+
+        internal static string Resolve(string value)
+            => value.StartsWith("@string/") ? ResourceTable.ValueByName("string", value.Substring(8)) ?? value : value;
     }
 
     public class MotionEvent : Java.Lang.Object { }
@@ -307,6 +388,7 @@ namespace Android.Views
                 var attributes = item.Attributes().ToDictionary(a => a.Name.LocalName, a => a.Value);
                 var id = attributes.TryGetValue("id", out var idName) ? ResourceTable.Id("Id", idName.Substring(idName.IndexOf('/') + 1)) : 0;
                 attributes.TryGetValue("title", out var title);
+                title = title == null ? null : LayoutInflater.Resolve(title);
                 var menuItem = menu.Add(0, id, 0, title);
                 if (attributes.TryGetValue("actionViewClass", out var className))
                 {
