@@ -68,10 +68,10 @@ namespace MideNex.GolfGo.Domain.Entities
         public readonly bool IsBookable;
         public readonly AllowedPlayerTypes AllowedPlayerTypes;
         /// <summary>
-        /// True when the course allows NoLimits, or when NonGreenFeeCustomers is among the allowed
+        /// True when the course allows NoLimits, or when HomeCourse (the non-green-fee players) is among the allowed
         /// flags.
         /// </summary>
         public bool CanAddNonGreenFeePlayers => this.AllowedPlayerTypes == AllowedPlayerTypes.NoLimits
-                                || this.AllowedPlayerTypes.HasFlag(AllowedPlayerTypes.NonGreenFeeCustomers);
+                                || this.AllowedPlayerTypes.HasFlag(AllowedPlayerTypes.HomeCourse);
     }
 }

@@ -30,7 +30,7 @@ namespace MideNex.GolfGo.Infrastructure.Repositories
 
             try
             {
-                return await _storage.GetObjectAsync<Booking>(key, StorageType.FromSecurityLocal).ConfigureAwait(false);
+                return await _storage.GetObjectAsync<Booking>(key, StorageType.Secure).ConfigureAwait(false);
             }
             catch
             {
@@ -41,7 +41,7 @@ namespace MideNex.GolfGo.Infrastructure.Repositories
         public async Task StoreBooking(Booking booking)
         {
             var key = BookingRepository._bookingKey;
-            await _storage.InsertObjectAsync(key, booking, StorageType.FromSecurityLocal).ConfigureAwait(false);
+            await _storage.InsertObjectAsync(key, booking, StorageType.Secure).ConfigureAwait(false);
         }
     }
 }

@@ -27,7 +27,7 @@ namespace MideNex.GolfGo.Infrastructure.Repositories
             Course course = null;
             try
             {
-                course = await _storage.GetObjectAsync<Course>(CourseRepository._courseKey, StorageType.FromSecurityLocal).ConfigureAwait(false);
+                course = await _storage.GetObjectAsync<Course>(CourseRepository._courseKey, StorageType.Secure).ConfigureAwait(false);
             }
             catch
             {
@@ -41,7 +41,7 @@ namespace MideNex.GolfGo.Infrastructure.Repositories
         /// </summary>
         public async Task StoreCourse(Course course)
         {
-            await _storage.InsertObjectAsync(CourseRepository._courseKey, course, StorageType.FromSecurityLocal).ConfigureAwait(false);
+            await _storage.InsertObjectAsync(CourseRepository._courseKey, course, StorageType.Secure).ConfigureAwait(false);
         }
     }
 }

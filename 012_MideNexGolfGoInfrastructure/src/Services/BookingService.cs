@@ -41,7 +41,7 @@ namespace MideNex.GolfGo.Infrastructure.Services
             holes ??= 9;
 
             var result = await this._teeTimesService
-                .GetCoursesAsync(searchTerm, (int)holes, cityId, courseId)
+                .GetCoursesAsync(searchTerm, (int)holes, cityId, courseId, System.Threading.CancellationToken.None)
                 .ConfigureAwait(false);
 
             // The four result groups are flattened in a fixed order: bookable, bookable nearby,
@@ -124,9 +124,9 @@ namespace MideNex.GolfGo.Infrastructure.Services
 
             return await _storage.FetchLatestAsync(
                 key: key,
-                remote: () => { return this.GetCourseWithDetailsRemote(courseNumber); },
-                storageType: StorageType.FromApp,
-                maxCacheTime: TimeSpan.FromDays(1)).ConfigureAwait(false);
+                fetchFunction: () => { return this.GetCourseWithDetailsRemote(courseNumber); },
+                type: StorageType.App,
+                fetchUnlessTimePassed: TimeSpan.FromDays(1)).ConfigureAwait(false);
         }
 
         /// <summary>
@@ -142,9 +142,9 @@ namespace MideNex.GolfGo.Infrastructure.Services
                 name: courseDetails.Name,
                 imgUrl: courseDetails.ImgUrl,
                 address: courseDetails.Address,
-                postalcode: courseDetails.Postalcode,
+                postalCode: courseDetails.Postalcode,
                 city: courseDetails.City,
-                phonenumber: courseDetails.PhoneNumber,
+                phoneNumber: courseDetails.PhoneNumber,
                 distance: courseDetails.Distance,
                 latitude: courseDetails.Latitude,
                 longitude: courseDetails.Longitude,
@@ -153,8 +153,8 @@ namespace MideNex.GolfGo.Infrastructure.Services
                 nineHolesFee: courseDetails.NineHolesFee,
                 eighteenHolesFee: courseDetails.EighteenHolesFee,
                 allowedPlayerTypes: courseDetails.AllowedPlayerTypes,
-                isBookable: courseDetails.IsBookable,
-                isNearby: false);
+                bookable: courseDetails.IsBookable,
+                nearby: false);
         }
 
         /// <summary>
@@ -169,9 +169,9 @@ namespace MideNex.GolfGo.Infrastructure.Services
                     name: course.Name,
                     imgUrl: course.ImgUrl,
                     address: course.Address,
-                    postalcode: course.Postalcode,
+                    postalCode: course.Postalcode,
                     city: course.City,
-                    phonenumber: course.PhoneNumber,
+                    phoneNumber: course.PhoneNumber,
                     distance: course.Distance,
                     latitude: course.Latitude,
                     longitude: course.Longitude,
@@ -180,8 +180,8 @@ namespace MideNex.GolfGo.Infrastructure.Services
                     nineHolesFee: course.NineHolesFee,
                     eighteenHolesFee: course.EighteenHolesFee,
                     allowedPlayerTypes: course.AllowedPlayerTypes,
-                    isBookable: bookable,
-                    isNearby: nearby);
+                    bookable: bookable,
+                    nearby: nearby);
             });
 
             return golfGoCourses.ToList();

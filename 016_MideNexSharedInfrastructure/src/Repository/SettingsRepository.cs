@@ -24,10 +24,10 @@ namespace MideNex.Shared.Infrastructure.Repository
 
         public async Task<string> GetSetting(Setting setting)
         {
-            // Cached under the "settings" key in persistent storage; the remote list is fetched
+            // Cached under the "settings" key in the persistent System storage; the remote list is fetched
             // again only when the stored copy is older than two hours.
             var config = await _storageService
-                .FetchLatestAsync<ReadOnlyCollection<Property>>("settings", GetRemoteSettings, StorageType.Persistent, TimeSpan.FromHours(2))
+                .FetchLatestAsync<ReadOnlyCollection<Property>>("settings", GetRemoteSettings, StorageType.System, TimeSpan.FromHours(2))
                 .ConfigureAwait(false);
 
             // No match makes FirstOrDefault return null, so reading Value then throws; each key

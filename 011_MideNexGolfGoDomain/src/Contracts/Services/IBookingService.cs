@@ -7,6 +7,8 @@ using MideNex.GolfGo.Domain.Entitites.Booking;
 using MideNex.GolfGo.Domain.Entities.TeeTimes;
 using MideNex.Shared.Models;
 using MideNex.Shared.Models.TeeTimes;
+using Course = MideNex.GolfGo.Domain.Entities.Course;
+using TeeTime = MideNex.GolfGo.Domain.Entities.TeeTimes.TeeTime;
 
 namespace MideNex.GolfGo.Domain.Contracts.Services
 {
