@@ -405,6 +405,8 @@ namespace AndroidX.RecyclerView.Widget
         public void AddItemDecoration(ItemDecoration decor) => _decorations.Add(decor);
         public void AddOnScrollListener(OnScrollListener listener) => _scrollListeners.Add(listener);
         public int GetChildAdapterPosition(Android.Views.View child) => NoPosition;
+        public int ScrolledToPosition { get; private set; }
+        public virtual void ScrollToPosition(int position) => ScrolledToPosition = position;
         /// <summary>A scroll by the user: the scroll listeners hear of it.</summary>
         public void ScrollBy(int x, int y) { foreach (var l in _scrollListeners.ToList()) l.OnScrolled(this, x, y); }
 

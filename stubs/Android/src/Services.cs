@@ -19,7 +19,7 @@ namespace Google.Android.Material.AppBar
         public bool Expanded { get; private set; } = true;
         public void SetExpanded(bool expanded) => Expanded = expanded;
 
-        public new class Behavior : CoordinatorLayout.Behavior
+        public class Behavior : CoordinatorLayout.Behavior
         {
             public virtual bool OnNestedFling(CoordinatorLayout coordinatorLayout, AppBarLayout child, View target, float velocityX, float velocityY, bool consumed) => false;
         }
