@@ -62,7 +62,7 @@ namespace Android.App
         public bool IsFinishing { get; internal set; }
         internal bool IsResumed { get; set; }
         public View CurrentFocus => _content?.FindFocus();
-        /// <summary>The content view set by SetContentView (the layout is not read: views are made when looked up).</summary>
+        /// <summary>The frame holding the content view set by SetContentView.</summary>
         public View ContentView => _content;
         /// <summary>The options menu Android made after the activity was first shown.</summary>
         public IMenu Menu { get; internal set; }
@@ -81,10 +81,15 @@ namespace Android.App
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults) { }
 
         public virtual void SetContentView(int layoutResId) => SetContentView(LayoutInflater.Inflate(layoutResId, null));
-        public virtual void SetContentView(View view) => _content = view;
+        public virtual void SetContentView(View view)
+        {
+            ((ViewGroup)Content()).RemoveAllViews();
+            ((ViewGroup)Content()).AddView(view);
+        }
         public T FindViewById<T>(int id) where T : View => Content().FindViewById<T>(id);
         public View FindViewById(int id) => Content().FindViewById(id);
-        View Content() => _content ??= new FrameLayout(this);
+        /// <summary>The frame (android.R.id.content) that holds the content view.</summary>
+        View Content() => _content ??= new FrameLayout(this) { Id = Android.Resource.Id.Content };
 
         public void RunOnUiThread(Action action) => action();
         public void OverridePendingTransition(int enterAnim, int exitAnim) { }

@@ -117,6 +117,9 @@ namespace Android.Views
 
         public View FindViewById(int id) => Find(id) ?? FindViewById<View>(id);
 
+        /// <summary>The view with this id already in this view's tree (none is made); null when there is none.</summary>
+        public View FindExistingViewById(int id) => Find(id);
+
         internal View Find(int id)
         {
             if (Id == id) return this;

@@ -73,7 +73,7 @@ namespace MvvmCross.Platforms.Android.Presenters
         /// <summary>The screens shown, bottom first.</summary>
         public IReadOnlyList<Activity> ShownActivities => AndroidHost.Activities;
 
-        /// <summary>The view type of a view model: a non-abstract activity or fragment typed by it (MvxActivity&lt;T&gt;, MvxFragment&lt;T&gt;).</summary>
+        /// <summary>The view type of a view model: a non-abstract activity or fragment typed by it (MvxActivity&lt;T&gt;, MvxFragment&lt;T&gt; or a generic base of them).</summary>
         public Type GetViewType(Type viewModelType)
         {
             _views ??= FindViews();
@@ -89,8 +89,8 @@ namespace MvvmCross.Platforms.Android.Presenters
             {
                 var viewModelType = type.GetCustomAttribute<MvxBasePresentationAttribute>()?.ViewModelType;
                 for (var t = type; viewModelType == null && t != null; t = t.BaseType)
-                    if (t.IsGenericType && (t.GetGenericTypeDefinition() == typeof(MvxActivity<>) || t.GetGenericTypeDefinition() == typeof(MvxFragment<>)))
-                        viewModelType = t.GetGenericArguments()[0];
+                    if (t.IsGenericType)
+                        viewModelType = t.GetGenericArguments().FirstOrDefault(a => typeof(IMvxViewModel).IsAssignableFrom(a));
                 if (viewModelType != null && !views.ContainsKey(viewModelType))
                     views[viewModelType] = type;
             }
@@ -165,7 +165,7 @@ namespace MvvmCross.Platforms.Android.Presenters
             }
             else if (host != CurrentActivity)
                 ShowIntent(new Intent(Application.Context, hostType).AddFlags(ActivityFlags.ClearTop), null);
-            var pager = host?.FindViewById<ViewPager>(attribute.ViewPagerResourceId);
+            var pager = host?.ContentView?.FindExistingViewById(attribute.ViewPagerResourceId) as ViewPager;
             if (!(pager?.Adapter is MvxCachingFragmentPagerAdapter adapter))
                 throw new MvxException($"ViewPager with id {attribute.ViewPagerResourceId} (for {viewType.Name}) not found in {host?.GetType().Name}");
             var index = adapter.FragmentsInfo.FindIndex(f => f.FragmentType == viewType);
