@@ -29,7 +29,7 @@ namespace MideNex.Users.Infrastructure.Services
         {
             // Select is deferred, so each Player is built only when the caller enumerates the
             // result, and re-enumerating builds new instances.
-            return (await _userService.SearchForFriendsAsync(memberId, searchTerm).ConfigureAwait(false)).Select(c => new Player(c.Id, c.FullName, c.City, c.PhotoUrl));
+            return (await _userService.SearchForFriendsAsync(memberId, searchTerm, System.Threading.CancellationToken.None).ConfigureAwait(false)).Select(c => new Player(c.Id, c.FullName, c.City, c.PhotoUrl));
         }
 
         public async Task<Profile> GetProfile(Guid memberGuid, int memberId)
