@@ -3,7 +3,6 @@ namespace MideNex
     using System;
     using System.Threading.Tasks;
 
-    using MideNex.Core.Helpers;
     using MideNex.Core.ViewModels;
     using MideNex.Helpers;
     using MideNex.PresentationHints;

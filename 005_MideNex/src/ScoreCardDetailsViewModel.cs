@@ -3,7 +3,6 @@ using MvvmCross.Base;
 using MideNex.PresentationHints;
 using MideNex.Helpers;
 using System.Globalization;
-using MideNex.Core.Helpers;
 using MideNex.Shared.Enums;
 using System.Drawing;
 using MideNex.Shared.Models.ScoreCard;

@@ -223,10 +223,10 @@ namespace MideNex.Core.ViewModels
             if (DeleteConfirmText.Equals(_userInput))
             {
                 Mvx.IoCProvider.Resolve<IUserInteraction>().Confirm(
-                    title: "Account verwijderen?",
+                    "Account verwijderen?",
                     () => RemoveProfileCommand.Execute(),
-                    confirmButton: "Ja, verwijder",
-                    cancel: "Annuleren");
+                    okButton: "Ja, verwijder",
+                    cancelButton: "Annuleren");
             }
         }
         

@@ -346,7 +346,7 @@ namespace MideNex.ViewModels.Golf
             // dereferences null.
             if (ScoreCard.Marker == null)
             {
-                ScoreCard.Marker = new MarkerSummary();
+                ScoreCard.Marker = new MemberSummary();
             }
 
             ScoreCard.Marker.Id = marker.Id;

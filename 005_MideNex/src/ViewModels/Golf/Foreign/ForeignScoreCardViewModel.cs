@@ -170,7 +170,7 @@ namespace MideNex.ViewModels.Golf.Foreign
             {
                 return;
             }
-            ScoreCard.Marker = new MarkerSummary
+            ScoreCard.Marker = new MemberSummary
             {
                 Id = marker.Id,
                 FullName = marker.FullName

@@ -118,7 +118,7 @@ namespace MideNex.ViewModels.GolfGo.TeeTimesViewModels
                 newBooking = bookingFilter.CreateBookingForMember(useProfileResult.Result, _teeTime);
             else
                 newBooking = bookingFilter.CreateBookingForMember(
-                    new Profile {FullName = "Jezelf", MemberId = SettingsService.MemberId, City = "-"}, _teeTime);
+                    new Shared.Models.Profile {FullName = "Jezelf", MemberId = SettingsService.MemberId, City = "-"}, _teeTime);
 
             await UpdateBookingUseCase.Do(new UpdateBookingRequest(newBooking))
                 .ConfigureAwait(false);

@@ -1,7 +1,7 @@
 using System;
 using MideNex.Shared.Enums;
 
-namespace MideNex.Core.Helpers
+namespace MideNex.Helpers
 {
     public static class ProfileHelper
     {
