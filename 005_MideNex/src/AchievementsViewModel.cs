@@ -29,7 +29,7 @@ namespace MideNex
         public AchievementsViewModel()
         {
             Title = "Prestaties";
-            TrackId = TrackView.Achievements;
+            TrackId = TrackView.MijnspelPrestaties;
 
             handicapRankingListItem = new MyGameListItemViewModel
             {

@@ -24,7 +24,7 @@ namespace MideNex
 
         public AddCourseViewModel()
         {
-            TrackId = TrackView.AddCourse;
+            TrackId = TrackView.BaanToevoegen;
             SearchText = string.Empty;
             HintText = "Zoek op baan of plaats";
         }

@@ -18,7 +18,7 @@ namespace MideNex
 
         public AddFriendViewModel()
         {
-            TrackId = Shared.TrackView.KeepFriends;
+            TrackId = Shared.TrackView.VriendenToevoegenZoeken;
             // Set before ViewAppearing subscribes, so it does not trigger a throttled search.
             SearchText = string.Empty;
             HintText = "Zoek op naam of CYNELIX nummer";

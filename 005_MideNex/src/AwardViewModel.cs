@@ -210,7 +210,7 @@ namespace MideNex
         {
             Title = "Award";
             ShareText = "Deel";
-            TrackId = TrackView.Awards;
+            TrackId = TrackView.PrestatiesAward;
 
             _shareCommand = new MvxAsyncCommand(NavigateToShareViewModel);
         }

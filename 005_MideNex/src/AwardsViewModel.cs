@@ -40,7 +40,7 @@ namespace MideNex {
 
         public AwardsViewModel() {
             Title = "Awards";
-            TrackId = TrackView.VIEW_AWARDS;
+            TrackId = TrackView.PrestatiesAwards;
         }
 
         public void Prepare(AwardParameter awardParameter)

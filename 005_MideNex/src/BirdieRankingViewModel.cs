@@ -72,7 +72,7 @@ namespace MideNex
             EaglesText = "EAGLE";
             AlbatrossesText = "ALBATROS";
             Title = "Big Green Egg Birdieranking";
-            TrackId = TrackView.BirdieRanking;
+            TrackId = TrackView.PrestatiesBirdieranking;
 
             // Both commands are created once here, so the view binds to the same instances for the
             // lifetime of the view model.

@@ -43,7 +43,7 @@ namespace MideNex
         public ChangePasswordViewModel()
         {
             Title = "Wachtwoord wijzigen";
-            TrackId = TrackView.ChangePassword;
+            TrackId = TrackView.WachtwoordAanpassen;
 
             ResetOldPasswordColorCommand = new MvxCommand(() =>
             {

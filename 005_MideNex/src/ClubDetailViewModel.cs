@@ -57,7 +57,7 @@ namespace MideNex
 
         public ClubDetailViewModel()
         {
-            TrackId = TrackView.ClubDetail;
+            TrackId = TrackView.Club;
 
             _phoneNumberCommand = new MvxCommand(() =>
             {

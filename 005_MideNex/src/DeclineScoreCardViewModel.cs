@@ -38,7 +38,7 @@ namespace MideNex
         public DeclineScoreCardViewModel()
         {
             this.Title = "Scorekaart afwijzen";
-            TrackId = TrackView.ScorecardDecline;
+            TrackId = TrackView.ScoreCardAfkeuren;
 
             this.Heading = "Motiveer je beslissing";
             this.DeclineButtonText = "Definitief afwijzen";

@@ -55,7 +55,7 @@ namespace MideNex
         public HandicapRankingViewModel()
         {
             Title = "Handicap Ranking";
-            TrackId = TrackView.HandicapRanking;
+            TrackId = TrackView.PrestatiesHandicapranking;
 
             MyHandicapHeadingText = "Mijn ranking op basis van mijn handicap";
             // The friends entry starts hidden until Initialize finds a friends group with members.

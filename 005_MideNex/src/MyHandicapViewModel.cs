@@ -143,7 +143,7 @@ namespace MideNex
             ScoresHeaderText = "SCORES";
             ScoreDifferentialHeaderText = "DAGRESULTAAT";
 
-            TrackId = TrackView.MyBuddies;
+            TrackId = TrackView.MijnHandicap;
 
             NavigateToScoreCard = new MvxAsyncCommand<HandicapIndexListItem>(NavigateToScoreCardDetails);
         }

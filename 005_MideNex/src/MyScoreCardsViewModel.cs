@@ -32,7 +32,7 @@ namespace MideNex
         public MyScoreCardsViewModel()
         {
             Title = "Scores";
-            TrackId = Shared.TrackView.MyScoreCardsScreen;
+            TrackId = Shared.TrackView.MijnspelScores;
             ActiveScoreCardSubTitle = "Spel bezig";
             NoScoreCardsText =
                 "Wanneer je scorekaarten hebt ingediend verschijnen deze hier. Ga maar snel de golfbaan op dus!";

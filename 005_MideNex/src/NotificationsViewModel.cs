@@ -158,7 +158,7 @@ namespace MideNex
         public async Task Resume()
         { 
             await LoadNotifications();
-            await Tracker.TrackView(TrackView.CommunityNotifications, GetType());
+            await Tracker.TrackView(TrackView.Berichten, GetType());
 
             // This is skipped when the load failed or came back empty, so no empty id list is ever
             // sent.

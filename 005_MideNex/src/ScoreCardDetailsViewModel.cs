@@ -81,7 +81,7 @@ namespace MideNex
         {
             Title = "Score";
 
-            TrackId = TrackView.ScoreCardDetails;
+            TrackId = TrackView.ScoreCardDetail;
             DateAndLocationHeading = "SPEELINFO";
             DateLabel = "Datum";
             CourseLabel = "Golfbaan";

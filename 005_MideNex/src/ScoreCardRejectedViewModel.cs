@@ -44,7 +44,7 @@ namespace MideNex
         public ScoreCardRejectedViewModel()
         {
             Title = "Afgekeurde scorekaart";
-            TrackId = TrackView.ScorecardRejected;
+            TrackId = TrackView.ScoreCardAfgekeurd;
 
             PopupText = "Pas je scorekaart aan en dien opnieuw in om goedgekeurd te kunnen worden";
             CourseLabel = "Golfbaan";

@@ -48,7 +48,7 @@ namespace MideNex
 
         public ScoreCardViewModel()
         {
-            TrackId = TrackView.ScoreCard;
+            TrackId = TrackView.ScoreCardInvullen;
             HoleHeadingText = "HOLE";
             ParHeadingText = "PAR";
             PersonalParHeadingText = "+IK";

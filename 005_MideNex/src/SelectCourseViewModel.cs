@@ -60,7 +60,7 @@ namespace MideNex
             ForeignScoreCardText = "Buitenlandse baan? <a href='http://www.golfbond.example'>Maak hier je kaart aan.</a>";
 
             NavigateToForeignScoreCardCommand = new MvxAsyncCommand(NavigateToForeignScoreCard);
-            TrackId = TrackView.CourseSelection;
+            TrackId = TrackView.ScoreCardBaanSelecteren;
             _proceedCommand = new MvxAsyncCommand(NavigateToLoop);
 
             HintText = "Zoek op baan of plaats";

@@ -63,7 +63,7 @@ namespace MideNex
         public SelectLoopViewModel()
         {
             Title = "Selecteer holes";
-            TrackId = TrackView.LoopSelection;
+            TrackId = TrackView.ScoreCardLoopSelecteren;
             _proceedCommand = new MvxAsyncCommand(NavigateToSelectTee);
             
             // Tapping a loop selects it and proceeds at once.

@@ -9,7 +9,7 @@ namespace MideNex
     {
         public SelectMarkingForViewModel()
         {
-            TrackId = TrackView.MarkingFor;
+            TrackId = TrackView.ScoreCardMarkerVoorSelecteren;
         }
     }
 }

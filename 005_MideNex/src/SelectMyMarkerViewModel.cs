@@ -18,7 +18,7 @@ namespace MideNex
         public override async Task Initialize()
         {
             // The tracking id and search text are set here, before base initialisation runs.
-            TrackId = TrackView.BuddySelection;
+            TrackId = TrackView.ScoreCardMarkerSelecteren;
             SearchText = string.Empty;
             await base.Initialize();
         }

@@ -30,7 +30,7 @@ namespace MideNex
 
         public SelectTeeViewModel()
         {
-            TrackId = TrackView.SelecteerTee;
+            TrackId = TrackView.ScoreCardTeeSelecteren;
             Title = "Selecteer tee";
             ProceedCommand = new MvxAsyncCommand(NavigateToCreate);
             // Tapping a tee selects it and goes on straight away, so SelectedTee is always set

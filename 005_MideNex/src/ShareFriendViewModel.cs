@@ -23,7 +23,7 @@ namespace MideNex
         public ShareFriendViewModel ()
 		{
             Title = "Vriend toevoegen";
-            TrackId = Shared.TrackView.KeepFriendAdd;
+            TrackId = Shared.TrackView.VriendenToevoegen;
             _addFriendListItem = new ShareFriendListItemViewModel() { Title = "Zoek binnen deze app", Image = "icon_search_friend", SelectCommand = new MvxAsyncCommand(NavigateToAddFriend) };
             _shareListItem = new ShareFriendListItemViewModel() { Title = "Uitnodigen voor deze app", Image = "icon_share_app_with_friend", SelectCommand = new MvxAsyncCommand(ShareAppToFriend) };
             ListItems = new ObservableCollection<ShareFriendListItemViewModel>() { _addFriendListItem, _shareListItem };

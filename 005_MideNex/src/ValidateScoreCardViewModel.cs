@@ -153,7 +153,7 @@ namespace MideNex
         public ValidateScoreCardViewModel()
         {
             Title = "Scorekaart goedkeuren";
-            TrackId = TrackView.ValidateScoreCard;
+            TrackId = TrackView.ScoreCardGoedkeuren;
             PlayerLabel = "Speler";
             CourseLabel = "Golfbaan";
             DateLabel = "Datum";

@@ -40,7 +40,7 @@ namespace MideNex.Core.ViewModels
 
         public CourseDetailViewModel()
         {
-            TrackId = TrackView.Deeplinkcource;
+            TrackId = TrackView.BaanDetail;
             MakeCallCommand = new MvxCommand(DoMakeCall, () => CanMakeCall);
             EmailCommand = new MvxCommand(DoEmail, () => CanEmail);
         }

@@ -29,7 +29,7 @@ namespace MideNex.Core.ViewModels
         public CynelixPassViewModel()
 			: base()
         {
-			TrackId = TrackView.CYNELIX;
+			TrackId = TrackView.ProfielCynelixPas;
         }
 
         [MvxInject]

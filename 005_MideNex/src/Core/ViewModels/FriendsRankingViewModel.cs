@@ -49,11 +49,11 @@ namespace MideNex.Core.ViewModels
             // The tracked view depends on the ranking type; other types keep the default TrackId.
             if (parameter.RankingType == FriendRankingType.HandicapRanking)
             {
-                TrackId = TrackView.Ranking;
+                TrackId = TrackView.MijnspelHandicapVriendenRanking;
             }
             else if (parameter.RankingType == FriendRankingType.BirdyRanking)
             {
-                TrackId = TrackView.RankingScratch;
+                TrackId = TrackView.MijnspelBirdyVriendenRanking;
             }
 
             if (parameter.RankingFriendsList != null)

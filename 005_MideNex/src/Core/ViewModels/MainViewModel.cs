@@ -157,7 +157,7 @@ namespace MideNex.Core.ViewModels
         protected async Task Resume()
         {
             if (Tracker != null)
-                await Tracker.TrackView(TrackView.Home)
+                await Tracker.TrackView(TrackView.Dashboard)
                     .ConfigureAwait(false);
         }
 

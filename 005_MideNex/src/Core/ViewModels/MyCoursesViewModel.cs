@@ -39,7 +39,7 @@ namespace MideNex.Core.ViewModels
         public MyCoursesViewModel()
         {
             Title = "Banen";
-            TrackId = TrackView.MijnProfileScreenOpen;
+            TrackId = TrackView.Banen;
 
             NoCoursesText = "Je hebt nog geen banen";
             AddCourseText = "Voeg toe";

@@ -61,7 +61,7 @@ namespace MideNex.Core.ViewModels
         {
             Title = StaticTitle;
             MyHandicapText = "MIJN HANDICAP";
-            TrackId = TrackView.MijnSpelScreenOpen;
+            TrackId = TrackView.Mijnspel;
             
             handicapListItem = new MyGameListItemViewModel()
                                {

@@ -974,7 +974,7 @@ namespace MideNex.Core.ViewModels
         private void SetTranslations()
         {
             Title = StaticTitle;
-            TrackId = TrackView.ProfielTab;
+            TrackId = TrackView.Profiel;
             CynelixPassLabel = "CYNELIX pas";
             CynelixPassSubtitleLabel = "";
             CynelixPassIcon = "splashscreen_logo_cynelix";

@@ -51,7 +51,7 @@ namespace MideNex.Core.ViewModels
             RemoveProfileCommand = new MvxAsyncCommand(RemoveAccount);
 
             // TrackId is set again in SetTranslations, so both assignments must agree.
-            TrackId = TrackView.RemoveAccountCell;
+            TrackId = TrackView.ProfielVerwijderen;
 
             SetTranslations();
         }
@@ -248,7 +248,7 @@ namespace MideNex.Core.ViewModels
         private void SetTranslations()
         {
             Title = "Account verwijderen";
-            TrackId = TrackView.RemoveAccountCell;
+            TrackId = TrackView.ProfielVerwijderen;
             
             WarningText = "Let op! Het verwijderen van je account kan niet ongedaan worden gemaakt.";
             ConfirmHeadingText = "BEVESTIGEN";

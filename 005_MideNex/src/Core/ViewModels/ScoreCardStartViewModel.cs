@@ -57,7 +57,7 @@ namespace MideNex.Core.ViewModels
         public ScoreCardStartViewModel()
         {
             Title = StaticTitle;
-            TrackId = TrackView.ScoreCardStart;
+            TrackId = TrackView.Golfen;
 
             NewScoreCardButtonText = "Nieuwe scorekaart";
             ResumeButtonText = "Hervat mijn ronde";

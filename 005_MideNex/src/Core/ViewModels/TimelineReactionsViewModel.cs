@@ -42,7 +42,7 @@ namespace MideNex.Core.ViewModels
 
         public TimelineReactionsViewModel()
         {
-            TrackId = TrackView.TimelineReactionsView;
+            TrackId = TrackView.VriendenTijdlijnReacties;
 
             LoadReactionsCommand = new MvxAsyncCommand(
                 () => DoLoadReactions(),

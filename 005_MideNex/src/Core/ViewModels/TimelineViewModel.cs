@@ -31,7 +31,7 @@ namespace MideNex.Core.ViewModels
         public TimelineViewModel()
         {
             Title = StaticTitle;
-            TrackId = TrackView.TimelineView;
+            TrackId = TrackView.VriendenTijdlijn;
             NoMessagesText = "Je hebt nog geen berichten op je tijdlijn. Alle tijd om de baan op te gaan!";
             ReloadCommand = new MvxCommand(ReloadData);
             LoadMoreItemsCommand = new MvxAsyncCommand(

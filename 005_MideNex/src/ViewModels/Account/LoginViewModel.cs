@@ -48,7 +48,7 @@ namespace MideNex.ViewModels.Account
 
         public LoginViewModel()
         {
-            TrackId = TrackView.AuthenticationLogin;
+            TrackId = TrackView.Login;
 
             Heading = "Inloggen";
             SubmitButtonText = "Inloggen";

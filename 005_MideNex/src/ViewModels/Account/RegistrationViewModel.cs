@@ -61,7 +61,7 @@ namespace MideNex.ViewModels.Account
 
         public RegistrationViewModel()
         {
-            TrackId = TrackView.RegistrationIntroduction;
+            TrackId = TrackView.Registreer;
             
             Heading = "Account aanmaken";
             SubmitButtonText = "Verder";

@@ -90,7 +90,7 @@ namespace MideNex.ViewModels.Friends
         {
             ShowLoadingIndicator = true;
             Title = "Profiel";
-            TrackId = MideNex.Shared.TrackView.FriendProfile;
+            TrackId = MideNex.Shared.TrackView.VriendenDetail;
 
             GoToAwardsCommand = new MvxAsyncCommand(async () => await NavigateToAwards(), () => CanNavigateToAwards);
 

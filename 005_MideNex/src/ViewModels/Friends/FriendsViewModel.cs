@@ -69,7 +69,7 @@ namespace MideNex.ViewModels.Friends
         public FriendsViewModel() : base()
         {
             Title = StaticTitle;
-            TrackId = MideNex.Shared.TrackView.FriendsList;
+            TrackId = MideNex.Shared.TrackView.VriendenMijnvrienden;
 
             AddFriendButtonText = "Voeg toe";
             NoFriendsText = "Je hebt nog geen vrienden.";

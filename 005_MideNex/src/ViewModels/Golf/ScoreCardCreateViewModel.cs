@@ -504,7 +504,7 @@ namespace MideNex.ViewModels.Golf
         {
             // Properties are assigned here before navigation data arrives; Loop and Tee are still
             // null at this point.
-            TrackId = TrackView.CardCreate;
+            TrackId = TrackView.ScoreCardAanmaken;
             
             PhcpTitleText = "Baanhandicap";
             IsQualifyingText = "Qualifying";

@@ -194,7 +194,7 @@ namespace MideNex.ViewModels.Golf
 
         public ScoreCardOverviewViewModel()
         {
-            TrackId = TrackView.Gasterij;
+            TrackId = TrackView.ScoreCardOverzicht;
 
             IsQualifyingText = "Qualifying";
             DateText = "Datum";

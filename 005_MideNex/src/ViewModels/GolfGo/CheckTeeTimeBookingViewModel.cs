@@ -202,7 +202,7 @@ namespace MideNex.ViewModels.GolfGo
         public CheckTeeTimeBookingViewModel()
         {
             Title = "Reservering afronden";
-            TrackId = TrackView.CheckTeeTimeBooking;
+            TrackId = TrackView.GolfGoReserveringChecken;
             AddPlayerTypeCommand = new MvxAsyncCommand<PlayerType>(AddPlayerType);
             ShowPlayerTypePopupCommand = new MvxCommand(ShowPlayerType);
             DissmissPlayerTypePopupCommand = new MvxCommand(DissmissPlayerTypePopup);

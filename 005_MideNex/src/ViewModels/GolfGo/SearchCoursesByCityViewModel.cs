@@ -60,7 +60,7 @@ namespace MideNex.ViewModels.GolfGo
         private int _selectedHoles = 9;
         public SearchCoursesByCityViewModel()
         {
-            TrackId = MideNex.Shared.TrackView.FindRegion;
+            TrackId = MideNex.Shared.TrackView.GolfGoBaanOpPlaatsKiezen;
             SelectCourseCommand = new MvxAsyncCommand<CourseViewModel>(SelectCourse);
         }
 

@@ -56,7 +56,7 @@ namespace MideNex.ViewModels.GolfGo
         public SearchCoursesOrCitiesViewModel()
         {
             Title = "Selecteer golfbaan";
-            TrackId = TrackView.FindCourse;
+            TrackId = TrackView.GolfGoBaanOfPlaatsZoeken;
             HintText = "Zoek op baan of plaats";
         }
 

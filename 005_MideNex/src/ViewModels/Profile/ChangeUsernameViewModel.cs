@@ -56,7 +56,7 @@ namespace MideNex.ViewModels.Profile
         public ChangeUsernameViewModel()
         {
             this.Title = "E-mailadres wijzigen";
-            TrackId = TrackView.ProfileChangeEmail;
+            TrackId = TrackView.ProfielAanpassen;
 
             _usernameTextLabel = "E-mailadres";
             _usernameHintText = "Nieuw e-mailadres";

@@ -84,7 +84,7 @@ namespace MideNex.ViewModels.Golf.Foreign
         public ForeignScoreCardViewModel()
         {
             Title = "Buitenlandse scorekaart";
-            TrackId = TrackView.Golf_ForeignScorecard;
+            TrackId = TrackView.ScoreCardAanmakenBuitenland;
             NavigateToCountrySelectionCommand = new MvxCommand(async () => await NavigateToCountrySelection());
             SelectDateCommand = new MvxAsyncCommand(ShowDateDialog);
             TeeCommand = new MvxCommand(ShowTee);

@@ -78,7 +78,7 @@ namespace MideNex.ViewModels.Golf.ScoreCardResult
         public ForeignScoreCardResultViewModel()
         {
             Title = "Scorekaart afgerond";
-            TrackId = TrackView.ScorecardFinished;
+            TrackId = TrackView.ScoreCardResultaat;
 
             ToMyGameCommand = new MvxCommand(NavigateToMyGame);
 

@@ -84,7 +84,7 @@ namespace MideNex.ViewModels.Golf.ScoreCardResult
             Title = "Scorekaart afgerond";
             ToMyGameButtonText = "Naar mijn spel";
             ShareText = "Delen";
-            TrackId = TrackView.ScorecardFinished;
+            TrackId = TrackView.ScoreCardResultaat;
 
             ToMyGameCommand = new MvxCommand(NavigateToMyGame);
 
