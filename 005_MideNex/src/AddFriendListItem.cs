@@ -49,7 +49,7 @@ namespace MideNex
                         await _friendService.AddFriendAsync(Helpers.Settings.MemberId, this.Id);
                         // Setting Status calls PostStatusUpdate, which shows the invited text
                         // again.
-                        Status = FriendStatus.Pending;
+                        Status = FriendStatus.FriendRequestPending;
                         ShowLoadingIndicator = false;
                     }
                     catch (Exception e)
@@ -104,9 +104,9 @@ namespace MideNex
         /// </summary>
         private void PostStatusUpdate()
         {
-            ShowAddButton = Status == FriendStatus.Free;
-            ShowInvitedText = Status == FriendStatus.Pending;
-            ShowAlreadyFriendsImage = Status == FriendStatus.Linked;
+            ShowAddButton = Status == FriendStatus.NotFriends;
+            ShowInvitedText = Status == FriendStatus.FriendRequestPending;
+            ShowAlreadyFriendsImage = Status == FriendStatus.Friends;
         }
 
         public bool ShowAddButton

@@ -143,7 +143,7 @@ namespace MideNex
                 }
 
                 string addition = string.Empty;
-                if (AwardType != AwardType.Memberday)
+                if (AwardType != AwardType.Event)
                 {
                     // A set addition wins over the default "+".
                     addition = !string.IsNullOrWhiteSpace(TresholdAddition) ? TresholdAddition : "+";

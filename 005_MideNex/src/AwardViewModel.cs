@@ -112,7 +112,7 @@ namespace MideNex
             {
                 if (HasMetaData && Award != null)
                 {
-                    if (Award.Counter != 0 && Award.Type != AwardType.Memberday)
+                    if (Award.Counter != 0 && Award.Type != AwardType.Event)
                     {
                         string points = Award.Counter == 1 ? "punt" : "punten";
                         return string.Format("{0} {1}", Award.Counter, points);
@@ -245,7 +245,7 @@ namespace MideNex
 
               // Handicap shelf awards are retyped so CounterDescription treats them as Handicap,
               // whatever type the service returned.
-              if (Award.ShelfType == AwardShelfType.Handicap)
+              if (Award.ShelfType == AwardShelfType.HandicapProgression)
                 Award.Type = AwardType.Handicap;
 
               Image = Award.AwardImageURL;

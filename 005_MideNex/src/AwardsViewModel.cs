@@ -133,13 +133,13 @@ namespace MideNex {
             {
                 // For events, the shelf is shown whenever the server returned it, for friends and
                 // for the own member alike. shouldShowShelf is not consulted here.
-                if (awardsToUpdate.FirstOrDefault(arg => arg.Type == AwardShelfType.Event) != null)
+                if (awardsToUpdate.FirstOrDefault(arg => arg.Type == AwardShelfType.Events) != null)
                 {
-                    UpdateOrCreateAwardShelf(AwardShelfType.Event, awardsToUpdate.FirstOrDefault(s => s.Type == AwardShelfType.Event), true, isFriend);
+                    UpdateOrCreateAwardShelf(AwardShelfType.Events, awardsToUpdate.FirstOrDefault(s => s.Type == AwardShelfType.Events), true, isFriend);
                 }
-                if (shouldShowShelf(isFriend, awardsToUpdate, AwardShelfType.Played))
+                if (shouldShowShelf(isFriend, awardsToUpdate, AwardShelfType.Rounds))
                 {
-                    UpdateOrCreateAwardShelf(AwardShelfType.Played, awardsToUpdate.FirstOrDefault(s => s.Type == AwardShelfType.Played), false, isFriend);
+                    UpdateOrCreateAwardShelf(AwardShelfType.Rounds, awardsToUpdate.FirstOrDefault(s => s.Type == AwardShelfType.Rounds), false, isFriend);
                 }
 
                 if (shouldShowShelf(isFriend, awardsToUpdate, AwardShelfType.Birdies))
@@ -150,47 +150,47 @@ namespace MideNex {
                 {
                     UpdateOrCreateAwardShelf(AwardShelfType.Eagles, awardsToUpdate.FirstOrDefault(s => s.Type == AwardShelfType.Eagles), false, isFriend);
                 }
-                if (shouldShowShelf(isFriend, awardsToUpdate, AwardShelfType.Hiscore))
+                if (shouldShowShelf(isFriend, awardsToUpdate, AwardShelfType.Stableford))
                 {
-                    UpdateOrCreateAwardShelf(AwardShelfType.Hiscore, awardsToUpdate.FirstOrDefault(s => s.Type == AwardShelfType.Hiscore), false, isFriend);
+                    UpdateOrCreateAwardShelf(AwardShelfType.Stableford, awardsToUpdate.FirstOrDefault(s => s.Type == AwardShelfType.Stableford), false, isFriend);
                 }
-                if (shouldShowShelf(isFriend, awardsToUpdate, AwardShelfType.LeastStrokes))
+                if (shouldShowShelf(isFriend, awardsToUpdate, AwardShelfType.NumberOfStrokes))
                 {
-                    UpdateOrCreateAwardShelf(AwardShelfType.LeastStrokes, awardsToUpdate.FirstOrDefault(s => s.Type == AwardShelfType.LeastStrokes), false, isFriend);
+                    UpdateOrCreateAwardShelf(AwardShelfType.NumberOfStrokes, awardsToUpdate.FirstOrDefault(s => s.Type == AwardShelfType.NumberOfStrokes), false, isFriend);
                 }
 
-                if (shouldShowShelf(isFriend, awardsToUpdate, AwardShelfType.NewCourses))
+                if (shouldShowShelf(isFriend, awardsToUpdate, AwardShelfType.PlayedCourses))
                 {
-                    UpdateOrCreateCoursesShelf(awardsToUpdate.FirstOrDefault(s => s.Type == AwardShelfType.NewCourses), isFriend);
+                    UpdateOrCreateCoursesShelf(awardsToUpdate.FirstOrDefault(s => s.Type == AwardShelfType.PlayedCourses), isFriend);
                 }
                 if (shouldShowShelf(isFriend, awardsToUpdate, AwardShelfType.HandicapProgression))
                 {
                     UpdateOrCreateAwardShelf(AwardShelfType.HandicapProgression, awardsToUpdate.FirstOrDefault(s => s.Type == AwardShelfType.HandicapProgression), false, isFriend);
                 }
-                if (shouldShowShelf(isFriend, awardsToUpdate, AwardShelfType.HoleInOne))
+                if (shouldShowShelf(isFriend, awardsToUpdate, AwardShelfType.SingleScore))
                 {
-                    UpdateOrCreateAwardShelf(AwardShelfType.HoleInOne, awardsToUpdate.FirstOrDefault(s => s.Type == AwardShelfType.HoleInOne), false, isFriend);
+                    UpdateOrCreateAwardShelf(AwardShelfType.SingleScore, awardsToUpdate.FirstOrDefault(s => s.Type == AwardShelfType.SingleScore), false, isFriend);
                 }
             }
             else if (!isFriend)
             {
                 // The event shelf is only refreshed here if it already exists, so it is never
                 // created as a placeholder.
-                if(_awardListItems.FirstOrDefault(c => c.ShelfType == AwardShelfType.Event) != null)
+                if(_awardListItems.FirstOrDefault(c => c.ShelfType == AwardShelfType.Events) != null)
                 {
-                    UpdateOrCreateAwardShelf(AwardShelfType.Event, null, false, false);
+                    UpdateOrCreateAwardShelf(AwardShelfType.Events, null, false, false);
                 }
 
                 UpdateOrCreateAwardShelf(AwardShelfType.HandicapProgression, null, false, false);
-                UpdateOrCreateAwardShelf(AwardShelfType.Hiscore, null, false, false);
-                UpdateOrCreateAwardShelf(AwardShelfType.Played, null, false, false);
+                UpdateOrCreateAwardShelf(AwardShelfType.Stableford, null, false, false);
+                UpdateOrCreateAwardShelf(AwardShelfType.Rounds, null, false, false);
                 UpdateOrCreateCoursesShelf(null, false);
 
-                UpdateOrCreateAwardShelf(AwardShelfType.LeastStrokes, null, false, false);
+                UpdateOrCreateAwardShelf(AwardShelfType.NumberOfStrokes, null, false, false);
                 UpdateOrCreateAwardShelf(AwardShelfType.Birdies, null, false, false);
                 UpdateOrCreateAwardShelf(AwardShelfType.Eagles, null, false, false);
 
-                UpdateOrCreateAwardShelf(AwardShelfType.HoleInOne, null, false, false);
+                UpdateOrCreateAwardShelf(AwardShelfType.SingleScore, null, false, false);
             }
         }
 
@@ -210,14 +210,14 @@ namespace MideNex {
 
                 switch (type)
                 {
-                    case AwardShelfType.Event:
+                    case AwardShelfType.Events:
                         title = "Golf events - Ik was erbij!";
                         subtitle = "icon_award_event";
                         showSubTitle = false;
                         badgePosition = 4;
                         break;
 
-                    case AwardShelfType.Played:
+                    case AwardShelfType.Rounds:
                         title = "Gespeelde rondes";
                         subtitle = "icon_award_ronde";
                         break;
@@ -229,14 +229,14 @@ namespace MideNex {
                         title = "Gemaakte eagles";
                         subtitle = "icon_award_eagle";
                         break;
-                    case AwardShelfType.LeastStrokes:
+                    case AwardShelfType.NumberOfStrokes:
                         title = "Minste aantal slagen";
                         subtitle = "icon_award_least_strokes";
                         showSubTitle = false;
                         badgePosition = 3;
                         break;
 
-                    case AwardShelfType.Hiscore:
+                    case AwardShelfType.Stableford:
 
                         title = "Stableford highscore";
                         subtitle = "icon_award_stableford_hiscore";
@@ -251,7 +251,7 @@ namespace MideNex {
                         badgePosition = 0;
                         break;
 
-                    case AwardShelfType.HoleInOne:
+                    case AwardShelfType.SingleScore:
                         title = "Hole in one";
                         subtitle = "icon_hole_in_one";
                         badgePosition = 0;
@@ -277,36 +277,36 @@ namespace MideNex {
 
                 // Score shelves get one slot each for the 9-hole and 18-hole course, told apart by
                 // AwardType.
-                if (type == AwardShelfType.LeastStrokes || type == AwardShelfType.Hiscore)
+                if (type == AwardShelfType.NumberOfStrokes || type == AwardShelfType.Stableford)
                 {
                     item.Awards.Add(new RedAwardOnShelf()
                     {
                         Title = "*9* HOLES BAAN",
                         BadgePosition = badgePosition,
-                        AwardType = AwardType.GolfRedHole
+                        AwardType = AwardType.NineHoles
                     });
                     item.Awards.Add(new GoldAwardOnShelf()
                     {
                         Title = "*18* HOLES BAAN",
                         BadgePosition = badgePosition,
-                        AwardType = AwardType.GolfGoldHole
+                        AwardType = AwardType.EighteenHoles
                     });
                 }
-                else if (type == AwardShelfType.Event)
+                else if (type == AwardShelfType.Events)
                 {
                     // The three event slots share one AwardType and differ only in Threshold and
                     // Counter. UpdateAwardOnShelf relies on Counter to match each of them.
-                    item.Awards.Add(new BronzeAwardOnShelf() { NotEarnedImage = $"{subtitle}_klm_open_empty", BadgePosition = badgePosition, TresholdAddition = replacer, Threshold = 2017, Counter = 2017, AwardType = AwardType.MideNexKlmOpen2017, PrimaryColor = System.Drawing.Color.FromArgb(0, 91, 144, 255), SecondaryColor = System.Drawing.Color.FromArgb(0, 52, 127, 255) });
-                    item.Awards.Add(new BronzeAwardOnShelf() { NotEarnedImage = $"{subtitle}_klm_open_empty", BadgePosition = badgePosition, TresholdAddition = replacer, Threshold = 2018, Counter = 2018, AwardType = AwardType.MideNexKlmOpen2017, PrimaryColor = System.Drawing.Color.FromArgb(0, 91, 144, 255), SecondaryColor = System.Drawing.Color.FromArgb(0, 52, 127, 255) });
-                    item.Awards.Add(new BronzeAwardOnShelf() { NotEarnedImage = $"{subtitle}_klm_open_empty", ShowBadge = false, TresholdAddition = replacer, Threshold = 2019, Counter = 2019, AwardType = AwardType.MideNexKlmOpen2017, PrimaryColor = System.Drawing.Color.FromArgb(0, 91, 144, 255), SecondaryColor = System.Drawing.Color.FromArgb(0, 52, 127, 255) });
+                    item.Awards.Add(new BronzeAwardOnShelf() { NotEarnedImage = $"{subtitle}_klm_open_empty", BadgePosition = badgePosition, TresholdAddition = replacer, Threshold = 2017, Counter = 2017, AwardType = AwardType.Event, PrimaryColor = System.Drawing.Color.FromArgb(0, 91, 144, 255), SecondaryColor = System.Drawing.Color.FromArgb(0, 52, 127, 255) });
+                    item.Awards.Add(new BronzeAwardOnShelf() { NotEarnedImage = $"{subtitle}_klm_open_empty", BadgePosition = badgePosition, TresholdAddition = replacer, Threshold = 2018, Counter = 2018, AwardType = AwardType.Event, PrimaryColor = System.Drawing.Color.FromArgb(0, 91, 144, 255), SecondaryColor = System.Drawing.Color.FromArgb(0, 52, 127, 255) });
+                    item.Awards.Add(new BronzeAwardOnShelf() { NotEarnedImage = $"{subtitle}_klm_open_empty", ShowBadge = false, TresholdAddition = replacer, Threshold = 2019, Counter = 2019, AwardType = AwardType.Event, PrimaryColor = System.Drawing.Color.FromArgb(0, 91, 144, 255), SecondaryColor = System.Drawing.Color.FromArgb(0, 52, 127, 255) });
                 }
-                else if (type == AwardShelfType.HoleInOne)
+                else if (type == AwardShelfType.SingleScore)
                 {
                     item.Awards.Add(new GoldAwardOnShelf()
                     {
                         BadgePosition = badgePosition,
                         TresholdAddition = replacer,
-                        AwardType = AwardType.HoleInOne
+                        AwardType = AwardType.SingleType
                     });
                 }
                 else
@@ -375,7 +375,7 @@ namespace MideNex {
             var localAward = localAwards.FirstOrDefault(c => c.AwardType == type);
             var remoteAward = remoteShelf.Awards.FirstOrDefault(c => c.Type == type);
 
-            if (type == AwardType.MideNexKlmOpen2017)
+            if (type == AwardType.Event)
             {
                 // The event shelf holds several awards with the same AwardType, so the first match
                 // by type alone would always be the first slot. Matching on Counter as well pairs
@@ -403,13 +403,13 @@ namespace MideNex {
         /// </summary>
         private void UpdateOrCreateCoursesShelf(AwardShelf remoteCourseShelf = null, bool isFriend = false)
         {
-            var shelf = _awardListItems.FirstOrDefault(c => c.ShelfType == AwardShelfType.NewCourses) as CourseAwardListItem;
+            var shelf = _awardListItems.FirstOrDefault(c => c.ShelfType == AwardShelfType.PlayedCourses) as CourseAwardListItem;
 
             if (shelf == null)
             {
                 shelf = new CourseAwardListItem()
                 {
-                    ShelfType = AwardShelfType.NewCourses,
+                    ShelfType = AwardShelfType.PlayedCourses,
                     Awards = new List<AwardOnShelf>()
                 };
                 _awardListItems.Add(shelf);

@@ -14,7 +14,7 @@ namespace MideNex
             SecondaryColor = Colors.BronzeSecondary;
             ShadowColor = Colors.BronzeShadow;
 
-            AwardType = AwardType.MamberdayBronze;
+            AwardType = AwardType.Bronze;
         }
     }
 }

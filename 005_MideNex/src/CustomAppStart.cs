@@ -154,10 +154,10 @@ namespace MideNex
 
                             switch (notificationType)
                             {
-                                case Shared.Enums.NotificationType.AddReaction:
+                                case Shared.Enums.NotificationType.TimelineLike:
                                     await NavigateToTimelineReactions(referenceId).ConfigureAwait(false);
                                     break;
-                                case Shared.Enums.NotificationType.Comments:
+                                case Shared.Enums.NotificationType.TimelineItem:
                                     await NavigateToTimelineReactions(referenceId).ConfigureAwait(false);
                                     break;
                                 case Shared.Enums.NotificationType.Award:

@@ -14,7 +14,7 @@ namespace MideNex
             SecondaryColor = Colors.GoldSecondary;
             ShadowColor = Colors.GoldShadow;
 
-            AwardType = AwardType.MamberdayGold;
+            AwardType = AwardType.Gold;
         }
     }
 }

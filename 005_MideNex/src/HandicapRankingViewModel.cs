@@ -164,12 +164,12 @@ namespace MideNex
                     return " ";
                 }
 
-                if (HandicapRanking.HandicapClassification == Shared.HandicapClassification.NoHandicap)
+                if (HandicapRanking.HandicapClassification == Shared.HandicapClassification.CertificateOfMembership)
                 {
                     return "-";
                 }
 
-                if (HandicapRanking.HandicapClassification == Shared.HandicapClassification.BeginnerHandicap)
+                if (HandicapRanking.HandicapClassification == Shared.HandicapClassification.CoursePermission)
                 {
                     return "BP";
                 }

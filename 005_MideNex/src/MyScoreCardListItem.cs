@@ -174,15 +174,15 @@ namespace MideNex
         {
             get
             {
-                if(Status == ScoreCardStatus.Rejected)
+                if(Status == ScoreCardStatus.RejectedByMarker)
                 {
                     return "Scorekaart afgekeurd door marker";
                 }
-                if (Status == ScoreCardStatus.ClubRejected)
+                if (Status == ScoreCardStatus.RejectedByClub)
                 {
                     return "Scorekaart afgekeurd door club";
                 }
-                if (Status == ScoreCardStatus.WaitingForMarker)
+                if (Status == ScoreCardStatus.WaitingForApproval)
                 {
                     return "Wachten op goedkeuring marker";
                 }
@@ -213,7 +213,7 @@ namespace MideNex
         {
             get
             {
-                if(Status == ScoreCardStatus.WaitingForMarker || Status == ScoreCardStatus.Rejected)
+                if(Status == ScoreCardStatus.WaitingForApproval || Status == ScoreCardStatus.RejectedByMarker)
                 {
                     return Colors.PrimaryRed;
                 }

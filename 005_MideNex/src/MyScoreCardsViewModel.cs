@@ -109,7 +109,7 @@ namespace MideNex
                 // Only a paused card counts as resumable; an active card in any other status is
                 // ignored here.
                 HasActiveScoreCard =
-                    activeCard != null && activeCard.Status == Shared.Enums.ScoreCardStatus.PauseGame;
+                    activeCard != null && activeCard.Status == Shared.Enums.ScoreCardStatus.InProgress;
 
                 if (HasActiveScoreCard)
                 {

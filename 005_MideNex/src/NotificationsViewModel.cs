@@ -246,15 +246,15 @@ namespace MideNex
                     {
                         switch (n.Type)
                         {
-                            case NotificationType.AcceptFriendRequest:
+                            case NotificationType.FriendRequest:
                                 return new PresentableNotification(n) { DefaultCommand = AcceptFriendRequestCommand, SecondaryCommand = DeclineFriendRequestCommand, DefaultCommandLabel = "Accepteren", SecondaryCommandLabel = "Afwijzen" };
-                            case NotificationType.AwaitAnswerRejectedScorecard:
+                            case NotificationType.ScoreCardRejected:
                                 return new PresentableNotification(n) { DefaultCommand = WatchRejectScoreCardCommand };
-                            case NotificationType.ApproveScorecard:
+                            case NotificationType.ValidateScoreCard:
                                 return new PresentableNotification(n) { DefaultCommand = ValidateScoreCardCommand };
-                            case NotificationType.AwardInformation:
+                            case NotificationType.Award:
                                 return new PresentableNotification(n) { DefaultCommand = MarkNotificationAsCompletedCommand, SecondaryCommand = WatchAwardCommand, DefaultCommandLabel = "Ok, gelezen", SecondaryCommandLabel = "Toon" };
-                            case NotificationType.CommentOnTimelineItem:
+                            case NotificationType.TimelineItem:
                                 // A comment without a valid ReferenceId has nothing to open, so it
                                 // gets only the "read" action and no "Toon" button.
                                 if (n.ReferenceId > 0)

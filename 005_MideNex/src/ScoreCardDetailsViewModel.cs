@@ -542,7 +542,7 @@ namespace MideNex
         /// The marker can only be changed while the card is New, InProgress or Review. Approved and
         /// AwaitEdit cards keep their marker.
         /// </summary>
-        public bool CanChangeMarker => ScoreCard != null && (ScoreCard.Status == ScoreCardStatus.Review || ScoreCard.Status == ScoreCardStatus.New || ScoreCard.Status == ScoreCardStatus.InProgress);
+        public bool CanChangeMarker => ScoreCard != null && (ScoreCard.Status == ScoreCardStatus.WaitingForApproval || ScoreCard.Status == ScoreCardStatus.New || ScoreCard.Status == ScoreCardStatus.InProgress);
         
         public string FormattedDate
         {
@@ -614,7 +614,7 @@ namespace MideNex
             {
                 // The change is only computed when the handicap before the card had the Normal
                 // classification. Any other classification yields null, so no difference is shown.
-                if (ScoreCard == null || ScoreCard.HandicapBeforeScoreCardClassification != HandicapClassification.Normal)
+                if (ScoreCard == null || ScoreCard.HandicapBeforeScoreCardClassification != HandicapClassification.EgaHandicap)
                 {
                     return null;
                 }
@@ -708,7 +708,7 @@ namespace MideNex
 
                 // While the card awaits editing its PCC is not shown. The value is only displayed
                 // for the other statuses.
-                if(ScoreCard.Status == ScoreCardStatus.AwaitEdit)
+                if(ScoreCard.Status == ScoreCardStatus.ApprovedWaitingForPCC)
                 {
                     return "In afwachting";
                 }
@@ -779,7 +779,7 @@ namespace MideNex
                 {
                     return "Niet van toepassing";
                 }
-                else if (ScoreCard.Status == Shared.Enums.ScoreCardStatus.Approved || ScoreCard.Status == Shared.Enums.ScoreCardStatus.AwaitEdit)
+                else if (ScoreCard.Status == Shared.Enums.ScoreCardStatus.Approved || ScoreCard.Status == Shared.Enums.ScoreCardStatus.ApprovedWaitingForPCC)
                 {
                     return "Ja";
                 }

@@ -14,7 +14,7 @@ namespace MideNex
             SecondaryColor = Colors.SilverSecondary;
             ShadowColor = Colors.SilverShadow;
 
-            AwardType = AwardType.MamberdaySilver;
+            AwardType = AwardType.Silver;
         }
     }
 }

@@ -27,14 +27,14 @@ namespace MideNex.Helpers
                 switch (timeline.TimelineType)
                 {
                     // Award timeline baseItem
-                    case TimelineType.AwardReceived:
+                    case TimelineType.Award:
                         return ConvertAwardToTimelineItem(timeline, goToReactions);
 
                     case TimelineType.CallToAction:
                         return ConvertCallToActionToTimelineItem(timeline, goToReactions);
 
                     // Round timelines
-                    case TimelineType.RoundPlayed:
+                    case TimelineType.Round:
                         return ConvertRoundToTimeLineItem(timeline, goToReactions);
                 }
             }

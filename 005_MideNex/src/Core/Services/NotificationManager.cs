@@ -161,11 +161,11 @@ namespace MideNex.Core.Services
             }
             if (action == NotificationParameterAward)
             {
-                return NotificationType.Achievement;
+                return NotificationType.Award;
             }
             if (action == NotificationParameterValidateScoreCard)
             {
-                return NotificationType.ScoreCardValidationRequest;
+                return NotificationType.ValidateScoreCard;
             }
             if (action == NotificationParameterScoreCardRejected)
             {

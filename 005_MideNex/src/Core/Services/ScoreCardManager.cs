@@ -135,7 +135,7 @@ namespace MideNex.Core.Services
         {
             // The marker and marking-for names are always sent empty and the source is always
             // Android, whatever platform calls this.
-            return await ScoreCardService.CreateScoreCardAsync(memberId, courseId, loopId, gender, isQualifying, isCompetition, markerId, string.Empty, markingForId, string.Empty, date, Source.Android, remarks);
+            return await ScoreCardService.CreateScoreCardAsync(memberId, courseId, loopId, gender, isQualifying, isCompetition, markerId, string.Empty, markingForId, string.Empty, date, Source.App, remarks);
         }
 
         public async Task DeclineScoreCard(Shared.Models.ScoreCard.ScoreCard scoreCard, string motivation, int memberId, int markerId)
@@ -182,7 +182,7 @@ namespace MideNex.Core.Services
 
             // A Busy card fetched from the server is paused at once, which stores it locally so
             // the next call finds it without a network round trip.
-            if (activeScoreCard.Status == ScoreCardStatus.Busy)
+            if (activeScoreCard.Status == ScoreCardStatus.InProgress)
             {
                 await PauseScoreCard(activeScoreCard).ConfigureAwait(false);
             }
@@ -275,31 +275,31 @@ namespace MideNex.Core.Services
         {
             switch (reason)
             {
-                case CanMemberPlayQualifyingReason.MemberNotAllowed:
+                case CanMemberPlayQualifyingReason.ClubDoesntAllowQualifying:
                     return new QualifyingReason()
                     {
                         Title = this.NotAllowedToPlayQualifyingTitle,
                         Content = "Helaas, jouw golfclub heeft besloten dat het niet is toegestaan q-kaarten te spelen via de app. Voor vragen kun je met de golfclub contact opnemen."
                     };
-                case CanMemberPlayQualifyingReason.MemberHasInvalidHandicap:
+                case CanMemberPlayQualifyingReason.HandicapBelowMinimum:
                     return new QualifyingReason()
                     {
                         Title = this.NotAllowedToPlayQualifyingTitle,
                         Content = "Dit komt omdat je een handicap onder 4.4 hebt. Je kunt je handicap verlagen via wedstrijden."
                     };
-                case CanMemberPlayQualifyingReason.MemberHasNoCoursePermission:
+                case CanMemberPlayQualifyingReason.NoCoursePermission:
                     return new QualifyingReason()
                     {
                         Content = "Hiervoor moet je baanpermissie hebben en geslaagd zijn voor het regelexamen. Informeer bij je golfprofessional of golfbaan.",
                         Title = this.NotYetAllowedToPlayQualifyingTitle
                     };
-                case CanMemberPlayQualifyingReason.MemberHasNoRuleExamination:
+                case CanMemberPlayQualifyingReason.NoGolfLineExam:
                     return new QualifyingReason()
                     {
                         Content = "Hiervoor moet je geslaagd zijn voor het regelexamen en baanpermissie hebben. Informeer bij je golfprofessional of golfclub.",
                         Title = this.NotYetAllowedToPlayQualifyingTitle
                     };
-                case CanMemberPlayQualifyingReason.NoQualifyingLink:
+                case CanMemberPlayQualifyingReason.SoftwareSupplierNotConnected:
                     return new QualifyingReason()
                     {
                         Content = "Om een qualifying kaart met deze app te kunnen spelen is een koppeling nodig met je club. Helaas zijn nog niet alle clubs aangesloten. We streven naar landelijke dekking. Dit zal binnen afzienbare tijd geregeld zijn.",
@@ -311,13 +311,13 @@ namespace MideNex.Core.Services
                         Content = "Bekijk de voorwaarden op het startscherm van de tab Golfen.",
                         Title = this.NotYetAllowedToPlayQualifyingTitle
                     };
-                case CanMemberPlayQualifyingReason.QualifyingScorecardStillBusy:
+                case CanMemberPlayQualifyingReason.QualifyingOpen:
                     return new QualifyingReason()
                     {
                         Content = "Er staat nog een qualifying scorekaart open.",
                         Title = this.NotAllowedToPlayQualifyingTitle
                     };
-                case CanMemberPlayQualifyingReason.MemberNeedsHomeClub:
+                case CanMemberPlayQualifyingReason.MemberDoesNotHaveAHomecourse:
                     return new QualifyingReason()
                     {
                         Content = "Om een qualifying kaart te kunnen invoeren, dien je een homeclub te hebben.",

@@ -271,11 +271,11 @@ namespace MideNex.Core.ViewModels
                 // Invalid handicaps show "-", beginners "BP", and a standard handicap shows the
                 // profile's formatted index. Any other classification, or a missing profile, shows
                 // a blank.
-                if (response.HandicapClassification == HandicapClassification.INVALID_HANDICAP) // Ongeldige Handicap 
+                if (response.HandicapClassification == HandicapClassification.CertificateOfMembership) // Ongeldige Handicap 
                     MyHandicap = "-";
-                else if (response.HandicapClassification == HandicapClassification.BEGINNERS_PROGRAM) // Beginnersprogramma
+                else if (response.HandicapClassification == HandicapClassification.CoursePermission) // Beginnersprogramma
                     MyHandicap = "BP";
-                else if (response.HandicapClassification == HandicapClassification.STANDARD) // Gewone handicap
+                else if (response.HandicapClassification == HandicapClassification.EgaHandicap) // Gewone handicap
                 {
                     if (Profile != null)
                     {

@@ -462,13 +462,13 @@ namespace MideNex.Core.ViewModels
             {
                 var preferences = await NotificationPreferencesService.GetMemberPreferences().ConfigureAwait(false);
 
-                ReceiveEmailNotifications = NotificationPreferencesService.GetMemberPreferenceEnabled(preferences, Preferences.Email);
-                AvailableInSearch = NotificationPreferencesService.GetMemberPreferenceEnabled(preferences, Preferences.ForeignScorecard);
-                AvailableInMarkerSearch = NotificationPreferencesService.GetMemberPreferenceEnabled(preferences, Preferences.WhsMarker);
-                SubscribeToNewsLetter = NotificationPreferencesService.GetMemberPreferenceEnabled(preferences, Preferences.SubscribeToNewsletter);
-                ReceivePushNotifications = NotificationPreferencesService.GetMemberPreferenceEnabled(preferences, Preferences.PushNotifications);
-                ReceiveServiceNotifications = NotificationPreferencesService.GetMemberPreferenceEnabled(preferences, Preferences.ServiceMails);
-                ReceiveSystemNotifications = NotificationPreferencesService.GetMemberPreferenceEnabled(preferences, Preferences.SystemMails);
+                ReceiveEmailNotifications = NotificationPreferencesService.GetMemberPreferenceEnabled(preferences, Preferences.ReceiveNotificationsByEmail);
+                AvailableInSearch = NotificationPreferencesService.GetMemberPreferenceEnabled(preferences, Preferences.IsAvailableInSearch);
+                AvailableInMarkerSearch = NotificationPreferencesService.GetMemberPreferenceEnabled(preferences, Preferences.IsAvailableInMarkerSearch);
+                SubscribeToNewsLetter = NotificationPreferencesService.GetMemberPreferenceEnabled(preferences, Preferences.ReceiveRalbeNiaEmailNewsletter);
+                ReceivePushNotifications = NotificationPreferencesService.GetMemberPreferenceEnabled(preferences, Preferences.ReceivePushNotifications);
+                ReceiveServiceNotifications = NotificationPreferencesService.GetMemberPreferenceEnabled(preferences, Preferences.ReceiveServiceNotifications);
+                ReceiveSystemNotifications = NotificationPreferencesService.GetMemberPreferenceEnabled(preferences, Preferences.ReceiveActualityNotifications);
 
                 PreferencesLoaded = true;
             }
@@ -495,7 +495,7 @@ namespace MideNex.Core.ViewModels
             }
             set
             {
-                UpdateReceiveEmailNotificationNotifier = CreatePreferenceUpdateNotifier(Preferences.Email, value, _receiveEmailNotifications, nameof(ReceiveEmailNotifications),
+                UpdateReceiveEmailNotificationNotifier = CreatePreferenceUpdateNotifier(Preferences.ReceiveNotificationsByEmail, value, _receiveEmailNotifications, nameof(ReceiveEmailNotifications),
                     (bool enabled) => {
                         _receiveEmailNotifications = enabled;
                     });
@@ -512,7 +512,7 @@ namespace MideNex.Core.ViewModels
             }
             set
             {
-                UpdateSubscribeToNewsLetterNotifier = CreatePreferenceUpdateNotifier(Preferences.SubscribeToNewsletter, value, _subscribeToNewsLetter, nameof(SubscribeToNewsLetter),
+                UpdateSubscribeToNewsLetterNotifier = CreatePreferenceUpdateNotifier(Preferences.ReceiveRalbeNiaEmailNewsletter, value, _subscribeToNewsLetter, nameof(SubscribeToNewsLetter),
                     (bool enabled) => {
                         _subscribeToNewsLetter = enabled;
                     });
@@ -529,7 +529,7 @@ namespace MideNex.Core.ViewModels
             }
             set
             {
-                UpdateAvailableInSearchNotifier = CreatePreferenceUpdateNotifier(Preferences.ForeignScorecard, value, _availableInSearch, nameof(AvailableInSearch),
+                UpdateAvailableInSearchNotifier = CreatePreferenceUpdateNotifier(Preferences.IsAvailableInSearch, value, _availableInSearch, nameof(AvailableInSearch),
                     (bool enabled) => {
                         _availableInSearch = enabled;
                     });
@@ -546,7 +546,7 @@ namespace MideNex.Core.ViewModels
             }
             set
             {
-                UpdateAvailableInMarkerSearchNotifier = CreatePreferenceUpdateNotifier(Preferences.WhsMarker, value, _availableInMarkerSearch, nameof(AvailableInMarkerSearch),
+                UpdateAvailableInMarkerSearchNotifier = CreatePreferenceUpdateNotifier(Preferences.IsAvailableInMarkerSearch, value, _availableInMarkerSearch, nameof(AvailableInMarkerSearch),
                     (bool enabled) => {
                         _availableInMarkerSearch = enabled;
                     });
@@ -563,7 +563,7 @@ namespace MideNex.Core.ViewModels
             }
             set
             {
-                UpdateReceiveServiceNotificationsNotifier = CreatePreferenceUpdateNotifier(Preferences.ServiceMails, value, _receiveServiceNotifications, nameof(ReceiveServiceNotifications), 
+                UpdateReceiveServiceNotificationsNotifier = CreatePreferenceUpdateNotifier(Preferences.ReceiveServiceNotifications, value, _receiveServiceNotifications, nameof(ReceiveServiceNotifications), 
                     (bool enabled) => {
                         _receiveServiceNotifications = enabled;
                     });
@@ -580,7 +580,7 @@ namespace MideNex.Core.ViewModels
             }
             set
             {
-                UpdateReceiveSystemNotificationsNotifier = CreatePreferenceUpdateNotifier(Preferences.SystemMails, value, _receiveSystemNotifications, nameof(ReceiveSystemNotifications), 
+                UpdateReceiveSystemNotificationsNotifier = CreatePreferenceUpdateNotifier(Preferences.ReceiveActualityNotifications, value, _receiveSystemNotifications, nameof(ReceiveSystemNotifications), 
                     (bool enabled) => {
                         _receiveSystemNotifications = enabled;
                     });
@@ -608,7 +608,7 @@ namespace MideNex.Core.ViewModels
                     newValue = false;
                 }
                 
-                UpdateReceivePushNotificationsNotifier = CreatePreferenceUpdateNotifier(Preferences.PushNotifications, newValue, _receivePushNotifications, nameof(ReceivePushNotifications), 
+                UpdateReceivePushNotificationsNotifier = CreatePreferenceUpdateNotifier(Preferences.ReceivePushNotifications, newValue, _receivePushNotifications, nameof(ReceivePushNotifications), 
                     (bool enabled) => {
                         _receivePushNotifications = enabled;
                     });

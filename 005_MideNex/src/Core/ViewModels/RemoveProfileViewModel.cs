@@ -132,7 +132,7 @@ namespace MideNex.Core.ViewModels
                 var values = await NotificationPreferencesService.GetMemberPreferences().ConfigureAwait(false);
                 // Assigning here runs the setter while PreferencesLoaded is still false, so only
                 // the local value changes; the flag must be set after this line, not before.
-                SubscribeToNewsLetter = NotificationPreferencesService.GetMemberPreferenceEnabled(values, Preferences.NewsLetter);
+                SubscribeToNewsLetter = NotificationPreferencesService.GetMemberPreferenceEnabled(values, Preferences.ReceiveRalbeNiaEmailNewsletter);
                 // On failure the flag stays false, so later toggles change only the local value
                 // and are never saved.
                 PreferencesLoaded = true;
@@ -150,7 +150,7 @@ namespace MideNex.Core.ViewModels
             {
                 // Every set, including the same value, starts a new task and replaces the previous
                 // notifier; the field changes only through the callback.
-                UpdateSubscribeToNewsLetterNotifier = CreatePreferenceUpdateNotifier(Preferences.NewsLetter, value, _subscribeToNewsLetter, "SubscribeToNewsLetter", (enabled) => _subscribeToNewsLetter = enabled);
+                UpdateSubscribeToNewsLetterNotifier = CreatePreferenceUpdateNotifier(Preferences.ReceiveRalbeNiaEmailNewsletter, value, _subscribeToNewsLetter, "SubscribeToNewsLetter", (enabled) => _subscribeToNewsLetter = enabled);
                 RaisePropertyChanged(() => UpdateSubscribeToNewsLetterNotifier);
             }
         }

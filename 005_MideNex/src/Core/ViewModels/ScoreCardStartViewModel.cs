@@ -214,7 +214,7 @@ namespace MideNex.Core.ViewModels
 
                 // Any status other than Progress counts as in review, which allows a new round
                 // instead of resuming.
-                HasScoreCardInReview = ActiveScoreCard.Status != ScoreCardStatus.Progress;
+                HasScoreCardInReview = ActiveScoreCard.Status != ScoreCardStatus.InProgress;
             }
             catch (PausedScoreCardNotFoundException)
             {

@@ -22,9 +22,9 @@ namespace MideNex.Services.BookingFilter
     {
         public Course Course { get; private set; }
         public Loop Loop { get; private set; }
-        public Holes Holes { get; private set; } = Holes.Nine;
-        public Players ExpectedPlayers { get; private set; } = Players.Single;
-        public PartOfDay PartOfDay { get; private set; } = PartOfDay.Anytime;
+        public Holes Holes { get; private set; } = Holes.NineHoles;
+        public Players ExpectedPlayers { get; private set; } = Players.OnePlayer;
+        public PartOfDay PartOfDay { get; private set; } = PartOfDay.Full;
         public DateTime Date { get; set; } = DateTime.Today;
         public decimal Price { get; private set; }
         public bool IsExclusive { get; private set; }

@@ -160,7 +160,7 @@ namespace MideNex.ViewModels.Account
                         {
                             new MemberPreference
                             {
-                                PreferenceId = Preferences.optInForMgNewsOffersEvents,
+                                PreferenceId = Preferences.ReceiveRalbeNiaEmailNewsletter,
                                 Enabled = true
                             }
                         };

@@ -113,8 +113,8 @@ namespace MideNex.ViewModels.GolfGo
         public IMvxCommand DissmissPlayerTypePopupCommand { get; private set; }
         public IMvxCommand<PlayerViewModel> EditPlayerTypeCommand { get; private set; }
         public string PlayerTypePopupTitle => "Kies een spelerstype";
-        public string PlayerTypePopupOption1 => PlayerHelpers.GetPlayerTypeText(PlayerType.Grass);
-        public string PlayerTypePopupOption2 => PlayerHelpers.GetPlayerTypeText(PlayerType.GrenFee);
+        public string PlayerTypePopupOption1 => PlayerHelpers.GetPlayerTypeText(PlayerType.Greenfee);
+        public string PlayerTypePopupOption2 => PlayerHelpers.GetPlayerTypeText(PlayerType.TicketOrMembership);
         public string PlayerTypeCancelText => "Annuleren";
         /// <summary>
         /// The player being edited is remembered here. AddPlayerType uses it to tell whether the
@@ -233,7 +233,7 @@ namespace MideNex.ViewModels.GolfGo
             {
                 // On courses that do not allow non-greenfee players, the booker is always set to
                 // Grass. The player type popup is then disabled.
-                Booking.Booker.AddPlayerType(PlayerType.Grass);
+                Booking.Booker.AddPlayerType(PlayerType.Greenfee);
             }
 
             RaisePropertyChanged(() => Consent);

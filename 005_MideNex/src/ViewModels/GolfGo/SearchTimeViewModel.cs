@@ -88,7 +88,7 @@ namespace MideNex.ViewModels.GolfGo
 		public bool ShowNoData => Loader != null && Loader.IsCompleted && TeeTimes != null && !TeeTimes.Any();
 		public string HeaderImage => BookingFilter?.Course?.ImgUrl;
 		public string HolesTitle => $"{(int)BookingFilter.Holes} holes";
-		public string PlayersTitle => $"{(int)BookingFilter.ExpectedPlayers} speler{(BookingFilter.ExpectedPlayers != Players.One ? "s" : "")}";
+		public string PlayersTitle => $"{(int)BookingFilter.ExpectedPlayers} speler{(BookingFilter.ExpectedPlayers != Players.OnePlayer ? "s" : "")}";
 		public List<ITeeTimeViewModel> TeeTimes
 		{
 			get { return _teeTimes; }
@@ -117,7 +117,7 @@ namespace MideNex.ViewModels.GolfGo
 			get
 			{
 				var loops = new List<LoopViewModel>();
-				if (BookingFilter.Holes == Holes.Eighteen)
+				if (BookingFilter.Holes == Holes.EighteenHoles)
 				{
 					loops.AddRange(_loops.Where(cw => cw.Loop.LoopType == Shared.Enums.TeeTimes.LoopType.Back));
 				}
@@ -149,25 +149,25 @@ namespace MideNex.ViewModels.GolfGo
 			PickupHoles = new PickupViewModel<Holes>(
 						new Dictionary<Holes, string>
 						{
-							{ Holes.Nine, "9 holes" },
-							{ Holes.Eighteen, "18 holes" }
+							{ Holes.NineHoles, "9 holes" },
+							{ Holes.EighteenHoles, "18 holes" }
 						},
 						SelectHolesAndUpdateLoopsAndTimes);
 
 			PickupPlayers = new PickupViewModel<Players>(
 						new Dictionary<Players, string>
 						{
-							{ Players.One, "1 speler" },
-							{ Players.Two, "2 spelers" },
-							{ Players.Three, "3 spelers" },
-							{ Players.Four, "4 spelers" }
+							{ Players.OnePlayer, "1 speler" },
+							{ Players.TwoPlayers, "2 spelers" },
+							{ Players.ThreePlayers, "3 spelers" },
+							{ Players.FourPlayers, "4 spelers" }
 						},
 						SelectPlayersAndUpdateTimes);
 
 			PickupPartOfDay = new PickupViewModel<PartOfDay>(
 						new Dictionary<PartOfDay, string>
 						{
-							{ PartOfDay.All, "Hele dag" },
+							{ PartOfDay.Full, "Hele dag" },
 							{ PartOfDay.Morning, "Ochtend" },
 							{ PartOfDay.Afternoon, "Middag" }
 						},

@@ -120,7 +120,7 @@ namespace MideNex.ViewModels.Golf.ScoreCardResult
                 ShowContent = true;
 
                 // Qualifying scorecard
-                ShowShareButtons = ScoreCard.IsQualifying && ScoreCard.Status != ScoreCardStatus.Removed;
+                ShowShareButtons = ScoreCard.IsQualifying && ScoreCard.Status != ScoreCardStatus.NoReturn;
             }
             catch (Exception ex)
             {
@@ -237,7 +237,7 @@ namespace MideNex.ViewModels.Golf.ScoreCardResult
                 // despite FormattedDate's null check.
                 if (ScoreCard.IsQualifying)
                 {
-                    if (ScoreCard.Status == ScoreCardStatus.Removed)
+                    if (ScoreCard.Status == ScoreCardStatus.NoReturn)
                     {
                         Heading = $"Je hebt je scorekaart afgebroken";
                     }

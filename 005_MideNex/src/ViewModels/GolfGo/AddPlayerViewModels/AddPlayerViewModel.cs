@@ -40,8 +40,8 @@ namespace MideNex.ViewModels.GolfGo.AddPlayerViewModels
         public string AddText => "Voeg toe";
         
         public string PlayerTypePopupTitle => "Kies een spelerstype";
-        public string PlayerTypePopupOption1 => PlayerHelpers.GetPlayerTypeText(PlayerType.GolfClub);
-        public string PlayerTypePopupOption2 => PlayerHelpers.GetPlayerTypeText(PlayerType.Nonmember);
+        public string PlayerTypePopupOption1 => PlayerHelpers.GetPlayerTypeText(PlayerType.Greenfee);
+        public string PlayerTypePopupOption2 => PlayerHelpers.GetPlayerTypeText(PlayerType.TicketOrMembership);
         public string PlayerTypeCancelText => "Annuleren";
         
         public bool ShowPlayerTypePopup
@@ -125,7 +125,7 @@ namespace MideNex.ViewModels.GolfGo.AddPlayerViewModels
             }
             else
             {
-                await AddPlayerType(PlayerType.GolfClub)
+                await AddPlayerType(PlayerType.Greenfee)
                     .ConfigureAwait(false);
             }
         }
