@@ -407,8 +407,6 @@ namespace AndroidX.RecyclerView.Widget
         public int GetChildAdapterPosition(Android.Views.View child) => NoPosition;
         public int ScrolledToPosition { get; private set; }
         public virtual void ScrollToPosition(int position) => ScrolledToPosition = position;
-        /// <summary>A scroll by the user: the scroll listeners hear of it.</summary>
-        public void ScrollBy(int x, int y) { foreach (var l in _scrollListeners.ToList()) l.OnScrolled(this, x, y); }
 
         public abstract class Adapter : Java.Lang.Object
         {
@@ -473,13 +471,6 @@ namespace AndroidX.RecyclerView.Widget
         public ItemTouchHelper(Callback callback) { _callback = callback; }
         public RecyclerView AttachedTo { get; private set; }
         public void AttachToRecyclerView(RecyclerView recyclerView) => AttachedTo = recyclerView;
-
-        /// <summary>A swipe of the item by the user, as the helper reports it to the callback.</summary>
-        public void Swipe(RecyclerView.ViewHolder viewHolder, int direction)
-        {
-            _callback.OnSwiped(viewHolder, direction);
-            _callback.ClearView(AttachedTo, viewHolder);
-        }
 
         public abstract class Callback : Java.Lang.Object
         {
