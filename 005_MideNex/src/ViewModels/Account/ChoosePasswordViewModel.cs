@@ -77,7 +77,7 @@ namespace MideNex.ViewModels.Account
         public ChoosePasswordViewModel() : base()
         {
             Heading = "Kies een wachtwoord";
-            TrackId = MideNex.Shared.TrackView.NativeRegistratieWachtwoordKiezen;
+            TrackId = MideNex.Shared.TrackView.Registreer;
             SubmitButtonText = "Registreren";
             _passwordHintText = "Wachtwoord";
             _passwordRepeatHintText = "Herhaal wachtwoord";

@@ -378,7 +378,7 @@ namespace MideNex.ViewModels.GolfGo
                 ItemVariant = BookingFilter.IsExclusive ? "exclusive" : "non-exclusive",
                 Quantity = Booking.AllPlayers.Count
             });
-            Tracker.TrackEcommerceEvent(EcommerceEventType.BeginCheckout, countryView, BookingFilter.TrackingProperties);
+            Tracker.TrackEcommerceEvent(EcommerceEventType.begin_checkout, countryView, BookingFilter.TrackingProperties);
         }
         private void TrackPurchaseEvent(string transactionId)
         {
@@ -399,7 +399,7 @@ namespace MideNex.ViewModels.GolfGo
                 ItemVariant = BookingFilter.IsExclusive ? "exclusive" : "non-exclusive",
                 Quantity = Booking.AllPlayers.Count
             });
-            Tracker.TrackEcommerceEvent(EcommerceEventType.Purchase, countryView, BookingFilter.TrackingProperties);
+            Tracker.TrackEcommerceEvent(EcommerceEventType.purchase, countryView, BookingFilter.TrackingProperties);
         }
         /// <summary>
         /// Codes 1202 and 3001 share the unavailable-time message. Code 3099 and every unlisted

@@ -142,7 +142,7 @@ namespace MideNex.ViewModels.GolfGo
                 }
             };
             // Slot is always "1" here, not the position in the list.
-            Tracker.TrackEcommerceEvent(EcommerceEventType.SelectPromotion, selectPromotion, BookingFilter.TrackingProperties);
+            Tracker.TrackEcommerceEvent(EcommerceEventType.select_promotion, selectPromotion, BookingFilter.TrackingProperties);
         }
     }
 }

@@ -214,7 +214,7 @@ namespace MideNex.ViewModels.GolfGo
                 impressions.Promotions.Add(promotion);
             }
 
-            Tracker.TrackEcommerceEvent(EcommerceEventType.ViewPromotion, impressions, BookingFilter.TrackingProperties);
+            Tracker.TrackEcommerceEvent(EcommerceEventType.view_promotion, impressions, BookingFilter.TrackingProperties);
         }
 
         private void TrackSelectCourse(Course course)
@@ -230,7 +230,7 @@ namespace MideNex.ViewModels.GolfGo
                 }
             };
             // Unlike the search impressions, selection always reports slot "1".
-            Tracker.TrackEcommerceEvent(EcommerceEventType.SelectPromotion, selectPromotion, BookingFilter.TrackingProperties);
+            Tracker.TrackEcommerceEvent(EcommerceEventType.select_promotion, selectPromotion, BookingFilter.TrackingProperties);
         }
     }
 }

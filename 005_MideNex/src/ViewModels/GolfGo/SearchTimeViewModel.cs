@@ -119,14 +119,14 @@ namespace MideNex.ViewModels.GolfGo
 				var loops = new List<LoopViewModel>();
 				if (BookingFilter.Holes == Holes.EighteenHoles)
 				{
-					loops.AddRange(_loops.Where(cw => cw.Loop.LoopType == Shared.Enums.TeeTimes.LoopType.Back));
+					loops.AddRange(_loops.Where(cw => cw.Loop.LoopType == Shared.Enums.TeeTimes.LoopType.EighteenHoles));
 				}
 				else
 				{
-					loops.AddRange(_loops.Where(cw => cw.Loop.LoopType == Shared.Enums.TeeTimes.LoopType.Front));
+					loops.AddRange(_loops.Where(cw => cw.Loop.LoopType == Shared.Enums.TeeTimes.LoopType.NineHoles));
 				}
 
-				loops.AddRange(_loops.Where(cw => cw.Loop.LoopType == Shared.Enums.TeeTimes.LoopType.Other));
+				loops.AddRange(_loops.Where(cw => cw.Loop.LoopType == Shared.Enums.TeeTimes.LoopType.NineOrEighteenHoles));
 
 				return loops;
 			}
@@ -494,7 +494,7 @@ namespace MideNex.ViewModels.GolfGo
 
 			list.ListName = "course detail";
 
-			Tracker.TrackEcommerceEvent(Shared.Enums.Tracker.EcommerceEventType.ViewItemList, list, BookingFilter.TrackingProperties);
+			Tracker.TrackEcommerceEvent(Shared.Enums.Tracker.EcommerceEventType.view_item_list, list, BookingFilter.TrackingProperties);
 		}
 	}
 }

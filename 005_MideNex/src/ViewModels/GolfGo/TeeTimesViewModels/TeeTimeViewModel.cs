@@ -142,7 +142,7 @@ namespace MideNex.ViewModels.GolfGo.TeeTimesViewModels
                 }
             };
 
-            Tracker.TrackEcommerceEvent(EcommerceEventType.ViewItem, ecommerceEvent, bookingFilter.TrackingProperties);
+            Tracker.TrackEcommerceEvent(EcommerceEventType.view_item, ecommerceEvent, bookingFilter.TrackingProperties);
         }
     }
 }
