@@ -26,16 +26,16 @@ namespace MideNex
             // storage. For example, 10:00 UTC plus 30 minutes expires at 10:30 UTC.
             currentTime = currentTime.Add(duration);
 
-            // Writes with StorageType.Cache, while the read, contains and remove methods below use
-            // StorageType.File.
-            await StorageService.InsertObjectAsync(key, value, StorageType.Cache, currentTime.LocalDateTime).ConfigureAwait(false);
+            // Writes with StorageType.System, the store the read, contains and remove methods below
+            // use.
+            await StorageService.InsertObjectAsync(key, value, StorageType.System, currentTime.LocalDateTime).ConfigureAwait(false);
         }
 
         public async Task<T> GetAsync<T>(string key)
         {
             try
             {
-                return await StorageService.GetObjectAsync<T>(key, StorageType.File).ConfigureAwait(false);
+                return await StorageService.GetObjectAsync<T>(key, StorageType.System).ConfigureAwait(false);
             }
             catch
             {
@@ -48,7 +48,7 @@ namespace MideNex
         {
             try
             {
-                var item = await StorageService.GetObjectAsync<T>(key, StorageType.File).ConfigureAwait(false);
+                var item = await StorageService.GetObjectAsync<T>(key, StorageType.System).ConfigureAwait(false);
 
                 // A null reference result throws here, which the catch turns into false. A stored
                 // value equal to default(T), such as 0, also counts as absent.
@@ -66,7 +66,7 @@ namespace MideNex
             // never removed.
             if (await ContainsAsync<T>(key).ConfigureAwait(false))
             {
-                await StorageService.InvalidateObjectAsync<T>(key, StorageType.File).ConfigureAwait(false);
+                await StorageService.InvalidateObjectAsync<T>(key, StorageType.System).ConfigureAwait(false);
             }
         }
     }

@@ -24,10 +24,10 @@ namespace MideNex.Services
         }
 
         /// <summary>
-        /// Every method defaults to Session storage when no type is given, so callers that need
-        /// values kept must pass Local or Admin explicitly.
+        /// Every method defaults to System storage when no type is given, so callers that need
+        /// another store must pass App or Secure explicitly.
         /// </summary>
-        public async Task<T> FetchLatestAsync<T>(string key, Func<Task<T>> fetchFunction, Shared.Domain.Entities.StorageType type = Shared.Domain.Entities.StorageType.Session
+        public async Task<T> FetchLatestAsync<T>(string key, Func<Task<T>> fetchFunction, Shared.Domain.Entities.StorageType type = Shared.Domain.Entities.StorageType.System
             , TimeSpan? fetchUnlessTimePassed = null)
         {
             // Delegates to the plugin with the type mapped; fetchUnlessTimePassed is passed
@@ -35,42 +35,42 @@ namespace MideNex.Services
             return await CrossStorageService.Current.FetchLatestAsync(key, fetchFunction, ToStoragePluginType(type), fetchUnlessTimePassed).ConfigureAwait(false);
         }
 
-        public async Task<IEnumerable<T>> GetAllObjectsAsync<T>(Shared.Domain.Entities.StorageType type = Shared.Domain.Entities.StorageType.Session)
+        public async Task<IEnumerable<T>> GetAllObjectsAsync<T>(Shared.Domain.Entities.StorageType type = Shared.Domain.Entities.StorageType.System)
         {
             return await CrossStorageService.Current.GetAllObjectsAsync<T>(ToStoragePluginType(type)).ConfigureAwait(false);
         }
 
-        public T GetObject<T>(string identifier, Shared.Domain.Entities.StorageType type = Shared.Domain.Entities.StorageType.Session)
+        public T GetObject<T>(string identifier, Shared.Domain.Entities.StorageType type = Shared.Domain.Entities.StorageType.System)
         {
             return CrossStorageService.Current.GetObject<T>(identifier, ToStoragePluginType(type));
         }
 
-        public async Task<T> GetObjectAsync<T>(string identifier, Shared.Domain.Entities.StorageType type = Shared.Domain.Entities.StorageType.Session)
+        public async Task<T> GetObjectAsync<T>(string identifier, Shared.Domain.Entities.StorageType type = Shared.Domain.Entities.StorageType.System)
         {
             return await CrossStorageService.Current.GetObjectAsync<T>(identifier, ToStoragePluginType(type)).ConfigureAwait(false);
         }
 
-        public void InsertObject<T>(string identifier, T objToStore, Shared.Domain.Entities.StorageType type = Shared.Domain.Entities.StorageType.Session, DateTimeOffset? expiration = null)
+        public void InsertObject<T>(string identifier, T objToStore, Shared.Domain.Entities.StorageType type = Shared.Domain.Entities.StorageType.System, DateTimeOffset? expiration = null)
         {
             CrossStorageService.Current.InsertObject(identifier, objToStore, ToStoragePluginType(type), expiration);
         }
 
-        public async Task InsertObjectAsync<T>(string identifier, T objToStore, Shared.Domain.Entities.StorageType type = Shared.Domain.Entities.StorageType.Session, DateTimeOffset? expiration = null)
+        public async Task InsertObjectAsync<T>(string identifier, T objToStore, Shared.Domain.Entities.StorageType type = Shared.Domain.Entities.StorageType.System, DateTimeOffset? expiration = null)
         {
             await CrossStorageService.Current.InsertObjectAsync(identifier, objToStore, ToStoragePluginType(type), expiration).ConfigureAwait(false);
         }
 
-        public async Task InvalidateAllAsync(Shared.Domain.Entities.StorageType type = Shared.Domain.Entities.StorageType.Session)
+        public async Task InvalidateAllAsync(Shared.Domain.Entities.StorageType type = Shared.Domain.Entities.StorageType.System)
         {
             await CrossStorageService.Current.InvalidateAllAsync(ToStoragePluginType(type)).ConfigureAwait(false);
         }
 
-        public async Task InvalidateAllObjectsAsync<T>(Shared.Domain.Entities.StorageType type = Shared.Domain.Entities.StorageType.Session)
+        public async Task InvalidateAllObjectsAsync<T>(Shared.Domain.Entities.StorageType type = Shared.Domain.Entities.StorageType.System)
         {
             await CrossStorageService.Current.InvalidateAllObjectsAsync<T>(ToStoragePluginType(type)).ConfigureAwait(false);
         }
 
-        public async Task InvalidateObjectAsync<T>(string identifier, Shared.Domain.Entities.StorageType type = Shared.Domain.Entities.StorageType.Session)
+        public async Task InvalidateObjectAsync<T>(string identifier, Shared.Domain.Entities.StorageType type = Shared.Domain.Entities.StorageType.System)
         {
             // Unlike the other async members this await has no ConfigureAwait(false), so it
             // resumes on the captured context.
@@ -79,27 +79,27 @@ namespace MideNex.Services
 
         /// <summary>
         /// Maps the app's storage type onto the plugin's enum value by value. Any value not listed
-        /// falls through to Admin, so a new app-side type lands in Admin storage unless a branch is
+        /// falls through to Secure, so a new app-side type lands in Secure storage unless a branch is
         /// added here.
         /// </summary>
         public Fenmenix.Plugin.Storage.Models.StorageType ToStoragePluginType(Shared.Domain.Entities.StorageType type)
         {
-            if (type == Shared.Domain.Entities.StorageType.Admin)
+            if (type == Shared.Domain.Entities.StorageType.Secure)
             {
-                return Fenmenix.Plugin.Storage.Models.StorageType.Admin;
+                return Fenmenix.Plugin.Storage.Models.StorageType.Secure;
             }
 
-            if (type == Shared.Domain.Entities.StorageType.Local)
+            if (type == Shared.Domain.Entities.StorageType.App)
             {
-                return Fenmenix.Plugin.Storage.Models.StorageType.Local;
+                return Fenmenix.Plugin.Storage.Models.StorageType.App;
             }
 
-            if (type == Shared.Domain.Entities.StorageType.Session)
+            if (type == Shared.Domain.Entities.StorageType.System)
             {
-                return Fenmenix.Plugin.Storage.Models.StorageType.Session;
+                return Fenmenix.Plugin.Storage.Models.StorageType.System;
             }
 
-            return Fenmenix.Plugin.Storage.Models.StorageType.Admin;
+            return Fenmenix.Plugin.Storage.Models.StorageType.Secure;
         }
     }
 }

@@ -214,7 +214,7 @@ namespace MideNex.Core.Services
             {
                 notificationIds = StorageService.GetObject<List<int>>(
                     NotificationQueueKey,
-                    StorageType.Caching);
+                    StorageType.System);
             }
             catch (Exception ex)
             {
@@ -229,7 +229,7 @@ namespace MideNex.Core.Services
 
             notificationIds.Add(notificationId);
 
-            StorageService.InsertObject<List<int>>(NotificationQueueKey, notificationIds, StorageType.Caching);
+            StorageService.InsertObject<List<int>>(NotificationQueueKey, notificationIds, StorageType.System);
         }
 
         public async Task HandleAllReadMessagesFromQueue()
@@ -239,7 +239,7 @@ namespace MideNex.Core.Services
             {
                 notificationIds = StorageService.GetObject<List<int>>(
                     NotificationQueueKey,
-                    StorageType.Caching);
+                    StorageType.System);
             }
             catch (Exception ex)
             {
@@ -252,7 +252,7 @@ namespace MideNex.Core.Services
                 // Sending runs in the background while the queue is removed right away; if sending
                 // fails, those IDs are logged but not put back.
                 MvxNotifyTask.Create(TryMarkNotificationAsCompleted(notificationIds));
-                await StorageService.InvalidateObjectAsync<List<int>>(NotificationQueueKey, StorageType.Caching).ConfigureAwait(false);
+                await StorageService.InvalidateObjectAsync<List<int>>(NotificationQueueKey, StorageType.System).ConfigureAwait(false);
             }
         }
 

@@ -198,7 +198,7 @@ namespace MideNex.Core.Services
         {
             try
             {
-                return await StorageService.GetObjectAsync<Shared.Models.ScoreCard.ScoreCard>(PauseScoreCardKey(), StorageType.LocalStorage).ConfigureAwait(false);
+                return await StorageService.GetObjectAsync<Shared.Models.ScoreCard.ScoreCard>(PauseScoreCardKey(), StorageType.App).ConfigureAwait(false);
             }
             catch
             {
@@ -225,7 +225,7 @@ namespace MideNex.Core.Services
         {
             // The key uses the card's own member id, while reads and clears use the settings
             // member id; they match only while that card's member is logged in.
-            await StorageService.InsertObjectAsync(PauseScoreCardKey(scoreCard.MemberId), scoreCard, StorageType.LocalStorage).ConfigureAwait(false);
+            await StorageService.InsertObjectAsync(PauseScoreCardKey(scoreCard.MemberId), scoreCard, StorageType.App).ConfigureAwait(false);
 
             await ScoreCardService.TrackScoreCardEvent("scorecard_pause", scoreCard, "");
         }
@@ -237,7 +237,7 @@ namespace MideNex.Core.Services
         {
             try
             {
-                await StorageService.InvalidateObjectAsync<Shared.Models.ScoreCard.ScoreCard>(PauseScoreCardKey(), StorageType.LocalStorage).ConfigureAwait(false);
+                await StorageService.InvalidateObjectAsync<Shared.Models.ScoreCard.ScoreCard>(PauseScoreCardKey(), StorageType.App).ConfigureAwait(false);
             }
             catch (Exception ex)
             {
