@@ -5,16 +5,7 @@ namespace MvvmCross.Exceptions
 {
     public class MvxException : Exception
     {
-        public MvxException()
-        {
-        }
-
         public MvxException(string message) : base(message)
-        {
-        }
-
-        public MvxException(string messageFormat, params object[] messageFormatArguments)
-            : base(string.Format(messageFormat, messageFormatArguments))
         {
         }
 

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading.Tasks;
 
 namespace MvvmCross.Plugin.Messenger
 {
@@ -43,9 +42,7 @@ namespace MvvmCross.Plugin.Messenger
     public interface IMvxMessenger
     {
         MvxSubscriptionToken Subscribe<TMessage>(Action<TMessage> deliveryAction, MvxReference reference = MvxReference.Weak) where TMessage : MvxMessage;
-        MvxSubscriptionToken SubscribeOnThreadPoolThread<TMessage>(Action<TMessage> deliveryAction, MvxReference reference = MvxReference.Weak) where TMessage : MvxMessage;
         void Unsubscribe<TMessage>(MvxSubscriptionToken subscriptionId) where TMessage : MvxMessage;
-        bool HasSubscriptionsFor<TMessage>() where TMessage : MvxMessage;
         void Publish<TMessage>(TMessage message) where TMessage : MvxMessage;
     }
 
@@ -56,14 +53,8 @@ namespace MvvmCross.Plugin.Messenger
 
         public MvxSubscriptionToken Subscribe<TMessage>(Action<TMessage> deliveryAction, MvxReference reference = MvxReference.Weak)
             where TMessage : MvxMessage
-            => Add(deliveryAction, reference, message => deliveryAction((TMessage)message));
-
-        public MvxSubscriptionToken SubscribeOnThreadPoolThread<TMessage>(Action<TMessage> deliveryAction, MvxReference reference = MvxReference.Weak)
-            where TMessage : MvxMessage
-            => Add(deliveryAction, reference, message => Task.Run(() => deliveryAction((TMessage)message)));
-
-        private MvxSubscriptionToken Add<TMessage>(Action<TMessage> deliveryAction, MvxReference reference, Action<object> deliver)
         {
+            Action<object> deliver = message => deliveryAction((TMessage)message);
             var id = Guid.NewGuid();
             Func<Action<object>> target;
             if (reference == MvxReference.Strong)
@@ -91,12 +82,6 @@ namespace MvvmCross.Plugin.Messenger
         {
             lock (_subscriptions)
                 if (_subscriptions.TryGetValue(messageType, out var byId)) byId.Remove(id);
-        }
-
-        public bool HasSubscriptionsFor<TMessage>() where TMessage : MvxMessage
-        {
-            lock (_subscriptions)
-                return _subscriptions.TryGetValue(typeof(TMessage), out var byId) && byId.Values.Any(t => t() != null);
         }
 
         // Delivered to the subscribers of the message's type and of the types it derives from; subscriptions

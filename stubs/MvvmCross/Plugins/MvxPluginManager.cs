@@ -27,8 +27,6 @@ namespace MvvmCross.Plugin
     public interface IMvxPluginManager
     {
         Func<Type, IMvxPluginConfiguration> ConfigurationSource { get; }
-        IEnumerable<Type> LoadedPlugins { get; }
-        bool IsPluginLoaded<T>() where T : IMvxPlugin;
         void EnsurePluginLoaded<TType>(bool forceLoad = false) where TType : IMvxPlugin;
         void EnsurePluginLoaded(Type type, bool forceLoad = false);
     }
@@ -43,19 +41,6 @@ namespace MvvmCross.Plugin
         }
 
         public Func<Type, IMvxPluginConfiguration> ConfigurationSource { get; }
-
-        public IEnumerable<Type> LoadedPlugins
-        {
-            get
-            {
-                lock (_loaded) return new List<Type>(_loaded);
-            }
-        }
-
-        public bool IsPluginLoaded<T>() where T : IMvxPlugin
-        {
-            lock (_loaded) return _loaded.Contains(typeof(T));
-        }
 
         public void EnsurePluginLoaded<TType>(bool forceLoad = false) where TType : IMvxPlugin
             => EnsurePluginLoaded(typeof(TType), forceLoad);

@@ -40,8 +40,6 @@ namespace MvvmCross.ViewModels
     {
         void Start(object hint = null);
         Task StartAsync(object hint = null);
-        bool IsStarted { get; }
-        void ResetStart();
     }
 
     public abstract class MvxAppStart : IMvxAppStart
@@ -57,11 +55,9 @@ namespace MvvmCross.ViewModels
         protected IMvxApplication Application { get; }
         protected IMvxNavigationService NavigationService { get; }
 
-        public bool IsStarted => _started != 0;
-
         public void Start(object hint = null) => StartAsync(hint).GetAwaiter().GetResult();
 
-        // Runs once (until ResetStart): the application's Startup, then the first navigation.
+        // Runs once: the application's Startup, then the first navigation.
         public async Task StartAsync(object hint = null)
         {
             if (Interlocked.CompareExchange(ref _started, 1, 0) == 1) return;
@@ -70,7 +66,5 @@ namespace MvvmCross.ViewModels
         }
 
         protected abstract Task NavigateToFirstViewModel(object hint = null);
-
-        public virtual void ResetStart() => Interlocked.Exchange(ref _started, 0);
     }
 }
