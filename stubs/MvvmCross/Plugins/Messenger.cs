@@ -56,16 +56,7 @@ namespace MvvmCross.Plugin.Messenger
         {
             Action<object> deliver = message => deliveryAction((TMessage)message);
             var id = Guid.NewGuid();
-            Func<Action<object>> target;
-            if (reference == MvxReference.Strong)
-            {
-                target = () => deliver;
-            }
-            else
-            {
-                var weak = new WeakReference<Action<object>>(deliver);
-                target = () => weak.TryGetTarget(out var alive) ? alive : null;
-            }
+            var target = reference == MvxReference.Strong ? Strong(deliver) : Weak(deliver);
             lock (_subscriptions)
             {
                 if (!_subscriptions.TryGetValue(typeof(TMessage), out var byId))
@@ -73,6 +64,14 @@ namespace MvvmCross.Plugin.Messenger
                 byId[id] = target;
             }
             return new MvxSubscriptionToken(id, () => Remove(typeof(TMessage), id), deliver);
+        }
+
+        private static Func<Action<object>> Strong(Action<object> deliver) => () => deliver;
+
+        private static Func<Action<object>> Weak(Action<object> deliver)
+        {
+            var weak = new WeakReference<Action<object>>(deliver);
+            return () => weak.TryGetTarget(out var alive) ? alive : null;
         }
 
         public void Unsubscribe<TMessage>(MvxSubscriptionToken subscriptionId) where TMessage : MvxMessage
