@@ -154,15 +154,15 @@ namespace MideNex.Droid
         {
             switch (trackView)
             {
-                case Shared.TrackView.Scorecard:
+                case Shared.TrackView.Golfen:
                     return nameof(ScoreCardFragment);
-                case Shared.TrackView.Game:
+                case Shared.TrackView.Mijnspel:
                     return nameof(MyGameFragment);
-                case Shared.TrackView.Profile:
+                case Shared.TrackView.Profiel:
                     return nameof(ProfileFragment);
-                case Shared.TrackView.Timeline:
+                case Shared.TrackView.VriendenTijdlijn:
                     return nameof(TimeLineFragment);
-                case Shared.TrackView.Friends:
+                case Shared.TrackView.VriendenMijnvrienden:
                     return nameof(FriendsFragment);
 
             }

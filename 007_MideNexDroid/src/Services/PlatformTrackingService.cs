@@ -61,34 +61,34 @@ namespace MideNex.Droid.Services
 
             switch (eventType)
             {
-                case EcommerceEventType.ViewPromotion:
+                case EcommerceEventType.view_promotion:
                     // The "as" cast yields null if the type and the object disagree, and the
                     // bundle builder then throws on the first member access.
                     var viewPromotionEvent = ecommerceEvent as ViewPromotionEvent;
                     bundle = CreateViewPromotionEventBundle(viewPromotionEvent, extraProperties);
                     eventName = "view_promotion";
                     break;
-                case EcommerceEventType.SelectPromotion:
+                case EcommerceEventType.select_promotion:
                     var selectPromotionEvent = ecommerceEvent as SelectPromotionEvent;
                     bundle = CreateSelectPromotionEventBundle(selectPromotionEvent, extraProperties);
                     eventName = "select_promotion";
                     break;
-                case EcommerceEventType.ViewItemList:
+                case EcommerceEventType.view_item_list:
                     var viewItemListEvent = ecommerceEvent as ViewItemListEvent;
                     bundle = CreateViewItemListEventBundle(viewItemListEvent, extraProperties);
                     eventName = "view_item_list";
                     break;
-                case EcommerceEventType.ViewItem:
+                case EcommerceEventType.view_item:
                     var viewItemEvent = ecommerceEvent as ViewItemEvent;
                     bundle = CreateViewItemEventBundle(viewItemEvent, extraProperties);
                     eventName = "view_item";
                     break;
-                case EcommerceEventType.BeginCheckOut:
+                case EcommerceEventType.begin_checkout:
                     var beginCheckoutEvent = ecommerceEvent as BeginCheckOutEvent;
                     bundle = CreateBeginCheckoutEventBundle(beginCheckoutEvent, extraProperties);
                     eventName = "begin_checkout";
                     break;
-                case EcommerceEventType.Purchase:
+                case EcommerceEventType.purchase:
                     var purchaseEvent = ecommerceEvent as PurchaseEvent;
                     bundle = CreatePurchaseEventBundle(purchaseEvent, extraProperties);
                     eventName = "purchase";
