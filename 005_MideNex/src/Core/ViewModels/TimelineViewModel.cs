@@ -34,6 +34,7 @@ namespace MideNex.Core.ViewModels
             TrackId = TrackView.VriendenTijdlijn;
             NoMessagesText = "Je hebt nog geen berichten op je tijdlijn. Alle tijd om de baan op te gaan!";
             ReloadCommand = new MvxCommand(ReloadData);
+            ItemReactionsCommand = new MvxCommand<BasePresentableTimelineItem>(GoToItemReactions);
             LoadMoreItemsCommand = new MvxAsyncCommand(
                 DoLoadMoreItems,
                 () => _canLoadMoreItems
