@@ -1,0 +1,35 @@
+using System;
+using System.Collections.Generic;
+using MideNex.Shared.Logic;
+using MideNex.Shared.Models.Course;
+using MideNex.Shared.Models.ScoreCard;
+using Xunit;
+
+namespace MideNex.Tests.Shared
+{
+    public class CalculationTests
+    {
+        [Theory]
+        [InlineData("2024-06-09", 23)]
+        [InlineData("2024-06-10", 24)]
+        public void The_age_goes_up_on_the_birthday(string today, int age)
+        {
+            Assert.Equal(age, DateCalculations.GetAgeInYears(new DateTime(2000, 6, 10), DateTime.Parse(today)));
+        }
+
+        [Fact]
+        public void A_card_counts_each_result_once_and_a_hole_in_one_as_nothing_else()
+        {
+            Score S(int par, int strokes) => new Score { Hole = new Hole { Par = par }, NumberOfStrokes = strokes };
+            var card = new ScoreCard
+            {
+                Scores = new List<Score> { S(4, 3), S(5, 3), S(4, 2), S(5, 2), S(5, 2), S(5, 2), S(6, 3), S(3, 1), S(2, 1), S(4, 1), S(5, 1), S(4, 4) }
+            };
+
+            Assert.Equal(1, AchievementCalculations.GetBirdiesOnCard(card));
+            Assert.Equal(2, AchievementCalculations.GetEaglesOnCard(card));
+            Assert.Equal(3, AchievementCalculations.GetAlbatrossesOnCard(card));
+            Assert.Equal(4, AchievementCalculations.GetHoleInOnesOnCard(card));
+        }
+    }
+}
