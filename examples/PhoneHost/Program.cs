@@ -1,7 +1,7 @@
 // The phone's part, on a machine with no Android: launches the app as Android would (the launcher intent,
 // with a push notification's extras or a deep link as its data), then relays a person's input to the screen on
 // top, as the binding layer would. Generic: no code per screen. Commands, one a line:
-//   show | set <Property> <value> | do <Command> [argument] | back | quit
+//   show | set <Property> <value> | do <Command> [argument] | tap <view id> | back | quit
 // A member may be named on a shown fragment's view model (do ProfileViewModel.LogoutCommand), on a list item
 // (do Results[2].InviteCommand), and an argument may be a list item (do SelectCommand Results[1]).
 // While a dialog is open, the next line is the button to tap (its text, or Positive/Negative/Neutral).
@@ -65,9 +65,11 @@ namespace PhoneHost
                 {
                     case "show": Show(); continue;
                     case "back": Run(() => { AndroidHost.Back(); return Task.CompletedTask; }); break;
-                    case "set" when parts.Length >= 2: Run(() => { Set(parts[1], parts.Length > 2 ? parts[2] : ""); return Task.CompletedTask; }); break;
+                    // Typing may start throttled work (a search after a second's pause): it settles longer.
+                    case "set" when parts.Length >= 2: Run(() => { Set(parts[1], parts.Length > 2 ? parts[2] : ""); return Task.CompletedTask; }, 13); break;
                     case "do" when parts.Length >= 2: Run(() => Do(parts[1], parts.Length > 2 ? parts[2] : null)); break;
-                    default: Console.WriteLine("? show | set <Property> <value> | do <Command> [argument] | back | quit"); continue;
+                    case "tap" when parts.Length >= 2: Run(() => { TapView(parts[1]); return Task.CompletedTask; }); break;
+                    default: Console.WriteLine("? show | set <Property> <value> | do <Command> [argument] | tap <view id> | back | quit"); continue;
                 }
                 Show();
             }
@@ -75,7 +77,7 @@ namespace PhoneHost
         }
 
         /// <summary>Runs one input's work, waits for it and for the screens to settle, and prints what it threw.</summary>
-        static void Run(Func<Task> work)
+        static void Run(Func<Task> work, int stableChecks = 4)
         {
             try
             {
@@ -88,15 +90,15 @@ namespace PhoneHost
                 var error = e is AggregateException a ? a.GetBaseException() : e.InnerException ?? e;
                 Console.WriteLine($"! {error.GetType().Name}: {error.Message}");
             }
-            Settle();
+            Settle(stableChecks);
         }
 
         /// <summary>Waits until the shown screens and their values stop changing (background work, navigation).</summary>
-        static void Settle()
+        static void Settle(int stableChecks)
         {
             string last = null;
             var stable = 0;
-            for (var i = 0; i < 200 && stable < 4; i++)
+            for (var i = 0; i < 200 && stable < stableChecks; i++)
             {
                 Thread.Sleep(100);
                 var now = Describe();
@@ -251,6 +253,20 @@ namespace PhoneHost
             if (asyncGeneric != null) return (Task)asyncGeneric.Invoke(command, new[] { parameter });
             command.Execute(parameter);
             return Task.CompletedTask;
+        }
+
+        /// <summary>Taps a view that no view model command is bound to (by its resource id name), on the top activity or its fragments.</summary>
+        static void TapView(string idName)
+        {
+            var id = (int)(typeof(MideNex.Droid.Resource.Id).GetField(idName)?.GetValue(null) ?? throw new InvalidOperationException($"no view id {idName}"));
+            var roots = new List<Android.Views.View> { AndroidHost.TopActivity?.ContentView };
+            void AddFragments(FragmentManager manager)
+            {
+                foreach (var fragment in manager.Fragments) { roots.Add(fragment.View); AddFragments(fragment.ChildFragmentManager); }
+            }
+            if (AndroidHost.TopActivity is FragmentActivity host) AddFragments(host.SupportFragmentManager);
+            var view = roots.Where(r => r != null).Select(r => r.FindExistingViewById(id)).FirstOrDefault(v => v != null) ?? throw new InvalidOperationException($"no view {idName} on the screen");
+            if (!view.PerformClick()) Console.WriteLine($"? {idName} does nothing on a tap");
         }
 
         static void Tap(AlertDialog dialog, string answer)

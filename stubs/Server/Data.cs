@@ -9,7 +9,7 @@ public class Seed
     public List<KeyValue> Config; public int MinAppVersion; public SystemMessage SystemMessage;
     public List<Banner> Banners; public List<Country> Countries; public List<City> Cities;
     public List<Club> Clubs; public List<Course> Courses; public List<Member> Members;
-    public List<EventLocation> Events; public CardTemplate CardTemplate;
+    public List<EventLocation> Events; public CardTemplate CardTemplate; public List<TimelineItem> Timeline = new();
 }
 public class KeyValue { public int Key; public string Value; }
 public class SystemMessage { public int Id; public string Title, Text; }
@@ -120,6 +120,7 @@ public partial class Store
             foreach (var l in c.Loops.Where(l => l.Parts != null))
                 l.H = l.Parts.SelectMany(p => c.Loops.First(x => x.Id == p).H).ToList();
         }
+        Timeline.AddRange(Seed.Timeline);
         foreach (var m in Members)
         {
             foreach (var f in m.Friends.ToList()) if (!MemberById(f).Friends.Contains(m.Id)) MemberById(f).Friends.Add(m.Id);

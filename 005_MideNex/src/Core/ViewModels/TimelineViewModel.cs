@@ -199,8 +199,9 @@ namespace MideNex.Core.ViewModels
                     }
                     else
                     {
-                        DisplayNoMessages = false;
-                        InformationText = ErrorMessageHelper.ShowErrorMessage(ErrorMessageHelper.ActionGetTimeline);
+                        // An empty timeline is no error: it shows the no-messages text.
+                        DisplayNoMessages = timeline?.Timelines != null;
+                        InformationText = DisplayNoMessages ? string.Empty : ErrorMessageHelper.ShowErrorMessage(ErrorMessageHelper.ActionGetTimeline);
                     }
                 });
             }
