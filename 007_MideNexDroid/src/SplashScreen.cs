@@ -97,8 +97,9 @@ namespace MideNex.Droid
         }
 
         /// <summary>
-        /// MvvmCross asks for the start hint here. The hint comes back unchanged, and a failure to
-        /// set the token is logged without stopping startup.
+        /// MvvmCross asks for the start hint here. A launch from a push notification gives a hint
+        /// with the notification's extras; a failure to set the token is logged without stopping
+        /// startup.
         /// </summary>
         protected override object GetAppStartHint(object hint = null)
         {
@@ -112,6 +113,18 @@ namespace MideNex.Droid
             catch (Exception ex)
             {
                 MvxSingleton<IMvxIoCProvider>.Instance.Resolve<ILogger>().Error(ex, "SplashScreen", "TriggerFirstNavigate");
+            }
+
+            if (NotificationProcessor.HasNotification(this.Intent))
+            {
+                var variables = MvxSingleton<IMvxIoCProvider>.Instance.Resolve<MideNex.Core.Constants.IEnvironmentVariables>();
+                hint = new MvxNotificationPresentationHint
+                {
+                    HasNotification = true,
+                    Action = NotificationProcessor.GetValueFromIntent(this.Intent, variables.NotificationAction),
+                    ReferenceId = NotificationProcessor.GetValueFromIntent(this.Intent, variables.NotificationReferenceId),
+                    NotificationId = NotificationProcessor.GetValueFromIntent(this.Intent, variables.NotificationNotificationId)
+                };
             }
 
             return hint;

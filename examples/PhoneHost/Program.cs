@@ -38,11 +38,15 @@ namespace PhoneHost
                 if (args[i] == "--deeplink")
                     intent.SetData(Android.Net.Uri.Parse(args[i + 1]));
                 else if (args[i] == "--notification")
+                {
+                    // A tap on a push notification in the system tray opens the launcher intent with the message id and its data.
+                    intent.PutExtra("google.message_id", Guid.NewGuid().ToString());
                     foreach (var pair in args[i + 1].Split(',', StringSplitOptions.RemoveEmptyEntries))
                     {
                         var kv = pair.Split('=', 2);
                         intent.PutExtra(kv[0].Trim(), kv.Length > 1 ? kv[1].Trim() : "");
                     }
+                }
             }
             Run(() => { context.StartActivity(intent); return Task.CompletedTask; });
             Show();
