@@ -27,10 +27,13 @@ do NextCommand
 do SkipCommand
 do RegisterCommand
 set MembershipNumber 20598163
-set CardNumber 00567896
+set CardNumber 00567890
 do SubmitCommand
 OK
 set EmailAddress kees.visser@mail.example
+do SubmitCommand
+OK
+set CardNumber 00567896
 do SubmitCommand
 set Password Birdie2026!
 set RepeatPassword Birdie2025!
@@ -42,7 +45,8 @@ do SubmitCommand
 OK");
             Assert.Contains("CurrentPage = 2", Between(output, "> do NextCommand", "> do SkipCommand"));
             Assert.Contains("title=\"Je hebt een ongeldig of niet bestaand e-mailadres ingevoerd", Between(output, "> set CardNumber", "> OK"));
-            Assert.Equal("ChoosePasswordViewModel", Between(output, "> set EmailAddress", "> set Password").After("> do SubmitCommand").Top());
+            Assert.Contains("message=\"Dit is een niet geldig CYNELIX-nummer of niet geldige barcode", Between(output, "> set EmailAddress", "> OK"));
+            Assert.Equal("ChoosePasswordViewModel", Between(output, "> set CardNumber 00567896", "> set Password").After("> do SubmitCommand").Top());
             Assert.Contains("title=\"De wachtwoorden komen niet overeen", Between(output, "> set RepeatPassword Birdie2025!", "> OK"));
             var main = output.After("> do SubmitCommand");
             Assert.Equal("MainViewModel", main.Top());
