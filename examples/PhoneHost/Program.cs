@@ -1,7 +1,7 @@
 // The phone's part, on a machine with no Android: launches the app as Android would (the launcher intent,
 // with a push notification's extras or a deep link as its data), then relays a person's input to the screen on
 // top, as the binding layer would. Generic: no code per screen. Commands, one a line:
-//   show | set <Property> <value> | do <Command> [argument] | tap <view id> | back | quit
+//   show [<Path>] | set <Property> <value> | do <Command> [argument] | tap <view id> | back | quit
 // A member may be named on a shown fragment's view model (do ProfileViewModel.LogoutCommand), on a list item
 // (do Results[2].InviteCommand), and an argument may be a list item (do SelectCommand Results[1]).
 // While a dialog is open, the next line is the button to tap (its text, or Positive/Negative/Neutral).
@@ -67,6 +67,7 @@ namespace PhoneHost
                 var parts = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
                 switch (parts[0])
                 {
+                    case "show" when parts.Length >= 2: Print(parts[1]); continue;
                     case "show": Show(); continue;
                     case "back": Run(() => { AndroidHost.Back(); return Task.CompletedTask; }); break;
                     // Typing may start throttled work (a search after a second's pause): it settles longer.
@@ -147,6 +148,19 @@ namespace PhoneHost
                     Console.WriteLine("  commands: " + string.Join(", ", Members(viewModel).Where(p => typeof(ICommand).IsAssignableFrom(p.PropertyType) && p.GetValue(viewModel) != null).Select(p => p.Name)));
             }
             foreach (var dialog in AndroidHost.Dialogs) Console.WriteLine($"[dialog] {dialog}");
+        }
+
+        /// <summary>Prints what a bound path shows (Profile.Club.Name): its text, or an object's simple members.</summary>
+        static void Print(string path)
+        {
+            try
+            {
+                var (owner, property) = Resolve(path);
+                var value = property == null ? owner : property.GetValue(owner);
+                var text = value?.GetType().GetMethod("ToString", Type.EmptyTypes).DeclaringType != typeof(object) ? Convert.ToString(value, CultureInfo.InvariantCulture) : Format(value, true);
+                Console.WriteLine($"{path} = {text ?? "null"}");
+            }
+            catch (Exception e) { Console.WriteLine($"! {e.GetBaseException().Message}"); }
         }
 
         static IEnumerable<PropertyInfo> Members(object target)

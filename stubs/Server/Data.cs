@@ -10,6 +10,7 @@ public class Seed
     public List<Banner> Banners; public List<Country> Countries; public List<City> Cities;
     public List<Club> Clubs; public List<Course> Courses; public List<Member> Members;
     public List<EventLocation> Events; public CardTemplate CardTemplate; public List<TimelineItem> Timeline = new();
+    public List<CardTemplate> CardTemplates = new();
 }
 public class KeyValue { public int Key; public string Value; }
 public class SystemMessage { public int Id; public string Title, Text; }
@@ -20,7 +21,7 @@ public class CardTemplate { public string Id, Svg; }
 public class EventLocation { public string Id, Name; public double Latitude, Longitude; public int Radius; public DateTime From, Until; }
 public class Club
 {
-    public int Id; public int? CourseNumber; public string Name, City, Province, PhoneNumber, Website, EmailAddress, Description;
+    public int Id; public int? CourseNumber; public string Name, City, Province, PhoneNumber, Website, EmailAddress, Description, CardTemplateId;
 }
 public class Course
 {
@@ -48,7 +49,7 @@ public class Member
     public string CardNumber, Initials, FirstName, Prefix, SurName, MaidenName, EmailAddress, PhoneNumber, MobileNumber,
         StreetName, HouseNumber, HouseNumberAddition, ZipCode, City, Province, Username, Password;
     public DateTime BirthDate, MemberSince; public bool Active = true;
-    public List<int> Friends = new(); public List<Round> History = new();
+    public List<int> Friends = new(), OtherClubs = new(); public List<Round> History = new();
     public Dictionary<int, bool> Preferences;
     [JsonIgnore] public bool Registered => Username != null;
     [JsonIgnore] public string FullName => string.Join(" ", new[] { FirstName, Prefix, SurName }.Where(s => !string.IsNullOrEmpty(s)));

@@ -364,8 +364,10 @@ namespace MideNex.StubServer
             Get(MC + "GetCard", true, c =>
             {
                 if (!c.Me.Active) throw new ApiError(1003, "De pas kan niet worden getoond");
-                var tpl = S.Seed.CardTemplate; var cached = (c.Get("Hash") ?? "0").Split(',');
-                return new { Cards = new[] { new { TemplateId = tpl.Id, Fields = CardFields(c.Me) } }, Templates = cached.Contains(tpl.Id) ? Array.Empty<CardTemplate>() : new[] { tpl } };
+                // A pass for each club the member belongs to (the home club first), in the club's own template.
+                var cards = new[] { c.Me.ClubId }.Concat(c.Me.OtherClubs).Select(S.Club).Select(club => (club, tpl: S.Seed.CardTemplates.FirstOrDefault(t => t.Id == club.CardTemplateId) ?? S.Seed.CardTemplate)).ToList();
+                var cached = (c.Get("Hash") ?? "0").Split(',');
+                return new { Cards = cards.Select(k => new { TemplateId = k.tpl.Id, Fields = CardFields(c.Me, k.club) }), Templates = cards.Select(k => k.tpl).Distinct().Where(t => !cached.Contains(t.Id)) };
             });
             Get(MC + "GetCardIMG", true, c => Results.Text(CardSvg(c.Me), "image/svg+xml"));
             Get(MC + "GetCardBase64IMG", true, c => new { CardBase64 = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(CardSvg(c.Me))) });
@@ -478,14 +480,17 @@ namespace MideNex.StubServer
             return 6371000 * 2 * Math.Atan2(Math.Sqrt(a), Math.Sqrt(1 - a));
         }
 
-        object CardFields(Member m)
+        object CardFields(Member m, Club club)
         {
             object F(string name, string value, string type) => new { Name = name, Data = new { Value = value, Type = type } };
-            return new[]
+            var fields = new List<object>
             {
-                F("name", m.FullName, "Text"), F("number", $"Lidnummer {m.CynelixNumber}", "Text"), F("club", S.Club(m.ClubId)?.Name, "Text"),
-                F("handicap", $"Handicap {Store.Fmt(m.Handicap)}", "Text"), F("barcode", m.CardNumber, "Barcode")
+                F("name", m.FullName, "Text"), F("number", $"Lidnummer {m.CynelixNumber}", "Text"), F("club", club?.Name, "Text"), F("barcode", m.CardNumber, "Barcode")
             };
+            // The home club's pass shows the handicap; a club with its own pass design has the member's GSN as QR code.
+            if (club?.CardTemplateId == null) fields.Insert(3, F("handicap", $"Handicap {Store.Fmt(m.Handicap)}", "Text"));
+            else fields.Add(F("qrcode", Gsn(m), "Qrcode"));
+            return fields;
         }
 
         /// <summary>The pass as one image: the template with each field written as text.</summary>

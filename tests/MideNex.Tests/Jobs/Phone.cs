@@ -28,10 +28,10 @@ namespace MideNex.Tests.Jobs
 
         public string NewPhone() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "midenex-" + Guid.NewGuid().ToString("N"))).FullName;
 
-        /// <summary>Starts the app on the phone with the given launch options, types the lines and returns what it showed.</summary>
-        public string Run(string phone, string input, string launchOptions = "")
+        /// <summary>Starts the app on the phone with the given launch options and settings (NAME=value), types the lines and returns what it showed.</summary>
+        public string Run(string phone, string input, string launchOptions = "", params string[] settings)
         {
-            var app = Start(Built("examples/PhoneHost", "PhoneHost.dll"), launchOptions, phone);
+            var app = Start(Built("examples/PhoneHost", "PhoneHost.dll"), launchOptions, phone, settings);
             app.StandardInput.Write(input.Replace("\r", "") + "\nquit\n");
             app.StandardInput.Close();
             var output = app.StandardOutput.ReadToEndAsync();
@@ -44,7 +44,7 @@ namespace MideNex.Tests.Jobs
             try { _server.Kill(true); } catch (InvalidOperationException) { }
         }
 
-        private Process Start(string dll, string arguments, string phone)
+        private Process Start(string dll, string arguments, string phone, params string[] settings)
         {
             var info = new ProcessStartInfo("dotnet", $"\"{dll}\" {arguments}")
             {
@@ -53,6 +53,7 @@ namespace MideNex.Tests.Jobs
             };
             info.Environment["MIDENEX_API_HOST"] = Host;
             if (phone != null) info.Environment["MIDENEX_DATA"] = phone;
+            foreach (var setting in settings) info.Environment[setting.Split('=')[0]] = setting.Split('=', 2)[1];
             return Process.Start(info);
         }
 
