@@ -86,9 +86,16 @@ namespace PhoneHost
         {
             try
             {
+                var (top, dialogs) = (AndroidHost.TopActivity, AndroidHost.Dialogs.Count);
                 var task = work();
-                if (!task.Wait(TimeSpan.FromSeconds(60)))
-                    Console.WriteLine("! still running after 60 s");
+                // A screen opened for a result (a picker) keeps the task running while it waits for the person.
+                for (var i = 0; i < 600 && !task.IsCompleted && top == AndroidHost.TopActivity && dialogs == AndroidHost.Dialogs.Count; i++) Thread.Sleep(100);
+                if (!task.IsCompleted)
+                {
+                    task.ContinueWith(t => Console.WriteLine($"! {t.Exception.GetBaseException().GetType().Name}: {t.Exception.GetBaseException().Message}"), TaskContinuationOptions.OnlyOnFaulted);
+                    if (top == AndroidHost.TopActivity && dialogs == AndroidHost.Dialogs.Count) Console.WriteLine("! still running after 60 s");
+                }
+                else task.Wait();
             }
             catch (Exception e)
             {
@@ -107,7 +114,8 @@ namespace PhoneHost
             {
                 Thread.Sleep(100);
                 var now = Describe();
-                stable = now == last ? stable + 1 : 0;
+                // A progress dialog shows that work still runs.
+                stable = now == last && !(AndroidHost.Dialogs.LastOrDefault() is ProgressDialog) ? stable + 1 : 0;
                 last = now;
             }
         }

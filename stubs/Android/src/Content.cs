@@ -56,7 +56,9 @@ namespace Android.Content
     {
         public ContextWrapper() { }
         public ContextWrapper(Context baseContext) { BaseContext = baseContext; }
-        public Context BaseContext { get; protected set; }
+        // An activity made by the host has the app's context as its base.
+        Context _baseContext;
+        public Context BaseContext { get => _baseContext ?? Application.Context; protected set => _baseContext = value; }
     }
 
     public class ContextThemeWrapper : ContextWrapper { }
