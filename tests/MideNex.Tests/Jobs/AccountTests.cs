@@ -24,6 +24,8 @@ namespace MideNex.Tests.Jobs
         {
             var output = _backend.Run(_backend.NewPhone(), @"do NextCommand
 do NextCommand
+do NextCommand
+do NextCommand
 do SkipCommand
 do RegisterCommand
 set MembershipNumber 20598163
@@ -43,7 +45,7 @@ set RepeatPassword Birdie2026!
 do ToggleSubscribeToNewsletter
 do SubmitCommand
 OK");
-            Assert.Contains("CurrentPage = 2", Between(output, "> do NextCommand", "> do SkipCommand"));
+            Assert.Contains("IsLastPage = True", Between(output, "> do NextCommand", "> do SkipCommand"));
             Assert.Contains("title=\"Je hebt een ongeldig of niet bestaand e-mailadres ingevoerd", Between(output, "> set CardNumber", "> OK"));
             Assert.Contains("message=\"Dit is een niet geldig CYNELIX-nummer of niet geldige barcode", Between(output, "> set EmailAddress", "> OK"));
             Assert.Equal("ChoosePasswordViewModel", Between(output, "> set CardNumber 00567896", "> set Password").After("> do SubmitCommand").Top());
