@@ -16,15 +16,21 @@ OK
 ";
 
         [Fact]
-        public void MainScreenShowsItsFourTabsAndCachesThePassesForUseOffline()
+        public void MainScreenShowsItsFourTabsTheBadgeAndCachesThePassesForUseOffline()
         {
+            _backend.Run(_backend.NewPhone(), Login("anna.bakker@mail.example") + @"do FriendsHostViewModel.AddFriendCommand
+do RowSelectedByObject ListItems[0]
+set SearchText Jan
+do Items[0].InviteCommand");
             var phone = _backend.NewPhone();
-            var main = _backend.Run(phone, Login("jan.devries@mail.example")).After("> do SubmitCommand");
+            var run = _backend.Run(phone, Login("jan.devries@mail.example") + "do ShowNotificationsViewCommand");
+            var main = run.After("> do SubmitCommand");
             Assert.Equal("MainViewModel", main.Top());
             Assert.Contains("title=\"Welkom\"", main);
             foreach (var tab in new[] { "FriendsHostViewModel", "MyGameViewModel", "ScoreCardStartViewModel", "ProfileViewModel" })
                 Assert.Contains($"({tab})", main);
-            Assert.Contains("  NotificationCount = 0", main);
+            Assert.Contains("  NotificationCount = 1\n", main.After("> OK"));
+            Assert.Equal("NotificationsViewModel", run.After("> do ShowNotificationsViewCommand").Top());
 
             var offline = _backend.Run(phone, "do ProfileViewModel.CynelixPassCommand\nshow CurrentPass.Svg", "", "MIDENEX_OFFLINE=true");
             Assert.Equal("CynelixPassViewModel", offline.After("> do ProfileViewModel.CynelixPassCommand").Top());
@@ -94,14 +100,17 @@ show CurrentPass.Svg");
         }
 
         [Fact]
-        public void HomeClubCanBeCalledMailedAndVisited()
+        public void MyProfileOpenedFromMyTimelinePostLeadsToMyHomeClubToCallMailAndVisit()
         {
-            var run = _backend.Run(_backend.NewPhone(), Login("jan.devries@mail.example") + @"do ProfileViewModel.ClubCommand
+            var run = _backend.Run(_backend.NewPhone(), Login("jan.devries@mail.example") + @"do TimelineEvents[1].ReactionsCommand
+do ProfileOpenCommand
+do ClubCommand
 show Club.Name
 do PhoneNumberCommand
 do EmailAddressCommand
 do WebsiteCommand");
-            Assert.Equal("ClubDetailViewModel", run.After("> do ProfileViewModel.ClubCommand").Top());
+            Assert.Equal("ProfileOverrideViewModel", run.After("> do ProfileOpenCommand").Top());
+            Assert.Equal("ClubDetailViewModel", run.After("> do ClubCommand").Top());
             Assert.Contains("Club.Name = Golfclub De Berkenhorst", run);
             Assert.Contains("dat=tel:0497-510000", run.After("> do PhoneNumberCommand"));
             Assert.Contains("compose to: info@berkenhorst.example", run.After("> do EmailAddressCommand"));
