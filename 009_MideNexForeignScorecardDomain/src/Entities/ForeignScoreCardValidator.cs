@@ -20,7 +20,6 @@ namespace MideNex.ForeignScorecard.Domain.Entities
             // 904 only on qualifying rounds.
             RuleFor(s => s.Marker).NotEmpty().When(c => c.IsQualifying).WithErrorCode("904");
             RuleFor(s => s.Stableford).NotEmpty().WithErrorCode("905");
-            RuleFor(s => s.Strokes).NotEmpty().GreaterThan(16);
             // Each hole score is checked separately, and its failures are reported alongside the
             // card's own.
             RuleForEach(c => c.HoleScores).SetValidator(new ForeignHoleScoreValidator()!);

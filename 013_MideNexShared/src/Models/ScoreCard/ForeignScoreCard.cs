@@ -21,7 +21,6 @@ namespace MideNex.Shared.Models.ScoreCard
         public int SlopeRate { get; set; }
         public int Par { get; set; }
         public int Stableford { get; set; }
-        public int Strokes { get; set; }
         public List<Score> HoleScores { get; set; }
         public bool IsQualifying { get; set; }
         public MemberSummary Marker { get; set; }
