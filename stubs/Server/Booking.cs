@@ -44,9 +44,8 @@ namespace MideNex.StubServer
             const string T = "/api/teetime/1.0/";
             Get(T + "GetCourses", false, c =>
             {
-                var term = c.Get("SearchTerm"); var city = S.Seed.Cities.FirstOrDefault(x => x.Id == c.Int("CityId"))?.Name; var id = c.Int("CourseId"); var holes = c.Int("Holes");
-                var found = S.Courses.Where(k => (Has(k.Name, term) || Has(k.City, term)) && (city == null || k.City == city) && (id == 0 || k.CourseNumber == id || k.Id == id)
-                                                 && (holes is not (9 or 18) || k.Loops.Any(l => l.H.Count == holes))).ToList();
+                var term = c.Get("SearchTerm"); var city = S.Seed.Cities.FirstOrDefault(x => x.Id == c.Int("CityId"))?.Name; var id = c.Int("CourseId");
+                var found = S.Courses.Where(k => (Has(k.Name, term) || Has(k.City, term)) && (city == null || k.City == city) && (id == 0 || k.CourseNumber == id || k.Id == id)).ToList();
                 return new
                 {
                     Courses = found.Where(k => k.IsBookable).Select(TeeCourse), NearbyCourses = Array.Empty<object>(),

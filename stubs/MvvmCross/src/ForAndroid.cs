@@ -198,8 +198,9 @@ namespace MvvmCross.Binding.BindingContext
                 value = value?.GetType().GetProperty(name)?.GetValue(value);
             if (Converter != null)
                 value = Converter.Convert(value, property.PropertyType, ConverterParameter, System.Globalization.CultureInfo.CurrentUICulture);
-            if (value == null || property.PropertyType.IsInstanceOfType(value))
-                property.SetValue(Target, value);
+            // As MvvmCross does, a target that throws is reported and the binding goes on.
+            try { if (value == null || property.PropertyType.IsInstanceOfType(value)) property.SetValue(Target, value); }
+            catch (TargetInvocationException e) { Console.WriteLine($"[MvvmCross] Problem seen during binding execution for {TargetPath}: {e.InnerException?.Message}"); }
         }
 
         void Unsubscribe()
