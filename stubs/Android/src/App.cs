@@ -222,21 +222,35 @@ namespace Android.App
         public static List<Dialog> Dialogs { get; } = new List<Dialog>();
         public static event Action<Activity> TopActivityChanged;
 
-        /// <summary>A class by its Java name ([Register]) or its .NET full name, any case, e.g. androidx.appcompat.widget.SearchView.</summary>
+        /// <summary>A class by its Java name ([Register]) or its .NET full name, any case, e.g. androidx.appcompat.widget.SearchView.
+        /// Each assembly's classes are indexed once, so inflating a layout off the main thread stays quick.</summary>
         public static Type FindType(string name)
-            => AllTypes().FirstOrDefault(t => string.Equals(t.GetCustomAttribute<Android.Runtime.RegisterAttribute>()?.Name, name, StringComparison.OrdinalIgnoreCase))
-               ?? AllTypes().FirstOrDefault(t => string.Equals(t.FullName, name, StringComparison.OrdinalIgnoreCase));
+        {
+            lock (_indexed)
+            {
+                foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic && _indexed.Add(a)))
+                    foreach (var t in TypesOf(assembly))
+                    {
+                        if (t.GetCustomAttribute<Android.Runtime.RegisterAttribute>()?.Name is string java) _byJavaName.TryAdd(java, t);
+                        if (t.FullName != null) _byName.TryAdd(t.FullName, t);
+                    }
+                return _byJavaName.TryGetValue(name, out var type) || _byName.TryGetValue(name, out type) ? type : null;
+            }
+        }
+        static readonly HashSet<Assembly> _indexed = new HashSet<Assembly>();
+        static readonly Dictionary<string, Type> _byJavaName = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase), _byName = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
 
         public static void Print(string text) => Console.WriteLine("[Android] " + text);
 
         public static IEnumerable<Type> FindActivityTypes()
             => AllTypes().Where(t => typeof(Activity).IsAssignableFrom(t) && !t.IsAbstract && t.GetCustomAttribute<ActivityAttribute>() != null);
 
-        static IEnumerable<Type> AllTypes()
-            => AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).SelectMany(a =>
-            {
-                try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null); }
-            });
+        static IEnumerable<Type> AllTypes() => AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).SelectMany(TypesOf);
+
+        static IEnumerable<Type> TypesOf(Assembly a)
+        {
+            try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null); }
+        }
 
         public static void StartActivity(Context from, Intent intent)
         {
