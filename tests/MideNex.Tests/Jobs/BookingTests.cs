@@ -22,15 +22,12 @@ namespace MideNex.Tests.Jobs
         public void FindCoursesByNameOrCityAndCallACourseWithoutOnlineBooking()
         {
             var output = _backend.Run(_backend.NewPhone(), LogIn("jan.devries@mail.example") + @"set SearchText ee
-wait
 set SearchText duin
-wait
 do SelectItemCommand Items[1]
 set SearchText Zwolle
-wait
 do SelectItemCommand Items[3]");
-            Assert.Contains("InformationText = Voer minimaal 3 karakters in", Step(output, "> wait"));
-            Assert.Contains("Title=Duinzicht, City=Noordwijk, IsBookable=False", Step(output, "> wait", 2));
+            Assert.Contains("InformationText = Voer minimaal 3 karakters in", Step(output, "> set SearchText ee"));
+            Assert.Contains("Title=Duinzicht, City=Noordwijk, IsBookable=False", Step(output, "> set SearchText duin"));
             var call = Step(output, "> do SelectItemCommand Items[1]");
             Assert.Contains("tel:071-3600000", call);
             Assert.Equal("SearchCoursesOrCitiesViewModel", call.Top());
@@ -44,7 +41,6 @@ do SelectItemCommand Items[3]");
         public void PickATeeTimeByDayHolesPlayersPartOfDayAndLoop()
         {
             var output = _backend.Run(_backend.NewPhone(), LogIn("jan.devries@mail.example") + @"set SearchText Eersel
-wait
 do SelectItemCommand Items[1]
 do SelectPreviousDayCommand
 do SelectNextDayCommand
@@ -72,7 +68,6 @@ do TeeTimes[1].Block1.SelectCommand");
         public void CompleteAndPlaceTheBookingThenCallOrRouteToTheClub()
         {
             var output = _backend.Run(_backend.NewPhone(), LogIn("jan.devries@mail.example") + @"set SearchText Eersel
-wait
 do SelectItemCommand Items[1]
 do SelectNextDayCommand
 do PickupPlayers.SelectCommand 3 spelers
@@ -88,7 +83,6 @@ do ShowPlayerTypePopupCommand
 do AddPlayerTypeCommand Greenfee
 do AddPlayerCommand
 set SearchText Anna
-wait
 do SelectItemCommand Items[0]
 do AddPlayerTypeCommand TicketOrMembership
 do AddPlayerCommand
@@ -119,7 +113,6 @@ do CloseCommand");
         public void ABookedTeeTimeIsNoLongerOfferedToAnotherMember()
         {
             const string search = @"set SearchText Rietveld
-wait
 do SelectItemCommand Items[1]
 do SelectNextDayCommand
 do PickupHoles.SelectCommand 18 holes
