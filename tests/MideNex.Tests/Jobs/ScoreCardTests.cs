@@ -56,8 +56,25 @@ do SelectItemCommand Items[0]
             Assert.Contains("TotalHitsText = 6", round.After("> set CurrentScores[0]"));
             Assert.Equal("MainViewModel", round.After("> do PauseCommand").Top());
 
-            var resumed = _backend.Run(phone, "show ScoreCardStartViewModel.HeadingText\ndo ScoreCardStartViewModel.StartCommand\ndo SwitchViewStateCommand");
+            // While the round is open, a card on another course cannot be qualifying: the reason shows.
+            var resumed = _backend.Run(phone, @"show ScoreCardStartViewModel.HeadingText
+do ScoreCardStartViewModel.ChangeCourseCommand
+set SearchText rietv
+do SelectItemCommand Items[0]
+do SelectLoopCommand Loops[0]
+do SelectTeeCommand PresentableTees[0]
+set IsQualifying True
+OK
+back
+back
+back
+back
+do ScoreCardStartViewModel.StartCommand
+do SwitchViewStateCommand");
             Assert.Contains("je hebt nog een qualifying scorekaart open staan", resumed);
+            Assert.Contains("Name=Het Rietveld", resumed.After("> set SearchText rietv"));
+            Assert.Contains("CanMemberPlayQualifying = False", resumed.After("> do SelectTeeCommand"));
+            Assert.Contains("message=\"Er staat nog een qualifying scorekaart open.\"", resumed.After("> set IsQualifying True"));
             Assert.Equal("ScoreCardViewModel", resumed.After("> do ScoreCardStartViewModel.StartCommand").Top());
             Assert.Contains("TotalHitsText = 9", resumed.After("> do ScoreCardStartViewModel.StartCommand"));
             Assert.Contains("TotalHitsText = 6", resumed.After("> do SwitchViewStateCommand"));
@@ -111,13 +128,16 @@ do DeclineCommand");
             Assert.Contains("TotalHitsText = 46", approved.After("> do PresentableNotifications[0]"));
             Assert.Contains("PresentableNotifications (0)", approved.After("> OK"));
 
-            var history = _backend.Run(jan, "do MyGameViewModel.ListItems[0].SelectCommand\ndo NavigateToScoreCard HandicapIndexScores[0]");
+            var history = _backend.Run(jan, "do MyGameViewModel.ListItems[0].SelectCommand\ndo NavigateToScoreCard HandicapIndexScores[0]\nshow ScoreCard.StablefordSum");
             var handicap = history.After("> do MyGameViewModel.ListItems[0]");
             Assert.Equal("MyHandicapViewModel", handicap.Top());
             Assert.Contains("CurrentHandicapText = 14.2", handicap);
             Assert.Contains("HandicapIndexScores (5)", handicap);
             Assert.Contains("AdjustedGrossScore=44", handicap);
-            Assert.Equal("ScoreCardDetailsViewModel", history.After("> do NavigateToScoreCard").Top());
+            var details = history.After("> do NavigateToScoreCard");
+            Assert.Equal("ScoreCardDetailsViewModel", details.Top());
+            Assert.Matches("FormattedProgress = 1[.,]0", details);
+            Assert.Contains("ScoreCard.StablefordSum = 17", details);
         }
     }
 }
