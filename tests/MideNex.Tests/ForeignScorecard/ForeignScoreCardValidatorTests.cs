@@ -18,7 +18,7 @@ namespace MideNex.Tests.ForeignScorecard
             var card = new ForeignScoreCard
             {
                 Country = new Country { Id = 1 }, CourseName = "Old Course", LoopName = "Old", Holes = 18,
-                CourseRate = 20m, SlopeRate = 55, Par = 27, Stableford = 30, Strokes = 17, IsQualifying = true,
+                CourseRate = 20m, SlopeRate = 55, Par = 27, Stableford = 30, IsQualifying = true,
                 Marker = new MemberSummary { FullName = "Jan" },
                 HoleScores = Enumerable.Range(0, 18).Select(i => new Score { NumberOfStrokes = 4 }).ToList()
             };
@@ -38,7 +38,6 @@ namespace MideNex.Tests.ForeignScorecard
                 case "par high": card.Par = 91; break;
                 case "no stableford": card.Stableford = 0; break;
                 case "no holes": card.Holes = 0; break;
-                case "16 strokes": card.Strokes = 16; break;
                 case "hole without strokes": card.HoleScores[5].NumberOfStrokes = 0; break;
             }
             return card;
@@ -60,7 +59,6 @@ namespace MideNex.Tests.ForeignScorecard
         [InlineData("par high", "Par", "903")]
         [InlineData("no stableford", "Stableford", "905")]
         [InlineData("no holes", "Holes", null)]
-        [InlineData("16 strokes", "Strokes", null)]
         [InlineData("hole without strokes", "HoleScores[5].NumberOfStrokes", null)]
         public void A_foreign_card_fails_only_on_the_broken_value_with_its_code(string change, string property, string code)
         {
