@@ -88,8 +88,15 @@ namespace PhoneHost
             {
                 var (top, dialogs) = (AndroidHost.TopActivity, AndroidHost.Dialogs.Count);
                 var task = work();
-                // A screen opened for a result (a picker) keeps the task running while it waits for the person.
-                for (var i = 0; i < 600 && !task.IsCompleted && top == AndroidHost.TopActivity && dialogs == AndroidHost.Dialogs.Count; i++) Thread.Sleep(100);
+                // A screen opened for a result (a picker) keeps the task running while it waits for the person:
+                // once another screen or a dialog shows, the work gets a few seconds more to finish.
+                var deadline = DateTime.Now.AddSeconds(60);
+                while (!task.IsCompleted && DateTime.Now < deadline)
+                {
+                    if (top != AndroidHost.TopActivity || dialogs != AndroidHost.Dialogs.Count)
+                        deadline = new[] { deadline, DateTime.Now.AddSeconds(5) }.Min();
+                    Thread.Sleep(100);
+                }
                 if (!task.IsCompleted)
                 {
                     task.ContinueWith(t => Console.WriteLine($"! {t.Exception.GetBaseException().GetType().Name}: {t.Exception.GetBaseException().Message}"), TaskContinuationOptions.OnlyOnFaulted);
