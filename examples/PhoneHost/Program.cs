@@ -81,6 +81,8 @@ namespace PhoneHost
             return 0;
         }
 
+        static Task _running = Task.CompletedTask;
+
         /// <summary>Runs one input's work, waits for it and for the screens to settle, and prints what it threw.</summary>
         static void Run(Func<Task> work, int stableChecks = 4)
         {
@@ -101,8 +103,16 @@ namespace PhoneHost
                 {
                     task.ContinueWith(t => Console.WriteLine($"! {t.Exception.GetBaseException().GetType().Name}: {t.Exception.GetBaseException().Message}"), TaskContinuationOptions.OnlyOnFaulted);
                     if (top == AndroidHost.TopActivity && dialogs == AndroidHost.Dialogs.Count) Console.WriteLine("! still running after 60 s");
+                    _running = task;
                 }
-                else task.Wait();
+                else
+                {
+                    task.Wait();
+                    // The work of an earlier input that went on past a screen or dialog it opened (login, on to the main
+                    // screen with its message) ends now, unless it opens the next one.
+                    (top, dialogs) = (AndroidHost.TopActivity, AndroidHost.Dialogs.Count);
+                    for (var i = 0; i < 600 && !_running.IsCompleted && top == AndroidHost.TopActivity && dialogs == AndroidHost.Dialogs.Count; i++) Thread.Sleep(100);
+                }
             }
             catch (Exception e)
             {
