@@ -25,16 +25,20 @@ namespace MideNex.Tests.Jobs
 set SearchText duin
 do SelectItemCommand Items[1]
 set SearchText Zwolle
-do SelectItemCommand Items[3]");
+do SelectItemCommand Items[3]
+do SelectCourseCommand Courses[1]");
             Assert.Contains("InformationText = Voer minimaal 3 karakters in", Step(output, "> set SearchText ee"));
             Assert.Contains("Title=Duinzicht, City=Noordwijk, IsBookable=False", Step(output, "> set SearchText duin"));
             var call = Step(output, "> do SelectItemCommand Items[1]");
             Assert.Contains("tel:071-3600000", call);
             Assert.Equal("SearchCoursesOrCitiesViewModel", call.Top());
-            var city = output.After("> do SelectItemCommand Items[3]");
+            var city = Step(output, "> do SelectItemCommand Items[3]");
             Assert.Equal("SearchCoursesByCityViewModel", city.Top());
             Assert.Contains("Title = Regio Zwolle", city);
             Assert.Contains("Title=Het Rietveld, City=Zwolle, IsBookable=True", city);
+            var times = output.After("> do SelectCourseCommand Courses[1]");
+            Assert.Equal("SearchTimeViewModel", times.Top());
+            Assert.Contains("CourseOrCityTitle = Het Rietveld", times);
         }
 
         [Fact]
@@ -90,6 +94,9 @@ set SearchText Henk Groen
 do AddPlayerByNameCommand
 do AddPlayerTypeCommand Greenfee
 do BookTeeTimeCommand
+show Players[0].Player
+show Players[1].Player
+show Players[2].Player
 do PhoneCommand
 do AddressCommand
 do CloseCommand");
@@ -102,6 +109,9 @@ do CloseCommand");
             var summary = Step(output, "> do BookTeeTimeCommand", 4);
             Assert.Equal("BookingSummaryViewModel", summary.Top());
             Assert.Contains("Players (3)", summary);
+            Assert.Contains("Name=Anna Bakker, PhotoUrl=null, City=Eersel, PlayerType=TicketOrMembership", Step(output, "> show Players[0].Player"));
+            Assert.Contains("Name=Henk Groen, PhotoUrl=null, City=null, PlayerType=Greenfee", Step(output, "> show Players[1].Player"));
+            Assert.Contains("Name=Jan de Vries", Step(output, "> show Players[2].Player"));
             Assert.Contains("- 08:10", summary);
             Assert.Contains("PhoneNumberValue = 0497-510000", summary);
             Assert.Contains("tel:0497-510000", Step(output, "> do PhoneCommand"));
