@@ -250,6 +250,17 @@ namespace MideNex.StubServer
             Post(SC + "UpdateScoreCard", true, c =>
             {
                 var k = OwnCard(c, c.Int("Id"));
+                // A changed marker (Marker.Id of the posted card): a card waiting for approval goes to the new marker.
+                if (int.TryParse(Call.Str(c.Body?["Marker"]?["Id"]), out var newMarker) && newMarker > 0 && newMarker != k.MarkerId && (k.Status == 1 || k.Status == 3))
+                {
+                    k.MarkerId = S.Member(newMarker).Id;
+                    if (k.Status == 3)
+                    {
+                        foreach (var n in S.Notifications.Where(n => n.Type == 1 && n.ReferenceId == k.Id)) n.Completed = true;
+                        S.Notify(k.MarkerId.Value, 1, $"{c.Me.FullName} vraagt je de scorekaart van {S.Course(k.CourseId).Name} ({k.Date:dd-MM-yyyy}) goed te keuren", k.Id, from: c.Me.Id);
+                        return new { ScoreCard = CardJson(c, k) };
+                    }
+                }
                 if (k.Status == 3) throw new ApiError(211, "De scorekaart wacht op goedkeuring");
                 if (k.Status != 1 && k.Status != 5) throw new ApiError(403, "Deze scorekaart kan niet meer worden gewijzigd");
                 var loop = S.LoopOf(k.LoopId).Loop;
