@@ -15,7 +15,8 @@ namespace MideNex.Tests.Jobs
 do LoginCommand
 set EmailAddress jan.devries@mail.example
 set Password Golf2026!
-do SubmitCommand");
+do SubmitCommand
+OK");
             Assert.Equal("OnBoardingViewModel", first.Top());
             Assert.Equal("IntroductionViewModel", first.After("> do SkipCommand").Top());
             var main = first.After("> do SubmitCommand");
