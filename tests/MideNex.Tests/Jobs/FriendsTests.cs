@@ -155,12 +155,7 @@ do MarkNotificationAsCompletedCommand PresentableNotifications[0]");
         private const string Wait = "do MainViewModel.TrackViewCommand\ndo MainViewModel.TrackViewCommand\ndo MainViewModel.TrackViewCommand\ndo MainViewModel.TrackViewCommand\ndo MainViewModel.TrackViewCommand\ndo MainViewModel.TrackViewCommand\n";
 
         /// <summary>Runs the app on a phone that stands at the seeded event's location.</summary>
-        private string RunAtTheEvent(string phone, string input)
-        {
-            Environment.SetEnvironmentVariable("MIDENEX_LOCATION", "52.245,4.437");
-            try { return _backend.Run(phone, input); }
-            finally { Environment.SetEnvironmentVariable("MIDENEX_LOCATION", null); }
-        }
+        private string RunAtTheEvent(string phone, string input) => _backend.Run(phone, input, "", "MIDENEX_LOCATION=52.245,4.437");
 
         [Fact]
         public void AnAwardNotificationOpensTheAwardIsMarkedReadAndTheBadgeFollows()
