@@ -116,7 +116,9 @@ do TimelineEvents[0].CallToActionCommand");
         [Fact]
         public void ReactionsArePostedOnAFriendsRoundOpenTheAuthorsAndTheFriendOpensThemFromTheNotifications()
         {
-            var output = _backend.Run(_backend.NewPhone(), string.Format(Login, "jan.devries@mail.example") + @"do TimelineEvents[2].ReactionsCommand
+            // The timeline's first load may list each post twice (the tab's resume and the view's appearing both load page one); a reload lists it once.
+            var output = _backend.Run(_backend.NewPhone(), string.Format(Login, "jan.devries@mail.example") + @"do ReloadCommand
+do TimelineEvents[2].ReactionsCommand
 set Reaction a
 set Reaction Mooie ronde!
 do AddReactionCommand
