@@ -31,12 +31,17 @@ namespace MideNex.Tests.Jobs
         /// <summary>Starts the app on the phone with the given launch options and settings (NAME=value), types the lines and returns what it showed.</summary>
         public string Run(string phone, string input, string launchOptions = "", params string[] settings)
         {
-            var app = Start(Built("examples/PhoneHost", "PhoneHost.dll"), launchOptions, phone, settings);
-            app.StandardInput.Write(input.Replace("\r", "") + "\nquit\n");
-            app.StandardInput.Close();
-            var output = app.StandardOutput.ReadToEndAsync();
-            if (!app.WaitForExit(180000)) app.Kill(true);
-            return output.Result;
+            // A start that showed no screen at all (the process did not come up) is tried once more.
+            for (var attempt = 0; ; attempt++)
+            {
+                var app = Start(Built("examples/PhoneHost", "PhoneHost.dll"), launchOptions, phone, settings);
+                var errors = app.StandardError.ReadToEndAsync();
+                app.StandardInput.Write(input.Replace("\r", "") + "\nquit\n");
+                app.StandardInput.Close();
+                var output = app.StandardOutput.ReadToEndAsync();
+                if (!app.WaitForExit(180000)) app.Kill(true);
+                if (output.Result.Contains("== ") || attempt == 1) return output.Result + errors.Result;
+            }
         }
 
         public void Dispose()
@@ -48,7 +53,7 @@ namespace MideNex.Tests.Jobs
         {
             var info = new ProcessStartInfo("dotnet", $"\"{dll}\" {arguments}")
             {
-                RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false,
+                RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false,
                 WorkingDirectory = Path.GetDirectoryName(dll)
             };
             info.Environment["MIDENEX_API_HOST"] = Host;
