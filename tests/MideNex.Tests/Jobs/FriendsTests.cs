@@ -101,24 +101,25 @@ do GoToAwardsCommand");
         [Fact]
         public void TheTimelineShowsPagesOfTenReloadsLoadsMoreAndOpensACallToAction()
         {
-            var output = _backend.Run(_backend.NewPhone(), string.Format(Login, "jan.devries@mail.example") + @"do ReloadCommand
-do LoadMoreItemsCommand
+            var output = _backend.Run(_backend.NewPhone(), string.Format(Login, "jan.devries@mail.example") + @"do LoadMoreItemsCommand
+do ReloadCommand
 do TimelineEvents[0].CallToActionCommand");
-            var first = Block(Between(output, "> OK", "> do Reload"), "TimelineViewModel");
+            var first = Block(Between(output, "> OK", "> do LoadMore"), "TimelineViewModel");
+            Assert.Contains("TimelineEvents (10)", first);
             Assert.Contains("[0] BasePresentableTimelineItem {Id=101, MemberId=1, Text=Reserveer je starttijd voor het najaar", first);
             Assert.Contains("Text=Pieter speelde een ronde op Het Rietveld", first);
             Assert.DoesNotContain("Door een onbekende fout", first);
-            Assert.Contains("TimelineEvents (10)", Block(Between(output, "> do Reload", "> do LoadMore"), "TimelineViewModel"));
-            Assert.Contains("TimelineEvents (12)", Block(Between(output, "> do LoadMore", "> do TimelineEvents"), "TimelineViewModel"));
+            var more = Block(Between(output, "> do LoadMore", "> do Reload"), "TimelineViewModel");
+            Assert.Contains("TimelineEvents (12)", more);
+            Assert.Contains("[11] BasePresentableTimelineItem {Id=112,", more);
+            Assert.Contains("TimelineEvents (10)", Block(Between(output, "> do Reload", "> do TimelineEvents"), "TimelineViewModel"));
             Assert.Contains("[Browser] https://www.sportbond.example/golfgo", output.After("> do TimelineEvents[0].CallToActionCommand"));
         }
 
         [Fact]
         public void ReactionsArePostedOnAFriendsRoundOpenTheAuthorsAndTheFriendOpensThemFromTheNotifications()
         {
-            // The timeline's first load may list each post twice (the tab's resume and the view's appearing both load page one); a reload lists it once.
-            var output = _backend.Run(_backend.NewPhone(), string.Format(Login, "jan.devries@mail.example") + @"do ReloadCommand
-do TimelineEvents[2].ReactionsCommand
+            var output = _backend.Run(_backend.NewPhone(), string.Format(Login, "jan.devries@mail.example") + @"do TimelineEvents[2].ReactionsCommand
 set Reaction a
 set Reaction Mooie ronde!
 do AddReactionCommand

@@ -44,16 +44,6 @@ namespace MideNex.Core.ViewModels
 
         public static string StaticTitle { get; private set; } = "Tijdlijn";
 
-        /// <summary>
-        /// Each appearance of the view requests the page at the current offset, which appends to
-        /// the list rather than replacing it.
-        /// </summary>
-        public override void ViewAppearing()
-        {
-            base.ViewAppearing();
-            LoadTimelineTask = MvxNotifyTask.Create(DoLoadMoreItems);
-        }
-
         public void Resume()
         {
             MvxNotifyTask.Create(ResumeAsync);
