@@ -36,7 +36,7 @@ namespace MideNex.Droid
     {
         /// <summary>
         /// This flag is per instance. It stops a repeated OnResume on the same splash from opening
-        /// Notifications twice.
+        /// Notifications twice, and is set when the notification went to the app start as its hint.
         /// </summary>
         private bool HasNavigatedToNotifications = false;
         public SplashScreen()
@@ -59,9 +59,9 @@ namespace MideNex.Droid
         {
             base.OnResume();
             var deepLinkService = MvxSingleton<IMvxIoCProvider>.Instance.Resolve<IDeepLinkService>() as DeepLinkService;
-            // The deep link is read from the launch intent on every resume. A null request or an
-            // empty Url means there is no link.
-            DeepLinkRequest deeplinkData = deepLinkService.SetDeepLink(this.Intent);
+            // The link GetAppStartHint stored, unless the app start has handled it already. A null
+            // request or an empty Url means there is no link.
+            DeepLinkRequest deeplinkData = deepLinkService.DeepLinkRequest;
             
             try
             {
@@ -117,6 +117,7 @@ namespace MideNex.Droid
 
             if (NotificationProcessor.HasNotification(this.Intent))
             {
+                HasNavigatedToNotifications = true;
                 var variables = MvxSingleton<IMvxIoCProvider>.Instance.Resolve<MideNex.Core.Constants.IEnvironmentVariables>();
                 hint = new MvxNotificationPresentationHint
                 {

@@ -186,16 +186,18 @@ back");
             var output = RunAtTheEvent(phone, string.Format(FriendsTests.Login, "pieter.smit@mail.example") + "do OpenNotificationsCommand");
             var award = Regex.Match(output.After("> do OpenNotificationsCommand"), @"Id=(\d+), ReferenceId=(\d+), Type=Award");
 
-            // The app start opens the notification's screen while the splash screen opens the notifications: both are shown.
+            // The app start opens the notification's screen, and only that.
             var shown = _backend.Run(phone, "", $"--notification action=AwardNotification,referenceId={award.Groups[2].Value},notificationId={award.Groups[1].Value}");
-            Assert.Contains("activity AwardActivity created", shown);
-            Assert.Contains("activity NotificationsActivity created", shown);
+            Assert.Equal("AwardViewModel", shown.Top());
+            Assert.DoesNotContain("activity NotificationsActivity created", shown);
             shown = _backend.Run(phone, "", "--notification action=TimelineItemNotification,referenceId=103");
             Assert.Contains("activity TimeLineReactionActivity created", shown);
             Assert.DoesNotContain("activity AwardActivity created", shown);
 
             Assert.Contains("FullName=Jan de Vries", FriendsTests.Block(_backend.Run(phone, Wait, "--deeplink https://app.example/vrienden").After("screen_name=VriendenMijnvrienden"), "FriendsViewModel"));
-            Assert.Equal("HandicapRankingViewModel", _backend.Run(phone, Wait, "--deeplink https://app.example/handicapranking").After("> do").Top());
+            var ranking = _backend.Run(phone, Wait + "back", "--deeplink https://app.example/handicapranking");
+            Assert.Equal("HandicapRankingViewModel", ranking.After("> do").Top());
+            Assert.Equal("MainViewModel", ranking.After("> back").Top());
         }
     }
 }
