@@ -160,7 +160,7 @@ namespace MideNex.Core.ViewModels
             set
             {
                 SetProperty(ref _userInput, value);
-                RaisePropertyChanged(UserInput);
+                RaisePropertyChanged(() => ButtonEnabled);
             }
         }
 
