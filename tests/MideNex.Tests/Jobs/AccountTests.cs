@@ -44,7 +44,8 @@ OK
 set RepeatPassword Birdie2026!
 do ToggleSubscribeToNewsletter
 do SubmitCommand
-OK");
+OK
+back");
             Assert.Contains("IsLastPage = True", Between(output, "> do NextCommand", "> do SkipCommand"));
             Assert.Contains("title=\"Je hebt een ongeldig of niet bestaand e-mailadres ingevoerd", Between(output, "> set CardNumber", "> OK"));
             Assert.Contains("message=\"Dit is een niet geldig CYNELIX-nummer of niet geldige barcode", Between(output, "> set EmailAddress", "> OK"));
@@ -53,6 +54,7 @@ OK");
             var main = output.After("> do SubmitCommand");
             Assert.Equal("MainViewModel", main.Top());
             Assert.Contains("SubscribeToNewsLetter = True", main.After("(ProfileViewModel)"));
+            Assert.Null(output.After("> back").Top());
         }
 
         [Fact]

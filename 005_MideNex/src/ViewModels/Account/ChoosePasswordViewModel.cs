@@ -177,7 +177,10 @@ namespace MideNex.ViewModels.Account
                 // even though the account was already created and the session stored.
                 await MvxSingleton<IMvxIoCProvider>.Instance.Resolve<IAccountManager>().Login(registerAsyncResponse.Profile.MemberGuid, registerAsyncResponse.SessionToken);
                 ShowLoadingIndicator = false;
-                await NavigationService.Navigate<MideNex.Core.ViewModels.MainViewModel>().ConfigureAwait(false);
+                await NavigationService.Navigate<MideNex.Core.ViewModels.MainViewModel>(new MvxBundle
+                                                                                {
+                                                                                    Data = {{Core.PresentationHints.ClosePresentationHint.CLEAR, string.Empty}}
+                                                                                }).ConfigureAwait(false);
                 
             }
             catch (Exception e)
