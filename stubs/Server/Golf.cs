@@ -324,6 +324,7 @@ namespace MideNex.StubServer
                     CountryId = c.Int("CountryId"), CourseName = c.Get("CourseName"), LoopName = c.Get("LoopName"), Holes = holes, Tee = c.Int("Tee"), CourseRate = c.Dec("CourseRate"),
                     SlopeRate = slope, Par = par, Stableford = stb, MarkerId = c.IntOrNull("MarkerId"), IsQualifying = c.Bool("IsQualifying"), CustomMarker = c.Get("CustomMarker")
                 };
+                if (f.IsQualifying && S.MemberById(f.MarkerId ?? 0) == null && string.IsNullOrWhiteSpace(f.CustomMarker)) throw new ApiError(904, "Een qualifying kaart heeft een marker nodig");
                 S.ForeignCards.Add(f);
                 if (f.IsQualifying)
                 {

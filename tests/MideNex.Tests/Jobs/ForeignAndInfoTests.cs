@@ -43,6 +43,9 @@ Ok
 set CourseName La Manga Club
 do SubmitCommand
 Ok
+do NavigateToMarkerCommand
+set SearchText Tom Peeters
+do AddMarkerByNameCommand
 set SlopeRate 128
 do SubmitCommand");
             Assert.Contains("[3] Country {Id=5, CountryName=Spanje}", output.After("> show"));
@@ -53,6 +56,7 @@ do SubmitCommand");
             Assert.Contains("Marker = Anna Bakker", card);
             Assert.Contains("[Melding] Baan is verplicht", card);
             Assert.Contains("[Melding] SR moet tussen 55 en 155 zijn", output.After("> set CourseName"));
+            Assert.Contains("Marker = Tom Peeters", output.After("> do AddMarkerByNameCommand"));
             var result = output.After("> do SubmitCommand");
             Assert.Equal("ForeignScoreCardResultViewModel", result.Top());
             Assert.Contains("Heading = Ik heb een qualifying ronde gespeeld op La Manga Club", result);

@@ -175,6 +175,8 @@ namespace MideNex.ViewModels.Golf.Foreign
                 Id = marker.Id,
                 FullName = marker.FullName
             };
+            // A marker added by name has no id: it goes to the server as CustomMarker.
+            ScoreCard.CustomMarker = marker.Id == 0 ? marker.FullName : null;
             // Marker is derived from ScoreCard.Marker, so the change has to be raised by hand.
             await RaisePropertyChanged("Marker").ConfigureAwait(false);
         }
