@@ -78,7 +78,7 @@ namespace MideNex
 
 		protected override async Task Search(string searchTerm, CancellationToken token)
         {
-            // Only verified markers are searched for the current member.
+            // Only active members are searched as markers for the current member.
             var members = await MemberService.FindMarkersAsync(Helpers.Settings.MemberId, searchTerm, activeMembersOnly: true, token);
             if (members == null)
             {

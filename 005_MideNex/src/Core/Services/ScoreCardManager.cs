@@ -134,7 +134,7 @@ namespace MideNex.Core.Services
         public async Task<Shared.Models.ScoreCard.ScoreCard> CreateScoreCard(int memberId, int courseId, int loopId, int gender, bool isQualifying, bool isCompetition, int? markerId, int? markingForId, DateTime date, string remarks = "")
         {
             // The marker and marking-for names are always sent empty and the source is always
-            // Android, whatever platform calls this.
+            // App, whatever platform calls this.
             return await ScoreCardService.CreateScoreCardAsync(memberId, courseId, loopId, gender, isQualifying, isCompetition, markerId, string.Empty, markingForId, string.Empty, date, Source.App, remarks);
         }
 

@@ -232,7 +232,7 @@ namespace MideNex.ViewModels.GolfGo
             if (!CanSelectPlayerType)
             {
                 // On courses that do not allow non-greenfee players, the booker is always set to
-                // Grass. The player type popup is then disabled.
+                // Greenfee. The player type popup is then disabled.
                 Booking.Booker.AddPlayerType(PlayerType.Greenfee);
             }
 
