@@ -268,6 +268,8 @@ namespace Android.Webkit
         public WebView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         public WebView(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { }
         public WebView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        public string Data { get; private set; }
+        public void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl) => Data = data;
     }
 
 }
