@@ -239,6 +239,8 @@ namespace MideNex.Droid
             public const int view_share_friend = 2131427428;
             public const int view_td = 2131427429;
             public const int view_td_clickable = 2131427430;
+            public const int golf_go_loop_cell = 2131427431;
+            public const int golf_go_player_cell = 2131427432;
         }
 
         public partial class Menu
