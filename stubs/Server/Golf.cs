@@ -218,7 +218,7 @@ namespace MideNex.StubServer
                         ?? throw new ApiError(204, "Scorekaart niet gevonden");
                 return new { ScoreCard = CardJson(c, k) };
             });
-            Get(SC + "GetScoreCards", true, c => new { ScoreCards = S.Cards.Where(k => k.MemberId == c.Me.Id).OrderByDescending(k => k.Date).Select(k => CardJson(c, k)) });
+            Get(SC + "GetScoreCards", true, c => new { ScoreCards = S.Cards.Where(k => k.MemberId == c.Me.Id && k.Status != 1).OrderByDescending(k => k.Date).Select(k => CardJson(c, k)) });
             Post(SC + "CreateScoreCard", true, c =>
             {
                 var (course, loop) = S.LoopOf(c.Int("LoopId"));

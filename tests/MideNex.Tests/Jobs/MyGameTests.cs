@@ -48,6 +48,7 @@ namespace MideNex.Tests.Jobs
                 + "do MyGameViewModel.RowSelectedByObject ListItems[1]\ndo NavigateToScoreCard ScoreCards[0]\ndo ViewScoreCardCommand\nback\n"
                 + "do PromptDeleteScoreCardCommand\nAnnuleren\ndo PromptDeleteScoreCardCommand\nJa, verwijder");
             Assert.Contains("HasActiveScoreCard = True", Step(resumed, "> do MyGameViewModel"));
+            Assert.Contains("ScoreCards (0)", Step(resumed, "> do MyGameViewModel"));
             Assert.Equal("ScoreCardViewModel", resumed.After("> do ResumePausedScoreCard").Top());
             Assert.Equal("ScoreCardResultViewModel", resumed.After("> Positive").Top());
             var cards = resumed.After("> do ToMyGameCommand");
@@ -69,7 +70,8 @@ namespace MideNex.Tests.Jobs
         public void APastScorecardGetsAnotherMarker()
         {
             var phone = _backend.NewPhone();
-            First(phone, "anna.bakker@mail.example", Berkenhorst + "do MyMarkerCommand\nset SearchText Jan\ndo SelectItemCommand Items[0]\ndo StartCommand\nPositive");
+            First(phone, "anna.bakker@mail.example", Berkenhorst + "do MyMarkerCommand\nset SearchText Jan\ndo SelectItemCommand Items[0]\ndo StartCommand\nPositive\n"
+                + string.Concat(Enumerable.Range(0, 9).Select(i => $"set CurrentScores[{i}].NumberOfStrokes 5\n")) + "do SubmitCommand\ndo StartCommand\nOK");
             var output = _backend.Run(phone, "do MyGameViewModel.RowSelectedByObject ListItems[1]\ndo NavigateToScoreCard ScoreCards[0]\n"
                 + "do ChangeMarkerCommand\nset SearchText Pieter\ndo SelectItemCommand Items[0]\nback\ndo NavigateToScoreCard ScoreCards[0]");
             Assert.Contains("MarkerName = Jan de Vries", Step(output, "> do NavigateToScoreCard"));
