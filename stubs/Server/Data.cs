@@ -56,6 +56,7 @@ public class Member
     [JsonIgnore] public string LastName => string.Join(" ", new[] { Prefix, SurName }.Where(s => !string.IsNullOrEmpty(s)));
     [JsonIgnore] public List<int> MyCourses = new();
     [JsonIgnore] public List<(DateTime Date, decimal Handicap)> Mutations = new();
+    [JsonIgnore] public bool CapApplied;   // whether the soft or hard cap held the last recomputed index
     [JsonIgnore] public List<MemberAward> Awards = new();
     [JsonIgnore] public List<string> Events = new();
     [JsonIgnore] public byte[] Photo; [JsonIgnore] public string PhotoType; [JsonIgnore] public int PhotoVersion;

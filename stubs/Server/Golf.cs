@@ -53,6 +53,10 @@ namespace MideNex.StubServer
                         <= 14 => (4, 0m), <= 16 => (5, 0m), <= 18 => (6, 0m), 19 => (7, 0m), _ => (8, 0m)
                     };
                     index = Math.Min(54m, Math.Round(last.OrderBy(r => r.Differential).Take(use).Average(r => r.Differential) + adj, 1, MidpointRounding.AwayFromZero));
+                    // Capped by the low index of the 365 days before the round: more than 3.0 above it counts half (soft cap), at most 5.0 above it (hard cap).
+                    var low = all.Take(i).Where(r => r.Date > all[i].Date.AddDays(-365)).Select(r => r.IndexAfter).DefaultIfEmpty(index).Min();
+                    var capped = Math.Min(low + 5.0m, index > low + 3.0m ? Math.Round(low + 3.0m + (index - low - 3.0m) / 2, 1, MidpointRounding.AwayFromZero) : index);
+                    m.CapApplied = capped != index; index = capped;
                 }
                 all[i].IndexAfter = index;
             }
@@ -193,7 +197,7 @@ namespace MideNex.StubServer
                 return new Dictionary<string, object>
                 {
                     ["HandicapIndex"] = c.Me.Handicap, ["LowHandicapIndex"] = new Dictionary<string, object> { ["value"] = Math.Min(year, c.Me.Handicap), ["is_set"] = true },
-                    ["is_cap_applied"] = false,
+                    ["is_cap_applied"] = c.Me.CapApplied,
                     ["HandicapSummary"] = last.Select(r => new Dictionary<string, object>
                     {
                         ["ScoreCardId"] = r.CardId, ["IsUsedInCalculation"] = used.Contains(r), ["Date"] = U(r.Date), ["CourseName"] = r.CourseName,

@@ -38,10 +38,11 @@ namespace MideNex.Tests.Jobs
         }
 
         [Fact]
-        public void MyScorecardsResumeAPausedRoundOpenAPlayedCardHoleByHoleAndDeleteIt()
+        public void MyHandicapShowsTheCapAndMyScorecardsResumeAPausedRoundOpenAPlayedCardHoleByHoleAndDeleteIt()
         {
             var phone = _backend.NewPhone();
-            First(phone, "pieter.smit@mail.example", Berkenhorst + "set IsQualifying False\ndo StartCommand\nPositive");
+            var first = First(phone, "pieter.smit@mail.example", "do MyGameViewModel.HandicapClicked\nback\n" + Berkenhorst + "set IsQualifying False\ndo StartCommand\nPositive");
+            Assert.Contains("ShowCapIndicator = True", Step(first, "> do MyGameViewModel.HandicapClicked"));   // Pieter's index is held by the soft cap
             var strokes = string.Concat(System.Linq.Enumerable.Range(0, 9).Select(i => $"set CurrentScores[{i}].NumberOfStrokes {4 + i % 2}\n"));
             var resumed = _backend.Run(phone, "do MyGameViewModel.RowSelectedByObject ListItems[1]\n" + "do ResumePausedScoreCard\n" + strokes
                 + "do SubmitCommand\ndo StartCommand\nPositive\ndo ToMyGameCommand\n"
