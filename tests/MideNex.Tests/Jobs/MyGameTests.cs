@@ -38,16 +38,18 @@ namespace MideNex.Tests.Jobs
         }
 
         [Fact]
-        public void MyScorecardsResumeAPausedRoundOpenAPlayedCardHoleByHoleAndDeleteIt()
+        public void MyHandicapShowsTheCapAndMyScorecardsResumeAPausedRoundOpenAPlayedCardHoleByHoleAndDeleteIt()
         {
             var phone = _backend.NewPhone();
-            First(phone, "pieter.smit@mail.example", Berkenhorst + "set IsQualifying False\ndo StartCommand\nPositive");
+            var first = First(phone, "pieter.smit@mail.example", "do MyGameViewModel.HandicapClicked\nback\n" + Berkenhorst + "set IsQualifying False\ndo StartCommand\nPositive");
+            Assert.Contains("ShowCapIndicator = True", Step(first, "> do MyGameViewModel.HandicapClicked"));   // Pieter's index is held by the soft cap
             var strokes = string.Concat(System.Linq.Enumerable.Range(0, 9).Select(i => $"set CurrentScores[{i}].NumberOfStrokes {4 + i % 2}\n"));
             var resumed = _backend.Run(phone, "do MyGameViewModel.RowSelectedByObject ListItems[1]\n" + "do ResumePausedScoreCard\n" + strokes
                 + "do SubmitCommand\ndo StartCommand\nPositive\ndo ToMyGameCommand\n"
                 + "do MyGameViewModel.RowSelectedByObject ListItems[1]\ndo NavigateToScoreCard ScoreCards[0]\ndo ViewScoreCardCommand\nback\n"
                 + "do PromptDeleteScoreCardCommand\nAnnuleren\ndo PromptDeleteScoreCardCommand\nJa, verwijder");
             Assert.Contains("HasActiveScoreCard = True", Step(resumed, "> do MyGameViewModel"));
+            Assert.Contains("ScoreCards (0)", Step(resumed, "> do MyGameViewModel"));
             Assert.Equal("ScoreCardViewModel", resumed.After("> do ResumePausedScoreCard").Top());
             Assert.Equal("ScoreCardResultViewModel", resumed.After("> Positive").Top());
             var cards = resumed.After("> do ToMyGameCommand");
@@ -69,7 +71,8 @@ namespace MideNex.Tests.Jobs
         public void APastScorecardGetsAnotherMarker()
         {
             var phone = _backend.NewPhone();
-            First(phone, "anna.bakker@mail.example", Berkenhorst + "do MyMarkerCommand\nset SearchText Jan\ndo SelectItemCommand Items[0]\ndo StartCommand\nPositive");
+            First(phone, "anna.bakker@mail.example", Berkenhorst + "do MyMarkerCommand\nset SearchText Jan\ndo SelectItemCommand Items[0]\ndo StartCommand\nPositive\n"
+                + string.Concat(Enumerable.Range(0, 9).Select(i => $"set CurrentScores[{i}].NumberOfStrokes 5\n")) + "do SubmitCommand\ndo StartCommand\nOK");
             var output = _backend.Run(phone, "do MyGameViewModel.RowSelectedByObject ListItems[1]\ndo NavigateToScoreCard ScoreCards[0]\n"
                 + "do ChangeMarkerCommand\nset SearchText Pieter\ndo SelectItemCommand Items[0]\nback\ndo NavigateToScoreCard ScoreCards[0]");
             Assert.Contains("MarkerName = Jan de Vries", Step(output, "> do NavigateToScoreCard"));
