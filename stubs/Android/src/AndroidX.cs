@@ -205,6 +205,9 @@ namespace AndroidX.Fragment.App
     {
         FragmentManager _fragments;
         public FragmentManager SupportFragmentManager => _fragments ??= new FragmentManager(this, null);
+        /// <summary>As Android does, the activity's resume and pause reach its fragments.</summary>
+        protected internal override void OnResume() { base.OnResume(); _fragments?.Resume(true); }
+        protected internal override void OnPause() { base.OnPause(); _fragments?.Resume(false); }
     }
 
     public class Fragment : Java.Lang.Object
@@ -216,6 +219,7 @@ namespace AndroidX.Fragment.App
         public Bundle Arguments { get; set; }
         public bool RetainInstance { get; set; }
         public bool IsAdded => Activity != null;
+        public bool IsResumed { get; private set; }
         public FragmentManager ChildFragmentManager => _children ??= new FragmentManager(Activity, this);
 
         public virtual void OnAttach(Context context) { }
@@ -228,6 +232,17 @@ namespace AndroidX.Fragment.App
         public virtual void OnStop() { }
         public virtual void OnDestroyView() { }
         public virtual void OnDestroy() { }
+
+        /// <summary>Resumes or pauses the fragment unless it already is, then its child fragments.</summary>
+        internal void Resume(bool resume)
+        {
+            if (IsResumed != resume)
+            {
+                IsResumed = resume;
+                if (resume) OnResume(); else OnPause();
+            }
+            _children?.Resume(resume);
+        }
 
         public class SavedState : Java.Lang.Object { }
     }
@@ -242,6 +257,7 @@ namespace AndroidX.Fragment.App
         public IList<Fragment> Fragments => _added.Select(a => a.fragment).ToList();
         public Fragment FindFragmentByTag(string tag) => _added.FirstOrDefault(a => a.tag == tag).fragment;
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
+        internal void Resume(bool resume) { foreach (var a in _added.ToList()) a.fragment.Resume(resume); }
 
         /// <summary>Adds the fragment into the given container (what a transaction's Add does once the container is found).</summary>
         public void Add(ViewGroup container, Fragment fragment, string tag)
@@ -259,14 +275,14 @@ namespace AndroidX.Fragment.App
                 fragment.OnViewCreated(fragment.View, null);
             }
             fragment.OnStart();
-            fragment.OnResume();
+            fragment.Resume(true);
         }
 
         internal void Remove(Fragment fragment)
         {
             if (_added.RemoveAll(a => a.fragment == fragment) == 0)
                 return;
-            fragment.OnPause();
+            fragment.Resume(false);
             fragment.OnStop();
             fragment.OnDestroyView();
             fragment.OnDestroy();

@@ -55,6 +55,7 @@ do SelectItemCommand Items[0]
             Assert.Contains("TotalHitsText = 9", round.After("> set CurrentScores[1]"));
             Assert.Contains("TotalHitsText = 6", round.After("> set CurrentScores[0]"));
             Assert.Equal("MainViewModel", round.After("> do PauseCommand").Top());
+            Assert.Contains("  CanResume = True\n", round.After("> do PauseCommand"));
 
             // While the round is open, a card on another course cannot be qualifying: the reason shows.
             var resumed = _backend.Run(phone, @"show ScoreCardStartViewModel.HeadingText
