@@ -122,6 +122,7 @@ do CloseCommand");
         [Fact]
         public void ABookedTeeTimeIsNoLongerOfferedToAnotherMember()
         {
+            // Jan's phone is in Dutch time: the time picked is the time booked.
             const string search = @"set SearchText Rietveld
 do SelectItemCommand Items[1]
 do SelectNextDayCommand
@@ -130,7 +131,7 @@ do PickupHoles.SelectCommand 18 holes
             var jan = _backend.Run(_backend.NewPhone(), LogIn("jan.devries@mail.example") + search + @"do TeeTimes[1].Block1.SelectCommand
 set Consent True
 set PhoneNumber 0611111111
-do BookTeeTimeCommand");
+do BookTeeTimeCommand", "", "TZ=Europe/Amsterdam");
             var booked = jan.After("> do BookTeeTimeCommand");
             Assert.Equal("BookingSummaryViewModel", booked.Top());
             Assert.Contains("- 07:30", booked);
