@@ -10,6 +10,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
 using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
@@ -19,6 +21,7 @@ using AndroidX.Fragment.App;
 using MvvmCross.Commands;
 using MvvmCross.ViewModels;
 using MvvmCross.Views;
+using StandIns;
 
 namespace PhoneHost
 {
@@ -28,6 +31,9 @@ namespace PhoneHost
         {
             AppDomain.CurrentDomain.UnhandledException += (s, e) => Console.WriteLine($"! unhandled: {e.ExceptionObject}");
             TaskScheduler.UnobservedTaskException += (s, e) => { Console.WriteLine($"! unobserved: {e.Exception.GetBaseException()}"); e.SetObserved(); };
+            // A phone without network: every HTTP call of the app goes to a closed local port and fails.
+            if (HostSettings.IsSet(HostSettings.Offline))
+                HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:9");
 
             // The app's assembly, with its launcher activity and Setup, as Android loads it from the package.
             AppDomain.CurrentDomain.Load(typeof(MideNex.Droid.Setup).Assembly.GetName());
