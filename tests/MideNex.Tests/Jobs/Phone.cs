@@ -46,7 +46,7 @@ namespace MideNex.Tests.Jobs
 
         public void Dispose()
         {
-            try { _server.Kill(true); } catch (InvalidOperationException) { }
+            try { _server.Kill(true); _server.WaitForExit(); } catch (InvalidOperationException) { }
         }
 
         private Process Start(string dll, string arguments, string phone, params string[] settings)
