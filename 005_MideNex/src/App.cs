@@ -203,7 +203,7 @@ namespace MideNex
             yield return new Users.Infrastructure.UsersInfrastructureAssemblyReference();
             yield return new Users.Domain.UsersDomainAssemblyReference();
             yield return new WHS.Application.WHSApplicationAssemblyReference();
-            yield return new Countries.Infrastructure.CountriesInfrastructureAssemblyReference();
+            yield return new WHS.Infrastructure.WHSInfrastructureAssemblyReference();
             yield return new WHS.Domain.WHSDomainAssemblyReference();
         }
 
