@@ -440,15 +440,15 @@ namespace MideNex {
                 remoteCourses = remoteCourseShelf.Awards.Where(c => c.Awarded).ToList();
             }
 
-            // Entries are numbered counting down from the total number of remote awards. For
+            // Entries are numbered counting down from the number of earned remote awards. For
             // example, with 3 awards the titles become #3, #2 and #1 in list order.
             if (remoteCourses.Count > 0)
             {
-                var counter = remoteCourseShelf.Awards.Count;
+                var counter = remoteCourses.Count;
 
-                // The loop walks all remote awards, not only those in remoteCourses, and marks
-                // each one as earned.
-                foreach (var remoteAward in remoteCourseShelf.Awards)
+                // The loop walks only the earned awards in remoteCourses, and marks each one as
+                // earned.
+                foreach (var remoteAward in remoteCourses)
                 {
                     shelf.Awards.Add(new AwardOnShelf()
                     {
