@@ -24,8 +24,8 @@ namespace MideNex
 		protected MvxCommand<int> _selectMemberAtIndexCommand;
 
 		/// <summary>
-		/// Selects by list position. An index outside Items throws in both the action and the
-		/// can-execute check.
+		/// Selects by list position. The can-execute check refuses an index outside Items, so the
+		/// action never runs for it.
 		/// </summary>
 		public MvxCommand<int> SelectMemberAtIndexCommand
         {
@@ -46,7 +46,7 @@ namespace MideNex
 				},
 				(index) =>
 				{
-					return CanSelectItem(Items[index]);
+					return index >= 0 && index < Items.Count && CanSelectItem(Items[index]);
 				});
 			HintText = "Zoek op naam of CYNELIX nummer";
 		}
