@@ -143,6 +143,7 @@ namespace MideNex
                         InformationText = "Bezig met zoeken...";
                     }
 
+                    bool searchFailed = false;
                     try
                     {
                         await Search(searchTerm, cts.Token);
@@ -156,20 +157,21 @@ namespace MideNex
                     {
 
                         LogManager.Error(ex, nameof(BaseSearchViewModel<TItem>), nameof(PerformSearch), $"Occurrence 1");
+                        searchFailed = true;
                         InformationText = "Zoeken is niet gelukt. Probeer het later nog een keer.";
                     }
 
                     finally
                     {                        
                         // Uses "> 3", not the minimum, so a three-character term with no hits
-                        // shows no "Geen resultaten" message. The else branch also clears any
-                        // error message set in the catch above.
-                        if (Items != null && !Items.Any() && SearchText.Length > 3)
+                        // shows no "Geen resultaten" message. The else branch clears the message
+                        // unless the search failed.
+                        if (!searchFailed && Items != null && !Items.Any() && SearchText.Length > 3)
                         {
                             Items = new List<TItem>();
                             InformationText = "Geen resultaten";
                         }
-                        else
+                        else if (!searchFailed)
                         {
                             InformationText = string.Empty;
                         }
