@@ -79,7 +79,15 @@ namespace MideNex.Core.Services
             // caller.
             System.Threading.Tasks.Task.Run(async () =>
                 {
-                    await Logout(true);
+                    try
+                    {
+                        await Logout(true);
+                    }
+                    catch (System.Exception)
+                    {
+                        // Server logout failed; still clear the local session and navigate.
+                        await Logout(false);
+                    }
                 }
             );
         }
