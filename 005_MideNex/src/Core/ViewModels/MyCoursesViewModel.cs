@@ -113,6 +113,7 @@ namespace MideNex.Core.ViewModels
             try
             {
                 ShowContent = false;
+                ShowErrorMessage = false;
                 // Both lists are cleared first so stale data is never shown while loading; the
                 // visibility flags are raised explicitly because they also depend on
                 // ShowLoadingIndicator.
