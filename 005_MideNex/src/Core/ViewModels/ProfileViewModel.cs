@@ -97,7 +97,7 @@ namespace MideNex.Core.ViewModels
             // enable once the profile loads.
             ClubCommand = new MvxAsyncCommand(NavigateToClub, () => CanNavigateToClub);
             ChangePasswordCommand = new MvxAsyncCommand(NavigateToPassword, () => CanChangePassword);
-            ChangeUsernameCommand = new MvxAsyncCommand(NavigateToChangeUsername);
+            ChangeUsernameCommand = new MvxAsyncCommand(NavigateToChangeUsername, () => CanChangePassword);
             NavigateToRemoveProfileViewCommand = new MvxAsyncCommand(NavigateToRemoveProfileView);
             SetTranslations();
         }
@@ -696,7 +696,7 @@ namespace MideNex.Core.ViewModels
         private Profile _profile;
         /// <summary>
         /// Setting the profile also refreshes the derived photo properties. It re-evaluates the
-        /// club and password command guards, which both read Profile.
+        /// club, password and username command guards, which all read Profile.
         /// </summary>
         public Profile Profile
         {
@@ -711,6 +711,7 @@ namespace MideNex.Core.ViewModels
 
                 ClubCommand.RaiseCanExecuteChanged();
                 ChangePasswordCommand.RaiseCanExecuteChanged();
+                ChangeUsernameCommand.RaiseCanExecuteChanged();
             }
         }
 
@@ -959,8 +960,8 @@ namespace MideNex.Core.ViewModels
         }
 
         /// <summary>
-        /// A member id of 0 is treated as no member. NavigateToChangeUsername has no such guard and
-        /// reads Profile.MemberId directly.
+        /// A member id of 0 is treated as no member. NavigateToChangeUsername relies on the same
+        /// guard before it reads Profile.MemberId.
         /// </summary>
         private bool CanChangePassword => Profile != null && Profile.MemberId != 0;
 
