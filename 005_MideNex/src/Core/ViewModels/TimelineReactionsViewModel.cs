@@ -251,42 +251,47 @@ namespace MideNex.Core.ViewModels
                 ShowLoadingMoreReactionsIndicator = true;
             }
 
-            HasNextPage = false;
-
-            // For example, with comments ending at id 57 the next request asks for the page after
-            // 57; refresh or an empty list sends 0.
-            var lastId = refresh ? 0 : Comments != null && Comments.Any() ? Comments.Last().CellModel.Id : 0;
-            var response = await TimelineService.GetTimelineCommentsAsync(TimelineItem.Id, lastId).ConfigureAwait(false);
-
-            if (response != null && response.Comments != null && response.Comments.Any())
+            try
             {
-                if (refresh)
+                HasNextPage = false;
+
+                // For example, with comments ending at id 57 the next request asks for the page after
+                // 57; refresh or an empty list sends 0.
+                var lastId = refresh ? 0 : Comments != null && Comments.Any() ? Comments.Last().CellModel.Id : 0;
+                var response = await TimelineService.GetTimelineCommentsAsync(TimelineItem.Id, lastId).ConfigureAwait(false);
+
+                if (response != null && response.Comments != null && response.Comments.Any())
                 {
-                    Comments.Clear();
+                    if (refresh)
+                    {
+                        Comments.Clear();
+                    }
+
+                    var comments = response.Comments.Select(comment =>
+                        Mvx.IoCProvider.IoCConstruct<TimelineCommentCellViewModel>()
+                            .Prepare(comment, comment.MemberId == SettingsService.MemberId));
+                    Comments.AddRange(comments);
+                    LogManager.Debug($"Number of comments: {Comments.Count}");
+                    HasNextPage = response.HasNextPage;
+                    LogManager.Debug($"Can load more: {HasNextPage}");
                 }
 
-                var comments = response.Comments.Select(comment =>
-                    Mvx.IoCProvider.IoCConstruct<TimelineCommentCellViewModel>()
-                        .Prepare(comment, comment.MemberId == SettingsService.MemberId));
-                Comments.AddRange(comments);
-                LogManager.Debug($"Number of comments: {Comments.Count}");
-                HasNextPage = response.HasNextPage;
-                LogManager.Debug($"Can load more: {HasNextPage}");
+                // Indicators, IsBusy and command states stay unchanged for these five seconds, so both
+                // commands remain disabled during that time.
+                await Task.Delay(5000).ConfigureAwait(false);
             }
-
-            // Indicators, IsBusy and command states stay unchanged for these five seconds, so both
-            // commands remain disabled during that time.
-            await Task.Delay(5000).ConfigureAwait(false);
-
-            // Hide laden...
-            ShowLoadingIndicator = ShowLoadingMoreReactionsIndicator = false;
-            IsBusy = false;
+            finally
+            {
+                // Hide laden...
+                ShowLoadingIndicator = ShowLoadingMoreReactionsIndicator = false;
+                IsBusy = false;
 
 
-            // Both can-execute rules depend on IsBusy and HasNextPage, which changed above, so the
-            // bound controls have to be told.
-            LoadReactionsCommand.RaiseCanExecuteChanged();
-            RefreshReactionsCommand.RaiseCanExecuteChanged();
+                // Both can-execute rules depend on IsBusy and HasNextPage, which changed above, so the
+                // bound controls have to be told.
+                LoadReactionsCommand.RaiseCanExecuteChanged();
+                RefreshReactionsCommand.RaiseCanExecuteChanged();
+            }
 
             await RaisePropertyChanged(() => PhotoUrl).ConfigureAwait(false);
             await RaisePropertyChanged(() => Text).ConfigureAwait(false);
