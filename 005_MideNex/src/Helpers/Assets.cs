@@ -154,7 +154,7 @@ namespace MideNex.Helpers
                         FontPlatformName = "Effra",
                         Size = 14,
                         LineHeight = 20,
-                        Color = assetPlugin.GetColor("Blue")
+                        Color = assetPlugin.GetColor("SecondaryBlue")
                     })
 
                     // Normal bodies
