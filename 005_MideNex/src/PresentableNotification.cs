@@ -137,12 +137,11 @@ namespace MideNex
         }
 
         /// <summary>
-        /// The check calls CanExecute on the default command, so it throws when only a secondary
-        /// command is set.
+        /// Runs the secondary command only when present and executable.
         /// </summary>
         public IMvxCommand SelectSecondaryCommand => new MvxCommand(() =>
         {
-            if (SecondaryCommand != null && DefaultCommand.CanExecute())
+            if (SecondaryCommand != null && SecondaryCommand.CanExecute())
             {
                 SecondaryCommand.Execute(this);
             }
