@@ -179,12 +179,15 @@ namespace MideNex
             if (ScoreCard?.Marker != null)
             {
                 var currentMarker = ScoreCard.Marker;
+                var previousId = currentMarker.Id;
+                var previousFirstName = currentMarker.FirstName;
+                var previousLastName = currentMarker.LastName;
+                var previousFullName = currentMarker.FullName;
 
                 try
                 {
-                    // The existing Marker object is edited in place rather than replaced. That
-                    // keeps currentMarker pointing at the same, already modified instance, so the
-                    // restore in the catch block does not bring back the previous id or name.
+                    // The existing Marker object is edited in place rather than replaced. Its
+                    // previous id and names are kept aside, so the catch block can put them back.
                     ScoreCard.Marker.Id = marker.Id;
                     ScoreCard.Marker.FirstName = marker.FirstName;
                     ScoreCard.Marker.LastName = marker.SurName;
@@ -196,6 +199,11 @@ namespace MideNex
                 }
                 catch (Exception ex)
                 {
+                    currentMarker.Id = previousId;
+                    currentMarker.FirstName = previousFirstName;
+                    currentMarker.LastName = previousLastName;
+                    currentMarker.FullName = previousFullName;
+
                     if (ScoreCard != null)
                     {
                         ScoreCard.Marker = currentMarker;
