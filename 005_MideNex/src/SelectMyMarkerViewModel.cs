@@ -61,7 +61,7 @@ namespace MideNex
                                 Id = markerInfo.Id,
                                 FullName = markerInfo.FullName,
                                 FirstName = markerInfo.FullName.Split(' ')[0],
-                                SurName = markerInfo.FullName.Split(' ')[1],
+                                SurName = markerInfo.FullName.Split(' ').ElementAtOrDefault(1) ?? string.Empty,
                                 City = markerInfo.City,
                                 PhotoUrl = markerInfo.PhotoUrl
                             };
