@@ -70,11 +70,13 @@ namespace MideNex.Services.Location
             }            
             else
             {
-                startLocationService(true);
+                if (hasLocationPermission)
+                    startLocationService(true);
             }
-                // Runs on every path, after any true call, and before the alert callback has run
+                // Runs only when permission is not granted, and before the alert callback has run
                 // when the introduction is shown.
-                startLocationService(false);
+                if (!hasLocationPermission)
+                    startLocationService(false);
         }
         
         /// <summary>
