@@ -11,14 +11,13 @@ namespace MideNex
     {
         internal Timer(TimerCallback callback, object state, int dueTime)
         {
-            // The continuation runs on cancellation too, since no OnlyOnRanToCompletion option is
-            // given.
+            // The continuation runs only when the delay completes, not on cancellation.
             Task.Delay(dueTime, Token).ContinueWith((t, s) =>
             {
                 // Callback and state travel as state to avoid a closure.
                 var tuple = (Tuple<TimerCallback, object>)s;
                 tuple.Item1(tuple.Item2);
-            }, Tuple.Create(callback, state), CancellationToken.None, TaskContinuationOptions.ExecuteSynchronously, TaskScheduler.Default);
+            }, Tuple.Create(callback, state), CancellationToken.None, TaskContinuationOptions.ExecuteSynchronously | TaskContinuationOptions.OnlyOnRanToCompletion, TaskScheduler.Default);
         }
 
         /// <summary>
