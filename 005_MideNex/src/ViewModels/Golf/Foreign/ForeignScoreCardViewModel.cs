@@ -298,9 +298,8 @@ namespace MideNex.ViewModels.Golf.Foreign
                         }
                     }
 
-                    // Without a numeric code no dialog is shown; the fields are marked but nothing
-                    // is said. Failures that are not validation errors are passed over silently as
-                    // well.
+                    // Without a numeric code the fields are marked and the generic message below
+                    // is shown, as it is for failures that are not validation errors.
                     if (error.ErrorCode.HasValue)
                     {
                         string message = string.Empty;
@@ -355,6 +354,11 @@ namespace MideNex.ViewModels.Golf.Foreign
                     }
                 }
 
+                await UserDialogs.Instance.AlertAsync(new AlertConfig
+                {
+                    Message = "Er is helaas iets misgegaan",
+                    OkText = "Ok"
+                }).ConfigureAwait(false);
             }
             else
             {
