@@ -592,6 +592,7 @@ namespace MideNex.ViewModels.Golf
         async Task NavigateToContentPage()
         {
             // Course is null when loading the course failed in GetSchedules.
+            if (Course == null) return;
             await NavigationService.Navigate<ContentPageParameter>(typeof(ContentPageViewModel),
                 new ContentPageParameter()
                 {
@@ -643,8 +644,8 @@ namespace MideNex.ViewModels.Golf
 
         public async Task GetSchedules(int memberId)
         {
-            // Failing to load the course is only logged. Loading goes on to the eligibility check
-            // with Course unchanged.
+            // Failing to load the course is logged and the user is sent back; no card can be made
+            // without a course.
             try
             {
                 Course = await CourseService.GetCourseAsync(_courseId);
@@ -652,6 +653,16 @@ namespace MideNex.ViewModels.Golf
             catch (Exception e)
             {
                 LogManager.Error(e, new string[] { "ScoreCardCreateViewModel", "Initialize", "Occurrence 1" });
+
+                Mvx.IoCProvider.Resolve<IUserInteraction>().Alert("Het is op dit moment niet mogelijk om een scorekaart aan te maken. Probeer het later nog een keer",
+                    okCallback: () =>
+                    {
+                        NavigationService.ChangePresentation(new PopToViewModelPresentationHint() { ViewModelType = typeof(MainViewModel) });
+                    },
+                    title: "Er is een fout opgetreden",
+                    okButton: "OK"
+                );
+                return;
             }
 
             // WorldHandicap: check if qualifying is still possible
