@@ -351,11 +351,14 @@ namespace MideNex.ViewModels.Golf
 
             ScoreCard.Marker.Id = marker.Id;
             ScoreCard.Marker.FirstName = marker.FirstName;
+            ScoreCard.Marker.LastName = marker.SurName;
+            ScoreCard.Marker.FullName = marker.FullName;
 
             // Only the Marker's fields change, so the ScoreCard reference stays the same. Raising
-            // ScoreCard refreshes bindings on the card itself but skips the setter, so TeeText,
-            // MyMarkerShowArrow and the other derived properties are not re-raised by this call.
+            // ScoreCard refreshes bindings on the card itself but skips the setter, so the derived
+            // properties are not re-raised by it; MyMarkerShowArrow is raised on its own.
             RaisePropertyChanged(() => ScoreCard);
+            RaisePropertyChanged(() => MyMarkerShowArrow);
         }
         #endregion
     }
