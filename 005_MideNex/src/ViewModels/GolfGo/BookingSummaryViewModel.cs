@@ -124,8 +124,8 @@ namespace MideNex.ViewModels.GolfGo
             var players = new System.Collections.ObjectModel.ReadOnlyCollection<PlayerViewModel>(Booking.AllPlayers.Select(cw => MvxIoCProvider.Instance.IoCConstruct<PlayerViewModel>().Prepare(cw)).ToList());
 
             // Hides the divider under the final player only. An empty player list makes
-            // LastOrDefault return null, so this call throws.
-            players.LastOrDefault().SetShowUnderline(false);
+            // LastOrDefault return null, so the call is skipped.
+            players.LastOrDefault()?.SetShowUnderline(false);
             Players = players;
         }
         #endregion
