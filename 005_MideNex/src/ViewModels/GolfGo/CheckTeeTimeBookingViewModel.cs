@@ -346,11 +346,11 @@ namespace MideNex.ViewModels.GolfGo
             // The booking request carries both the stored member GUID and the member id from the
             // settings service.
             var bookResponse = await BookTeeTimeUseCase.Do(new BookTeeTimeRequest(Booking, Helpers.Settings.MemberGuidId, SettingsService.MemberId)).ConfigureAwait(false);
-            if (!bookResponse.Success && bookResponse.Exception.GetType() == typeof(BookingException))
+            if (!bookResponse.Success)
             {
                 // Server error codes are turned into Dutch messages by GetErrorMessage. Codes it
                 // does not list get the generic message.
-                var bookingExceptionCode = (bookResponse.Exception as BookingException).ErrorCode;
+                var bookingExceptionCode = (bookResponse.Exception as BookingException)?.ErrorCode ?? 0;
                 UserInteraction.Alert(GetErrorMessage(bookingExceptionCode));
                 return;
             }
