@@ -34,6 +34,7 @@ namespace MideNex.ViewModels.GolfGo
 		List<LoopViewModel> _loops = new List<LoopViewModel>();
 		DateTime _selectedDate = DateTime.Today;
 		MvxNotifyTask _loader;
+		volatile int _loadVersion;
 		/// <summary>
 		/// Hour window for the search, end exclusive: the query runs from _selectedHourFrom:00:00
 		/// to (_selectedHourTo - 1):59:59.
@@ -215,8 +216,14 @@ namespace MideNex.ViewModels.GolfGo
 		internal async Task GetTeeTimesAndLoops()
 		{
 			TeeTimes = new List<ITeeTimeViewModel>();
+			var version = ++_loadVersion;
 
 			var loops = await GetLoopsForSelectedCourse().ConfigureAwait(false);
+
+			if (version != _loadVersion)
+			{
+				return;
+			}
 
 			Loops = loops;
 
@@ -264,6 +271,7 @@ namespace MideNex.ViewModels.GolfGo
 			// any other filter change.
 			Loader = MvxNotifyTask.Create(async () =>
 			{
+				_loadVersion++;
 				SelectLoopViewModel(loop);
 				BookingFilter.AddLoop(loop.Loop);
 
@@ -343,6 +351,7 @@ namespace MideNex.ViewModels.GolfGo
 
 		async Task GetAndGroupTeeTimes(Shared.Models.TeeTimes.Loop loop)
 		{
+			var version = _loadVersion;
 			var teeTimes = await GetTimes(loop, (int)BookingFilter.ExpectedPlayers, new DateTime(
 				_selectedDate.Date.Year,
 				_selectedDate.Date.Month,
@@ -353,6 +362,11 @@ namespace MideNex.ViewModels.GolfGo
 				   _selectedDate.Date.Month,
 				   _selectedDate.Date.Day,
 				  _selectedHourTo - 1, 59, 59)).ConfigureAwait(false);
+
+			if (version != _loadVersion)
+			{
+				return;
+			}
 
 			TeeTimes = GroupTeeTimes(teeTimes);
 		}
