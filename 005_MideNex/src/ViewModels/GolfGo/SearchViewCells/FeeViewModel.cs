@@ -10,6 +10,8 @@ namespace MideNex.ViewModels.GolfGo.SearchViewCells
         private double _fee;
         private bool _shortUnknownNotation;
 
+        public double Amount => _fee;
+
         public string Price => _fee == 0
             ? UnknownText
             : $"<light>v.a.</light> € {_fee},- p.p.";

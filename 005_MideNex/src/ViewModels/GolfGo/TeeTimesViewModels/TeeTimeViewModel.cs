@@ -74,9 +74,9 @@ namespace MideNex.ViewModels.GolfGo.TeeTimesViewModels
 
             TrackSelectedTeeTime(_teeTime, bookingFilter);
 
-            if (string.IsNullOrEmpty(Fee.Price))
+            if (Fee.Amount != 0)
             {
-                bookingFilter = bookingFilter.AddPrice(decimal.Parse(Fee.Price));
+                bookingFilter = bookingFilter.AddPrice((decimal)Fee.Amount);
             }
 
             // A failed lookup and a missing booking are both handled by creating a new booking
