@@ -70,6 +70,8 @@ namespace MideNex.Droid
                 // bring it back.
                 if (!ShowOptionalWhenValue && !string.IsNullOrWhiteSpace(Value))
                     _optionalView.Text = string.Empty;
+                else if (string.IsNullOrWhiteSpace(Value))
+                    _optionalView.Visibility = ViewStates.Visible;
             }
         }
 
@@ -110,7 +112,7 @@ namespace MideNex.Droid
                 // _optionalView stays null until CreateLayout runs; Invisible keeps the hint's
                 // space in the layout.
                 if (_optionalView != null)
-                    _optionalView.Visibility = value ? ViewStates.Visible : ViewStates.Invisible;
+                    _optionalView.Visibility = value || string.IsNullOrWhiteSpace(Value) ? ViewStates.Visible : ViewStates.Invisible;
             }
         }
 
