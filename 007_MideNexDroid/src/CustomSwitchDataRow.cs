@@ -86,7 +86,7 @@ namespace MideNex.Droid
             }
         }
 
-        public bool Checked { get; set; }
+        public bool Checked { get { return this._switch.Checked; } set { this._switch.Checked = value; } }
 
         public override bool Enable
         {
