@@ -76,6 +76,15 @@ namespace MideNex.Droid
 			return _view;
 		}
 
+		public override void OnDestroyView()
+		{
+			if (Instance == this)
+			{
+				Instance = null;
+			}
+			base.OnDestroyView();
+		}
+
 		/// <summary>
 		/// Position must be 0 or 1. The child view model is resumed and its view tracked on every
 		/// switch, including a switch to the tab already shown.
@@ -107,9 +116,9 @@ namespace MideNex.Droid
 		private void CreateTabAdapter()
 		{
             try{
-				// The adapter is built once per fragment instance and is not rebuilt when the view
-				// is created again.
-				if (_viewPager != null && !_tabsCreated)
+				// The adapter is built for each new pager view and is not replaced on a pager that
+				// already has one.
+				if (_viewPager != null && (!_tabsCreated || _viewPager.Adapter == null))
 				{
                     var tabs = new List<MvxViewPagerFragmentInfo>
                     {
@@ -127,8 +136,8 @@ namespace MideNex.Droid
 			}
 		}
         /// <summary>
-        /// Guards against replacing the adapter, and with it the cached page fragments, on a later
-        /// OnCreateView.
+        /// Guards against replacing the adapter, and with it the cached page fragments, on a pager
+        /// that already has one.
         /// </summary>
         bool _tabsCreated = false;
 
