@@ -97,7 +97,7 @@ namespace MideNex.Droid
                     CurrentTop.RunOnUiThread(()=>
                     {
                         // The newer dialog is checked first; the older one is dismissed only when
-                        // no newer dialog exists, and it does not reset the visible flag.
+                        // no newer dialog exists.
                         if (_dialog != null)
                         {
                             _dialog.Dismiss();
@@ -106,6 +106,7 @@ namespace MideNex.Droid
                         else if (_dialogOld != null)
                         {
                             _dialogOld.Dismiss();
+                            _dialogVisible = false;
                         }
                     });
                 }
