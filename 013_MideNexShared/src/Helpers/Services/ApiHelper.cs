@@ -381,9 +381,9 @@ namespace MideNex.Shared.Helpers.Services
                 throw ExceptionHelper.CreateException(parsedResonse);
             }
 
-            // This is the success-path end event, so every successful Make* call ends here through
-            // GetResponse. A BinaryResponse never reaches this line, so its start has no matching
-            // end.
+            // This is the success-path end event, so every successful JSON Make* call ends here
+            // through GetResponse. A BinaryResponse never reaches this line; ExecuteApiCall raises
+            // its end.
             App.OnDownloadEnded(this, EventArgs.Empty);
             // Keeps the raw JSON alongside the typed result.
             parsedResonse.Response = data;
@@ -392,10 +392,11 @@ namespace MideNex.Shared.Helpers.Services
 
         private Exception LogAndThrowException(Exception ex)
         {
-            // A connect failure is turned into TimeoutException and returned without raising
-            // download-ended, so that start stays unpaired.
+            // A connect failure is turned into TimeoutException and returned after raising
+            // download-ended.
             if (ex.InnerException is WebException && ((WebException)ex.InnerException).Status == WebExceptionStatus.ConnectFailure)
             {
+                App.OnDownloadEnded(this, EventArgs.Empty);
                 return new MideNex.Shared.Exceptions.Timeout.TimeoutException("failed to get");
             }
 
@@ -482,7 +483,9 @@ namespace MideNex.Shared.Helpers.Services
             {
                 if (typeof(T) == typeof(BinaryResponse))
                 {
-                    return await GetBinaryResponse<BinaryResponse>(response) as T;
+                    var binaryResult = await GetBinaryResponse<BinaryResponse>(response);
+                    App.OnDownloadEnded(this, EventArgs.Empty);
+                    return binaryResult as T;
                 }
 
                 return await GetResponse<T>(response);
@@ -500,6 +503,7 @@ namespace MideNex.Shared.Helpers.Services
                         // MakePut, the same HttpContent object is sent a second time.
                         var httpResponse = await RetryUnauthorizedApiCall(retryHttpClient, execute);
                         var binaryResponse = await GetBinaryResponse<BinaryResponse>(httpResponse);
+                        App.OnDownloadEnded(this, EventArgs.Empty);
 
                         return binaryResponse as T;
                     }
