@@ -140,10 +140,11 @@ namespace MideNex.Shared.Helpers.Services
 
                 if (webException != null)
                 {
-                    // A connect failure becomes TimeoutException without raising download-ended,
-                    // so that start stays unpaired.
+                    // A connect failure raises download-ended and becomes TimeoutException.
                     if (webException.Status == WebExceptionStatus.ConnectFailure)
                     {
+                        App.OnDownloadEnded(this, EventArgs.Empty);
+
                         throw new MideNex.Shared.Exceptions.Timeout.TimeoutException("failed to get");
                     }
                 }
