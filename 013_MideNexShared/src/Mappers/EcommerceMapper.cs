@@ -40,9 +40,8 @@ namespace MideNex.Shared.Mappers
                 promotionList.AddRange(ListPromotions(response.NearbyCourses, "alternative"));
             }
 
-            // Null when NonBookableCourses is null; a null NonBookableNearbyCourses list throws
-            // once enumerated.
-            var allOtherCourses = response.NonBookableCourses?.Concat(response.NonBookableNearbyCourses);
+            // Either list may be null; a null list counts as empty.
+            var allOtherCourses = (response.NonBookableCourses ?? Enumerable.Empty<TeeTimesCourse>()).Concat(response.NonBookableNearbyCourses ?? Enumerable.Empty<TeeTimesCourse>());
             if (allOtherCourses != null && allOtherCourses.Count() > 0)
             {
                 promotionList.AddRange(ListPromotions(allOtherCourses, "unavailable"));
@@ -116,7 +115,7 @@ namespace MideNex.Shared.Mappers
             var productClick = new EcommerceProductClick {
                 ActionField = new ActionField 
                 {
-                    List = "baan detail"
+                    List = "course detail"
                 },
                 Products = new ClickProduct
                     {
