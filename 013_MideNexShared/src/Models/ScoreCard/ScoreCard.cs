@@ -121,10 +121,10 @@ namespace MideNex.Shared.Models.ScoreCard
 
             // Scores whose Hole is null are skipped by this check.
             var scoresBefore = !Scores.Any(c => c.Hole != null && c.Hole.SortOrder <= 10 && c.NumberOfStrokes == 0);
-            var lastUnplayedIndex = Scores.FindLastIndex(c => c.NumberOfStrokes == 0);
+            var firstUnplayedIndex = Scores.FindIndex(c => c.NumberOfStrokes == 0);
             var lastPlayedIndex = Scores.FindLastIndex(c => c.NumberOfStrokes > 0);
             // Example: strokes 4,5,0,0 pass (the gaps trail the played holes), while 4,0,5 fails.
-            return scoresBefore && (lastUnplayedIndex == -1 || lastUnplayedIndex > lastPlayedIndex);
+            return scoresBefore && (firstUnplayedIndex == -1 || firstUnplayedIndex > lastPlayedIndex);
         }
 
         public bool HasUnplayedHoles()
