@@ -70,6 +70,11 @@ namespace MideNex.Shared.Services
                 await this.cache.SetAsync("_cached_templates_", cachedTemplates, TimeSpan.FromDays(365));
             }
 
+            if (!memberCardsResponse.IsSuccess)
+            {
+                return memberCardsResponse;
+            }
+
             // if no valid cards, throw exception
             if (!memberCardsResponse.Cards.Any(card => card.IsValid))
             {
