@@ -45,8 +45,7 @@ namespace Fenmenix.Plugin.Storage.SQLite
       if (string.IsNullOrWhiteSpace(settings.DatabaseFileName))
         throw new ArgumentException("DatabaseFileName cannot be empty.", $"{nameof(StorageSettings)}.{nameof(StorageSettings.DatabaseFileName)}");
       
-      // The file always lands in the app cache folder, so the operating system may clear it and
-      // the data with it.
+      // The file lands in the app files folder, which the operating system does not clear.
       var basePath = Utils.GetBasePath(settings.DatabaseFileName);
 
       // The true argument makes sqlite-net store DateTime values as ticks rather than text.

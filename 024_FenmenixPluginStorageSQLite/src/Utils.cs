@@ -16,14 +16,14 @@ namespace Fenmenix.Plugin.Storage.SQLite
         throw new ArgumentException("You must set a file name for the Fenmenix.Plugin.Storage.SQLite database.");
 
       // Only path characters are checked, so a name containing directory separators still resolves
-      // to a subfolder of the cache directory.
+      // to a subfolder of the files directory.
       if (filename.IndexOfAny(Path.GetInvalidPathChars()) != -1)
         throw new ArgumentException("File name has invalid characters");
 
       var basepath = string.Empty;
-      basepath = Android.App.Application.Context.CacheDir.AbsolutePath;
+      basepath = Android.App.Application.Context.FilesDir.AbsolutePath;
 
-      // For example, "app.db" becomes the cache path followed by "/app.db".
+      // For example, "app.db" becomes the files path followed by "/app.db".
       return Path.Combine(basepath, filename);
     }
   }

@@ -28,6 +28,8 @@ namespace Android.Content
         public virtual Context ApplicationContext => Application.Context;
         /// <summary>The cache folder in the phone's data folder (the setting MIDENEX_DATA, default ./data).</summary>
         public virtual Java.IO.File CacheDir => new Java.IO.File(Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(StandIns.HostSettings.DataFile("cache")), "cache")).FullName);
+        /// <summary>The files folder in the phone's data folder.</summary>
+        public virtual Java.IO.File FilesDir => new Java.IO.File(Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(StandIns.HostSettings.DataFile("files")), "files")).FullName);
 
         public string GetString(int resId) => Resources.GetString(resId);
 
