@@ -91,7 +91,7 @@ namespace Way.Xam.Plugin.Notifications
 
                 // Request code 0 with UpdateCurrent means each new notification overwrites the
                 // extras of the previous pending intent.
-                var resultPendingIntent = AndroidX.Core.App.TaskStackBuilder.Create(this).AddNextIntent(resultIntent).GetPendingIntent(0, (int)PendingIntentFlags.UpdateCurrent);
+                var resultPendingIntent = AndroidX.Core.App.TaskStackBuilder.Create(this).AddNextIntent(resultIntent).GetPendingIntent(0, (int)(PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable));
                 NotificationManager notificationManager = (NotificationManager)GetSystemService(NotificationService);
               
                 // Icon, colour and channel come from Setup; before Setup runs they are still 0 or

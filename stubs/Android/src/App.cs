@@ -191,7 +191,7 @@ namespace Android.App
     }
 
     [Flags]
-    public enum PendingIntentFlags { UpdateCurrent = 0x8000000 }
+    public enum PendingIntentFlags { UpdateCurrent = 0x8000000, Immutable = 0x4000000 }
 
     public class PendingIntent : Java.Lang.Object
     {
