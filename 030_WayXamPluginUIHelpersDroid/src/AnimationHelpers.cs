@@ -61,12 +61,12 @@ namespace Way.Xam.Plugin.UIHelpers.Droid
 		}
 
 		/// <summary>
-		/// Animates the drawable's "alpha" property through reflection, so values are applied as
-		/// the drawable's own alpha setter accepts them.
+		/// Animates the drawable's "alpha" property through reflection; values from 0 to 1 are
+		/// scaled to the 0-255 range the drawable's own alpha setter accepts.
 		/// </summary>
 		public static void FadeAlpha(this global::Android.Graphics.Drawables.Drawable view, int duration = 1000, float startValue = 0f, float finalValue = 1f)
 		{
-			var animation = ObjectAnimator.OfFloat(view, "alpha", startValue, finalValue);
+			var animation = ObjectAnimator.OfInt(view, "alpha", (int)(startValue * 255f), (int)(finalValue * 255f));
 			animation.SetDuration(duration);
 			animation.Start();
 		}
