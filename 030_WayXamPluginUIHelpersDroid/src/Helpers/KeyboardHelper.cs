@@ -21,10 +21,10 @@ namespace Way.Xam.Plugin.UIHelpers.Droid.Helpers
 			InputMethodManager inputManager = (InputMethodManager)context.GetSystemService(Context.InputMethodService);
 			// Forced display keeps the keyboard open even after focus moves away, until it is
 			// hidden explicitly.
-			inputManager.ShowSoftInput(focusView, ShowFlags.Forced);
-			// Toggling right after showing can close a keyboard that was just shown, so the two
-			// calls together depend on its current state.
-			inputManager.ToggleSoftInput(ShowFlags.Forced, HideSoftInputFlags.ImplicitOnly);
+			// Toggling is used only when the show request was not accepted, so a keyboard that
+			// was just shown is not closed again.
+			if (!inputManager.ShowSoftInput(focusView, ShowFlags.Forced))
+				inputManager.ToggleSoftInput(ShowFlags.Forced, HideSoftInputFlags.ImplicitOnly);
 		}
 	}
 }
