@@ -63,6 +63,21 @@ do SubmitCommand");
         }
 
         [Fact]
+        public void ACardWithoutHolesIsRefusedWithAMessage()
+        {
+            var output = _backend.Run(LoggedIn(), @"do ScoreCardStartViewModel.ChangeCourseCommand
+do NavigateToForeignScoreCardCommand
+do NavigateToCountrySelectionCommand
+set SearchText an
+do SelectItemCommand Items[1]
+set CourseName La Manga Club
+set LoopName North
+do SubmitCommand
+Ok");
+            Assert.Contains("[Melding] Er is helaas iets misgegaan", output.After("> do SubmitCommand"));
+        }
+
+        [Fact]
         public void TheInfoAndLegalPagesOpenFromTheirScreens()
         {
             var phone = _backend.NewPhone();
