@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using MideNex.Shared.Logic;
 using MideNex.Shared.Models.Course;
 using MideNex.Shared.Models.ScoreCard;
@@ -30,6 +31,16 @@ namespace MideNex.Tests.Shared
             Assert.Equal(2, AchievementCalculations.GetEaglesOnCard(card));
             Assert.Equal(3, AchievementCalculations.GetAlbatrossesOnCard(card));
             Assert.Equal(4, AchievementCalculations.GetHoleInOnesOnCard(card));
+        }
+
+        [Fact]
+        public void A_card_with_an_unplayed_hole_before_a_played_one_cannot_be_submitted()
+        {
+            ScoreCard Card(params int[] played) => new ScoreCard { Scores = Enumerable.Range(1, 18)
+                .Select(i => new Score { Hole = new Hole { SortOrder = i }, NumberOfStrokes = played.Contains(i) || i <= 10 ? 4 : 0 }).ToList() };
+
+            Assert.False(Card(12).CanSubmit());
+            Assert.True(Card(11, 12).CanSubmit());
         }
     }
 }
