@@ -99,6 +99,15 @@ do GoToAwardsCommand");
         }
 
         [Fact]
+        public void AFriendSearchWithoutNetworkSaysTheSearchFailed()
+        {
+            var phone = _backend.NewPhone();
+            _backend.Run(phone, string.Format(Login, "jan.devries@mail.example"));
+            var output = _backend.Run(phone, FriendsTab + "do FriendsViewModel.AddFriendCommand\ndo RowSelectedByObject ListItems[0]\nset SearchText Anna", "", "MIDENEX_OFFLINE=true");
+            Assert.Contains("InformationText = Zoeken is niet gelukt. Probeer het later nog een keer.", output.After("> set SearchText Anna"));
+        }
+
+        [Fact]
         public void TheTimelineShowsPagesOfTenReloadsLoadsMoreAndOpensACallToAction()
         {
             var output = _backend.Run(_backend.NewPhone(), string.Format(Login, "jan.devries@mail.example") + @"do LoadMoreItemsCommand
