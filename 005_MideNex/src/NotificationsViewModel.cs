@@ -242,7 +242,7 @@ namespace MideNex
             {
                 // Every row gets at least a DefaultCommand. Rows with no label set (the scorecard
                 // types) take a single tap action.
-                this.PresentableNotifications = new ObservableCollection<PresentableNotification>(nots.Select((Func<Shared.Models.Notification.Notification, PresentableNotification>)(n =>
+                this.PresentableNotifications = new ObservableCollection<PresentableNotification>(nots.Select(n =>
                     {
                         switch (n.Type)
                         {
@@ -266,7 +266,7 @@ namespace MideNex
                                 return new PresentableNotification(n) { DefaultCommand = MarkNotificationAsCompletedCommand, DefaultCommandLabel = "Ok, gelezen" };
                         }
                     })
-                ));
+                );
                 DisplayNoNotificationsImage = false;
                 InformationText = string.Empty;
             }

@@ -83,19 +83,19 @@ namespace MideNex.ViewModels.Account
             _passwordRepeatHintText = "Herhaal wachtwoord";
             SubscribeToNewsletterText = "Clubhuis.example nieuwsbrief ontvangen?";
 
-            _resetPasswordColorCommand = new MvvmCross.Commands.MvxCommand((System.Action) (() => PasswordTextColor = Colors.PrimaryBlue));
+            _resetPasswordColorCommand = new MvvmCross.Commands.MvxCommand(() => PasswordTextColor = Colors.PrimaryBlue);
             // Executed once here so both fields start out blue rather than with the default Color.
             ResetPasswordColorCommand.Execute();
 
-            _togglePasswordVisibility = new MvvmCross.Commands.MvxCommand((System.Action) (() => HidePassword = !HidePassword));
-            _toggleSubscribeToNewsletter = new MvvmCross.Commands.MvxCommand((System.Action) (() => SubscribeToNewsletter = !SubscribeToNewsletter));
+            _togglePasswordVisibility = new MvvmCross.Commands.MvxCommand(() => HidePassword = !HidePassword);
+            _toggleSubscribeToNewsletter = new MvvmCross.Commands.MvxCommand(() => SubscribeToNewsletter = !SubscribeToNewsletter);
 
-            _resetRepeatPasswordColorCommand = new MvvmCross.Commands.MvxCommand((System.Action) (() => RepeatPasswordTextColor = Colors.PrimaryBlue));
+            _resetRepeatPasswordColorCommand = new MvvmCross.Commands.MvxCommand(() => RepeatPasswordTextColor = Colors.PrimaryBlue);
             ResetRepeatPasswordColorCommand.Execute();
 
-            _toggleRepeatPasswordVisibility = new MvvmCross.Commands.MvxCommand((System.Action) (() => HideRepeatPassword = !HideRepeatPassword));
+            _toggleRepeatPasswordVisibility = new MvvmCross.Commands.MvxCommand(() => HideRepeatPassword = !HideRepeatPassword);
 
-            _submitCommand = new MvvmCross.Commands.MvxAsyncCommand((System.Func<System.Threading.Tasks.Task>) (async () => await Submit()), (System.Func<bool>) null, false);
+            _submitCommand = new MvvmCross.Commands.MvxAsyncCommand(async () => await Submit(), null, false);
         }
 
         private async Task Submit()
@@ -187,7 +187,7 @@ namespace MideNex.ViewModels.Account
             {
                 LogManager.Error(e, nameof(ChoosePasswordViewModel), nameof(Submit), "Occurrence 2");
 
-                MvxSingleton<IMvxIoCProvider>.Instance.Resolve<IUserInteraction>().Alert("Het is door een onbekende fout op dit moment niet mogelijk te registreren. Probeer het later nog eens", (System.Action) (() => {}), "Er is een fout opgetreden", "OK");
+                MvxSingleton<IMvxIoCProvider>.Instance.Resolve<IUserInteraction>().Alert("Het is door een onbekende fout op dit moment niet mogelijk te registreren. Probeer het later nog eens", () => {}, "Er is een fout opgetreden", "OK");
 
                 // Both fields are turned red after any server-side failure, not just after
                 // validation errors.

@@ -73,11 +73,11 @@ namespace MideNex.ViewModels.Friends
 
             AddFriendButtonText = "Voeg toe";
             NoFriendsText = "Je hebt nog geen vrienden.";
-            AddFriendCommand = new MvvmCross.Commands.MvxAsyncCommand((System.Func<System.Threading.Tasks.Task>)(async () => await NavigateToShareFriend()), (System.Func<bool>)null, false);
+            AddFriendCommand = new MvvmCross.Commands.MvxAsyncCommand(async () => await NavigateToShareFriend(), null, false);
             // The list is updated before the server call so the row disappears at once. If
             // RemoveFriendAsync throws, the copy taken first is put back and an alert is shown.
             // The lambda is async void, so callers of Execute cannot await or observe the outcome.
-            RemoveFriendCommand = new MvvmCross.Commands.MvxCommand<FriendListItem>((System.Action<FriendListItem>)(async(friend) =>
+            RemoveFriendCommand = new MvvmCross.Commands.MvxCommand<FriendListItem>(async(friend) =>
             {
                 // This snapshot is taken before any change, so the catch block can restore the
                 // exact prior list even when only the server call failed.
@@ -106,21 +106,21 @@ namespace MideNex.ViewModels.Friends
                     ShowContent = true;
                     ShowFriendsList = Friends.Any();
                     ShowNoFriendsItem = !Friends.Any();
-                    MvxSingleton<IMvxIoCProvider>.Instance.Resolve<IUserInteraction>().Alert($"Het is door een onbekende fout op dit moment niet mogelijk om {friend.FullName} uit je vriendenlijst te verwijderen. Probeer het later nog eens", (System.Action)(async() => { }), "Er is een fout opgetreden", "OK");
+                    MvxSingleton<IMvxIoCProvider>.Instance.Resolve<IUserInteraction>().Alert($"Het is door een onbekende fout op dit moment niet mogelijk om {friend.FullName} uit je vriendenlijst te verwijderen. Probeer het later nog eens", async() => { }, "Er is een fout opgetreden", "OK");
                 }
-            }));
+            });
 
             // The user is asked for confirmation first. Only the OK callback runs
             // RemoveFriendCommand, and Cancel leaves the list untouched.
-            RemoveFriendWithWarningCommand = new MvvmCross.Commands.MvxCommand<FriendListItem>((System.Action<FriendListItem>)((obj) =>
+            RemoveFriendWithWarningCommand = new MvvmCross.Commands.MvxCommand<FriendListItem>((obj) =>
             {
-                MvxSingleton<IMvxIoCProvider>.Instance.Resolve<IUserInteraction>().Confirm("Weet u zeker dat u " + obj.FullName + " verwijderen?", (System.Action)(() =>
+                MvxSingleton<IMvxIoCProvider>.Instance.Resolve<IUserInteraction>().Confirm("Weet u zeker dat u " + obj.FullName + " verwijderen?", () =>
                 {
                     RemoveFriendCommand.Execute(obj);
-                }), (string)null, "OK", "Cancel");
-            }));
+                }, null, "OK", "Cancel");
+            });
 
-            ProfileOpenCommand = new MvvmCross.Commands.MvxAsyncCommand<FriendListItem>((System.Func<FriendListItem, System.Threading.Tasks.Task>)(async (obj) => await ProfileOpen(obj)), (System.Func<FriendListItem, bool>)null, false);
+            ProfileOpenCommand = new MvvmCross.Commands.MvxAsyncCommand<FriendListItem>(async (obj) => await ProfileOpen(obj), null, false);
         }
 
         private async System.Threading.Tasks.Task ProfileOpen(FriendListItem obj)
@@ -137,10 +137,10 @@ namespace MideNex.ViewModels.Friends
         {
             // Fire-and-forget: Resume returns before loading finishes. A null error handler means
             // failures are only seen through LoadFriends' own catch.
-            MvvmCross.ViewModels.MvxNotifyTask.Create((System.Func<System.Threading.Tasks.Task>)(async () =>
+            MvvmCross.ViewModels.MvxNotifyTask.Create(async () =>
             {
                 await AsyncResume(Settings.MemberId);
-            }), (System.Action<Exception>)null);
+            }, null);
         }
 
         internal async Task AsyncResume(int memberId)
