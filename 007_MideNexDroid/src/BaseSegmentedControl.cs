@@ -91,7 +91,7 @@ namespace MideNex.Droid
             segment.Selected = selected;
 
             // Elevation exists only from API 21 on, so older devices just get the Selected state.
-            if ((int)Build.VERSION.SdkInt >= 21)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
             {
                 // A selected segment rises from 0 to 4, and a deselected one sinks from 4 to 0,
                 // over 200 ms.

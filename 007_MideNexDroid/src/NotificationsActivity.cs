@@ -21,7 +21,7 @@ namespace MideNex.Droid
             base.OnCreate(bundle);
 
             // Above API 21 the system transition is replaced by the circular reveal below.
-            if ((int)Build.VERSION.SdkInt > 21)
+            if (Build.VERSION.SdkInt > BuildVersionCodes.Lollipop)
             {
                 OverridePendingTransition(Resource.Animation._null, Resource.Animation._null);
             }
@@ -30,7 +30,7 @@ namespace MideNex.Droid
 
             SetupToolbar(true);
             
-            if ((int) Build.VERSION.SdkInt > 21)
+            if (Build.VERSION.SdkInt > BuildVersionCodes.Lollipop)
             {
                 AnimationHelpers.FadeAlphaIn(_toolbar, 200, 400);
 

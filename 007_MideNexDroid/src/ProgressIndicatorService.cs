@@ -49,7 +49,7 @@ namespace MideNex.Droid
                     return;
                 }
 
-                if ((int)Build.VERSION.SdkInt >= 21)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
                 {
                     _dialog = new ProgressDialog(CurrentTop, Resource.Style.TransparentBackgroundProgressDialog);
                     // Show runs before SetContentView and the window setup, which act on the shown

@@ -10,7 +10,7 @@ namespace Way.Xam.Plugin.UIHelpers.Droid
 		public static void SetStatusBar(Activity activity, Color color)
 		{
 			// Status bar colouring needs API 21; older versions keep the default bar.
-			if ((int)Build.VERSION.SdkInt >= 21)
+			if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
 			{
 				// Without this flag the window does not draw the system bar background and the
 				// colour has no effect.

@@ -30,7 +30,7 @@ namespace Way.Xam.Plugin.UIHelpers.Droid
 				// The cast assumes the app bar sits directly inside a CoordinatorLayout; otherwise
 				// it throws and the catch ends the method.
 				var layoutParams = (AndroidCoordinator.LayoutParams)appbar.LayoutParameters;
-				if ((int)Build.VERSION.SdkInt >= 22)
+				if (Build.VERSION.SdkInt >= BuildVersionCodes.LollipopMr1)
 				{
 					var behavior = (AppBarLayout.Behavior)layoutParams.Behavior;
 					// A strong upward fling through the behaviour is meant to move the bar
