@@ -106,7 +106,7 @@ namespace Way.Xam.Plugin.Notifications
 
                 // Badge icon type is only set on Android 8.0 and up, where channels and badges
                 // exist.
-                if ((int)Build.VERSION.SdkInt >= (int)BuildVersionCodes.O)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
                 {
                     builder.SetBadgeIconType(NotificationCompat.BadgeIconSmall);
                 }
@@ -165,7 +165,7 @@ namespace Way.Xam.Plugin.Notifications
 
                 // Channels exist only from Android 8.0; recreating an existing channel id is
                 // accepted by the system, so calling Setup again is allowed.
-                if ((int)Build.VERSION.SdkInt >= (int)BuildVersionCodes.O)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
                 {
                     var channel = new NotificationChannel(_defaultChannelId, _defaultNotificationDescription, NotificationImportance.Default);
                     channel.Description = _defaultNotificationDescription;

@@ -58,7 +58,7 @@ namespace MideNex.Droid.Views
             // coordinator so the sheet and overlay update.
             mainLayout.Click += (sender, e) => {
                 
-                _bottomSheetBehavior.State = (int)BottomSheetBehavior.StateExpanded;
+                _bottomSheetBehavior.State = BottomSheetBehavior.StateExpanded;
                 coord.Invalidate();
             };
             _blackoutOverlay = FindViewById<LinearLayout>(Resource.Id.holes_blackout_overlay);
@@ -107,9 +107,9 @@ namespace MideNex.Droid.Views
             {
                 switch (newState)
                 {
-                    case (int)BottomSheetBehavior.StateDragging:
-                    case (int)BottomSheetBehavior.StateSettling:
-                    case (int)BottomSheetBehavior.StateExpanded:
+                    case BottomSheetBehavior.StateDragging:
+                    case BottomSheetBehavior.StateSettling:
+                    case BottomSheetBehavior.StateExpanded:
                         _blackoutOverlay.Visibility = ViewStates.Visible;
                         _blackoutOverlayButton.Visibility = ViewStates.Visible;
                         break;

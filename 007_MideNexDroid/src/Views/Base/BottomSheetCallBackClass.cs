@@ -60,7 +60,7 @@ namespace MideNex.Droid.Views.Base
         /// </summary>
         public void OpenOrClose()
         {
-            if (_bottomSheetBehavior.State == (int)BottomSheetBehavior.StateExpanded)
+            if (_bottomSheetBehavior.State == BottomSheetBehavior.StateExpanded)
             {
                 Close();
                 return;
@@ -70,12 +70,12 @@ namespace MideNex.Droid.Views.Base
 
         private void Open()
         {
-            _bottomSheetBehavior.State = (int)BottomSheetBehavior.StateExpanded;
+            _bottomSheetBehavior.State = BottomSheetBehavior.StateExpanded;
         }
 
         private void Close()
         {
-            _bottomSheetBehavior.State = (int)BottomSheetBehavior.StateHidden;
+            _bottomSheetBehavior.State = BottomSheetBehavior.StateHidden;
         }
 
         private void SheetClose_Click(object sender, EventArgs e)
@@ -95,10 +95,10 @@ namespace MideNex.Droid.Views.Base
         {
             switch (newState)
             { 
-                case (int)BottomSheetBehavior.StateDragging:
-                case (int)BottomSheetBehavior.StateSettling:
+                case BottomSheetBehavior.StateDragging:
+                case BottomSheetBehavior.StateSettling:
                     break;
-                case (int)BottomSheetBehavior.StateExpanded:
+                case BottomSheetBehavior.StateExpanded:
                     _blackoutOverlay.Visibility = ViewStates.Visible;
                     _blackoutOverlayButton.Visibility = ViewStates.Visible;
                     break;
