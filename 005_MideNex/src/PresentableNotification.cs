@@ -101,13 +101,14 @@ namespace MideNex
         });
 
         /// <summary>
-        /// Green when a secondary action exists and the type is not 8 or 9; blue otherwise.
+        /// Green when a secondary action exists and the type is not Award or TimelineItem; blue
+        /// otherwise.
         /// </summary>
         public Color DefaultCommandColor
         {
             get
             {
-                if(SecondaryCommand != null && (int)Type != 8 && (int)Type != 9)
+                if(SecondaryCommand != null && Type != NotificationType.Award && Type != NotificationType.TimelineItem)
                 {
                     return Colors.SecondaryGreen;
                 }
@@ -125,7 +126,7 @@ namespace MideNex
         {
             get
             {
-                if (SecondaryCommand != null && (int)Type != 8 && (int)Type != 9)
+                if (SecondaryCommand != null && Type != NotificationType.Award && Type != NotificationType.TimelineItem)
                 {
                     return Colors.PrimaryRed;
                 }

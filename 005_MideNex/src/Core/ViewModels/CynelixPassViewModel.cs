@@ -234,7 +234,7 @@ namespace MideNex.Core.ViewModels
 
         private bool HasError(int errorCode, out bool isFatal)
         {
-            if (errorCode == 1002)
+            if (errorCode == ResponseCode.BondPersonNotFound)
             {
                 InformationText = "Binnenkort verschijnt hier jouw digitale ledenpas.";
                 // The removal task is not awaited, so it may still be running when this method
@@ -249,7 +249,7 @@ namespace MideNex.Core.ViewModels
                 return true;
             }
 
-            if (errorCode == 1003)
+            if (errorCode == ResponseCode.BondPersonNotValid)
             {
                 InformationText = "Je digitale CYNELIX-pas kan niet getoond worden. Informeer bij jouw golfclub naar de reden.";
                 Cache.RemoveAsync<List<string>>(StoredCynelixCardsKey);
