@@ -47,11 +47,11 @@ namespace MideNex.ForeignScorecard.Application.UseCases
                 {
                     // Service code 936 means the hole details do not match the course spec, so it
                     // is reported against Par with an empty message.
-                    if (webserviceException.ErrorCode == 936) //936 Kaartdetail is niet in overeenstemming met de coursespec.(zie high,low en totaal),Par),
+                    if (webserviceException.ErrorCode == (int)Shared.ErrorCode.InvalidParForNumberOfHoles) //936 Kaartdetail is niet in overeenstemming met de coursespec.(zie high,low en totaal),Par),
                     {
                         validationFailures.Add(new FluentValidation.Results.ValidationFailure(nameof(ForeignScoreCard.Par), string.Empty));
                     }
-                    else if (webserviceException.ErrorCode == 937) //937 Stableford is foutief
+                    else if (webserviceException.ErrorCode == (int)Shared.ErrorCode.WrongAmountOfStablefordForNumberOfHoles) //937 Stableford is foutief
                     {
                         // Service code 937 means the stableford points are wrong.
                         validationFailures.Add(new FluentValidation.Results.ValidationFailure(nameof(ForeignScoreCard.Stableford), string.Empty));

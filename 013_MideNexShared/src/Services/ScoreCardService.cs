@@ -97,10 +97,10 @@ namespace MideNex.Shared.Services
 #pragma warning disable CS0618 // Type or member is obsolete
       // These error codes are checked only after the post returns, so a 409 or 426 response raises
       // its exception here rather than in the API helper.
-      if (response.ErrorCode == 409)
+      if (response.ErrorCode == (int)ErrorCode.WHSInTransition)
         throw new WHSInTransitionException();
 
-      if (response.ErrorCode == 426)
+      if (response.ErrorCode == (int)ErrorCode.AppOutOfDate)
         throw new AppOutOfDateException();
 #pragma warning restore CS0618 // Type or member is obsolete
 

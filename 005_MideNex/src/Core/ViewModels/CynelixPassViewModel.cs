@@ -265,7 +265,7 @@ namespace MideNex.Core.ViewModels
 
             isFatal = false;
             // Any code other than 1001, 1002 or 1003, including 0, counts as no error.
-            return errorCode == 1001;
+            return errorCode == (int)ErrorCode.MemberHasNoValidMemberCards;
         }
 
         private CardTemplate GetTamplate(string id, List<CardTemplate> templates)

@@ -198,7 +198,7 @@ namespace MideNex.Core.ViewModels
                 LogManager.Error(webserviceException, nameof(ProfileViewModel), "LoadProfile");
                 // Only error code 108 gets a specific message. Other webservice errors are logged,
                 // but InformationText keeps the loading text.
-                if (webserviceException.ErrorCode == 108)
+                if (webserviceException.ErrorCode == (int)ErrorCode.NoActiveMemberShip)
                 {
                     InformationText = "U heeft geen actief CYNELIX nummer waardoor wij uw profiel niet kunnen ophalen. Neem contact op met uw golfclub.";
                 }

@@ -747,7 +747,7 @@ namespace MideNex.ViewModels.Golf
                 progressIndicator.Dismiss();
                 // The server answers 409 when cards can't be submitted during the handicap system
                 // changeover.
-                if (wsx.ErrorCode == 409)
+                if (wsx.ErrorCode == (int)ErrorCode.WHSInTransition)
                 {
                     LogManager.Error(wsx, new string[] { "ScoreCardCreateViewModel", "CreateNewScoreCard", "Occurrence 5" });
 
@@ -758,7 +758,7 @@ namespace MideNex.ViewModels.Golf
                         title: "Je kunt nu geen scorekaart aanmaken",
                         okButton: "OK"
                     );
-                } else if (wsx.ErrorCode == 426)
+                } else if (wsx.ErrorCode == (int)ErrorCode.AppOutOfDate)
                 {
                     LogManager.Error(wsx, new string[] { "ScoreCardCreateViewModel", "CreateNewScoreCard", "Occurrence 6" });
                     progressIndicator.Dismiss();

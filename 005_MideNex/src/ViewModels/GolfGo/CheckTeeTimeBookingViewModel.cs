@@ -409,24 +409,24 @@ namespace MideNex.ViewModels.GolfGo
         {
             switch (errorCode)
             {
-                case 1202:
-                case 3001:
+                case (int)ErrorCode.TeeTimeNotAvailable:
+                case (int)ErrorCode.TeeTimeUnavailable:
                     return "Deze starttijd is niet (meer) beschikbaar.";
-                case 3002:
+                case (int)ErrorCode.MissingPhoneOrEmailInReservation:
                     return "Telefoonnummer of emailadres is niet ingevuld";
-                case 3003:
+                case (int)ErrorCode.TooManyPlayersForTeeTime:
                     return "Aantal spelers voor de geselecteerde starttijd is te hoog";
-                case 3004:
+                case (int)ErrorCode.TotalFlightHandicapTooHigh:
                     return "De gezamenlijke handicap voor deze flight is te hoog";
-                case 3005:
+                case (int)ErrorCode.WrongPlayerCategory:
                     return "Op basis van jouw lidmaatschap is deze tijd niet te boeken";
-                case 3006:
+                case (int)ErrorCode.PlayerIsBlockedForReservation:
                     return "Je kunt geen reservering maken, om je reservering af te ronden kan je het beste contact opnemen met de golfbaan";
-                case 3007:
+                case (int)ErrorCode.MoreThanOneBookingForADay:
                     return "Je mag op deze baan maar 1 reservering per dag maken";
-                case 3098:
+                case (int)ErrorCode.TeeSheetError:
                     return "Deze starttijd geeft een foutmelding, om je reservering af te ronden kan je het beste contact opnemen met de golfbaan";
-                case 3099:
+                case (int)ErrorCode.UndocumentedError:
                 default:
                     return "Er is een onbekende fout opgetreden, om je reservering af te ronden kan je het beste contact opnemen met de golfbaan";
             }

@@ -371,7 +371,7 @@ namespace MideNex.Shared.Helpers.Services
             {
                 // Error code 209 asks the session manager to log the user out before the error
                 // exception is thrown.
-                if (parsedResonse.ErrorCode == 209)
+                if (parsedResonse.ErrorCode == (int)ErrorCode.InvalidSessionToken)
                 {
                     SessionTokenManagerFactory.Create().RequestLogout();
                 }
