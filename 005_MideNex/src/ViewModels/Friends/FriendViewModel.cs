@@ -214,8 +214,7 @@ namespace MideNex.ViewModels.Friends
                 string text = Club != null ? "Homeclub " + Club.Name : string.Empty;
                 if (Profile != null)
                 {
-                    string text2 = NumberFormatter.FormatDecimal(Profile.Handicap);
-                    text = text + System.Environment.NewLine + "Handicap " + text2;
+                    text = text + System.Environment.NewLine + "Handicap " + NumberFormatter.FormatDecimal(Profile.Handicap);
                 }
                 return text;
             }
