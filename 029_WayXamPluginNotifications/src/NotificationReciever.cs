@@ -32,10 +32,10 @@ namespace Way.Xam.Plugin.Notifications
             Logger.Instance.LogDiagnostics("Instantiated messaging service");
         }
 
-        public override void OnNewToken(string p0)
+        public override void OnNewToken(string token)
         {
             // The token is stored even when no callback is set yet; Setup forwards it later.
-            _refreshedToken = p0;
+            _refreshedToken = token;
             //send token to anything that needs it
             Logger.Instance.LogDiagnostics("Refreshed token: " + _refreshedToken);
             SendRegistrationToServer(_refreshedToken);
