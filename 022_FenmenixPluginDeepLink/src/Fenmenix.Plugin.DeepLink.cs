@@ -4,7 +4,7 @@ namespace Fenmenix.Plugin.DeepLink {
 	public static class CrossDeepLink {
 		public static IDeepLinkService Current {
 			get {
-				var ret = TTS.Value;
+				var ret = implementation.Value;
 				// A null service is reported as not implemented instead of returned.
 				if (ret == null) {
 					throw NotImplementedInReferenceAssembly();
@@ -13,7 +13,7 @@ namespace Fenmenix.Plugin.DeepLink {
 			}
 		}
 
-		static IDeepLinkService CreateNotificationService() {
+		static IDeepLinkService CreateDeepLinkService() {
 			return new DeepLinkService();
 		}
 
@@ -25,7 +25,7 @@ namespace Fenmenix.Plugin.DeepLink {
 		/// PublicationOnly lets racing threads each build a service but all see the first one
 		/// stored; a failing factory is retried on the next access.
 		/// </summary>
-		static Lazy<IDeepLinkService> TTS = new Lazy<IDeepLinkService>(() => CreateNotificationService(), System.Threading.LazyThreadSafetyMode.PublicationOnly);
+		static Lazy<IDeepLinkService> implementation = new Lazy<IDeepLinkService>(() => CreateDeepLinkService(), System.Threading.LazyThreadSafetyMode.PublicationOnly);
 	}
 
 	public class DeepLinkRequest {

@@ -9,7 +9,7 @@ namespace Way.Xam.Plugin.Notifications
         /// PublicationOnly lets several threads create a service at once but keeps only the first
         /// value published, and a failed creation is retried on the next access.
         /// </summary>
-        static Lazy<INotificationHandleService> TTS = new Lazy<INotificationHandleService> (() => CreateNotificationService(), System.Threading.LazyThreadSafetyMode.PublicationOnly);
+        static Lazy<INotificationHandleService> implementation = new Lazy<INotificationHandleService> (() => CreateNotificationService(), System.Threading.LazyThreadSafetyMode.PublicationOnly);
 
         /// <summary>
         /// Gets if the Plugin is supported on this platform.
@@ -18,7 +18,7 @@ namespace Way.Xam.Plugin.Notifications
         {
             get
             {
-                var ret = TTS.Value;
+                var ret = implementation.Value;
                 // Null means no platform implementation exists, which turns into a
                 // NotImplementedException for the caller.
                 if (ret == null)
