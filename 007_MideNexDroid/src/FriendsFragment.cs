@@ -17,7 +17,7 @@ namespace MideNex.Droid
     public class FriendsFragment : MvxFragment<FriendsViewModel>
     {
         private CustomRecyclerView _overview;
-        private RemoveRecyclerListItemHelper _courseHelperCallback;
+        private RemoveRecyclerListItemHelper _friendHelperCallback;
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
@@ -38,14 +38,14 @@ namespace MideNex.Droid
                 helper.AttachToRecyclerView(_overview);
 
             });
-            _courseHelperCallback = new RemoveRecyclerListItemHelper(close);
-            helper = new ItemTouchHelper(_courseHelperCallback);
+            _friendHelperCallback = new RemoveRecyclerListItemHelper(close);
+            helper = new ItemTouchHelper(_friendHelperCallback);
             helper.AttachToRecyclerView(_overview);
 
             var set = this.CreateBindingSet<FriendsFragment, FriendsViewModel>();
             // The swipe callback gets its remove command through binding, so it stays unset until
             // the set is applied below.
-            set.Bind(_courseHelperCallback).For(cw => cw.RemoveCommand).To(c => c.RemoveFriendWithWarningCommand);
+            set.Bind(_friendHelperCallback).For(cw => cw.RemoveCommand).To(c => c.RemoveFriendWithWarningCommand);
 
             set.Apply();
             return view;
