@@ -20,11 +20,11 @@ namespace MideNex.Droid
         protected override void SetContent()
         {
             SetContentView(Resource.Layout.SelectMarkingForActivity);
-            CustomRecyclerView hzrecyclerViewInfo = FindViewById<CustomRecyclerView>(Resource.Id.searchResultsMarkers);
+            CustomRecyclerView resultsList = FindViewById<CustomRecyclerView>(Resource.Id.searchResultsMarkers);
             _title = FindViewById<CustomTextView>(Resource.Id.toolbarTitle);
 
             // Nested scrolling is off so the results list scrolls with the outer scroll view.
-            ViewCompat.SetNestedScrollingEnabled(hzrecyclerViewInfo, false);
+            ViewCompat.SetNestedScrollingEnabled(resultsList, false);
         }
 
         protected override void InitialiseBinding()

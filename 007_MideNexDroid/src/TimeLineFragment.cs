@@ -30,16 +30,16 @@ namespace MideNex.Droid
             base.OnCreateView(inflater, container, savedInstanceState);
 
             var view = this.BindingInflate(Resource.Layout.TimeLineFragment, null);
-            var hzrecyclerViewInfo = view.FindViewById<CustomIncrementalRecyclerView>(Resource.Id.searchResultsMarkers);
+            var timelineList = view.FindViewById<CustomIncrementalRecyclerView>(Resource.Id.searchResultsMarkers);
             var layoutManager = new LinearLayoutManager(Activity);
 
             // More items are fetched near the end of the list; the task getter lets the listener
             // skip a fetch while the previous one is still running.
-            MvxRecyclerViewExtensions.AddOnScrollFetchItemsListener(hzrecyclerViewInfo, layoutManager,
+            MvxRecyclerViewExtensions.AddOnScrollFetchItemsListener(timelineList, layoutManager,
                 () => { return ViewModel.LoadMoreItemsTask; }, () => { return ViewModel.LoadMoreItemsCommand; });
             // Nested scrolling is off so the list scrolls with its parent and the scroll listener
             // sees those positions.
-            ViewCompat.SetNestedScrollingEnabled(hzrecyclerViewInfo, false);
+            ViewCompat.SetNestedScrollingEnabled(timelineList, false);
             return view;
         }
     }
