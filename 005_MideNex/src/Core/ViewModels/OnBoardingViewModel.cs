@@ -27,7 +27,7 @@ namespace MideNex.Core.ViewModels
                 Title = "Speel op elke Nederlandse golfbaan een *(qualifying) scorekaart*",
                 MainImage = "onboarding_asset_screen_1",
                 SmallImage = "onboarding_asset_icon_1",
-                PageColor = Color.FromArgb(51, 175, 104)
+                PageColor = Colors.SecondaryGreen
             });
             
             Pages.Add(new OnBoardingPage
@@ -35,7 +35,7 @@ namespace MideNex.Core.ViewModels
                 Title = "Voer je *scorekaarten* in en zie direct je *nieuwe handicap*",
                 MainImage = "onboarding_asset_screen_2",
                 SmallImage = "onboarding_asset_icon_2",
-                PageColor = Color.FromArgb(51, 175, 104)
+                PageColor = Colors.SecondaryGreen
             });
             
             Pages.Add(new OnBoardingPage
@@ -59,7 +59,7 @@ namespace MideNex.Core.ViewModels
                 Title = "Bekijk de *activiteit van je vrienden* en motiveer elkaar",
                 MainImage = "onboarding_asset_screen_5",
                 SmallImage = "onboarding_asset_icon_5",
-                PageColor = Color.FromArgb(14, 181, 217)
+                PageColor = Colors.SecondaryBlue
             });
             
             // Setting CurrentPage raises IsLastPage and re-evaluates NextCommand now that the page
