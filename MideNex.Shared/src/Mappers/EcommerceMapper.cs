@@ -42,7 +42,7 @@ namespace MideNex.Shared.Mappers
 
             // Either list may be null; a null list counts as empty.
             var allOtherCourses = (response.NonBookableCourses ?? Enumerable.Empty<TeeTimesCourse>()).Concat(response.NonBookableNearbyCourses ?? Enumerable.Empty<TeeTimesCourse>());
-            if (allOtherCourses != null && allOtherCourses.Count() > 0)
+            if (allOtherCourses.Count() > 0)
             {
                 promotionList.AddRange(ListPromotions(allOtherCourses, "unavailable"));
             }
