@@ -50,6 +50,14 @@ namespace MideNex.Tests.Core
         }
 
         [Fact]
+        public async Task The_notification_count_is_the_number_of_fetched_notifications()
+        {
+            await _manager.UpdateNotificationCount();
+
+            Assert.Equal(2, _manager.NotificationCount);
+        }
+
+        [Fact]
         public async Task Read_notifications_are_queued_and_sent_together_once()
         {
             await _manager.HandleAllReadMessagesFromQueue();
@@ -65,7 +73,7 @@ namespace MideNex.Tests.Core
 
         public Task<int> GetBadgeCountAsync() { _badgeCalls++; return Task.FromResult(5); }
         public Task MarkNotificationsAsReadAsync(ReceivedNotifications received) { _markedRead.Add(received.Ids); return Task.CompletedTask; }
-        public Task<List<Notification>> GetNotificationsAsync(int memberId) => throw new System.NotImplementedException();
+        public Task<List<Notification>> GetNotificationsAsync(int memberId) => Task.FromResult(new List<Notification> { new Notification(), new Notification() });
         public Task<SystemNotification> GetSystemNotificationAsync() => throw new System.NotImplementedException();
         public Task MarkNotificationAsCompleted(int notificationId) => throw new System.NotImplementedException();
         public int NotificationPollTresholdMs { get; set; } = 60000;

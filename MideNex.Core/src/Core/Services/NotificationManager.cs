@@ -80,13 +80,17 @@ namespace MideNex.Core.Services
         public async Task UpdateNotificationCount()
         {
             // Polls only when never tried or the threshold has passed; this path does not update
-            // _lastAttempt.
+            // _lastAttempt. A failed fetch leaves the count as it was.
             if (!_lastAttempt.HasValue ||
                 (_lastAttempt.HasValue &&
                 DateTime.Now.Subtract(_lastAttempt.Value) >
                 new TimeSpan(0, 0, 0, 0, SettingsService.NotificationPollTresholdMs)))
             {
                 var notifications = await RetrieveNotifications().ConfigureAwait(false);
+                if (notifications != null)
+                {
+                    NotificationCount = notifications.Count;
+                }
             }
         }
 
