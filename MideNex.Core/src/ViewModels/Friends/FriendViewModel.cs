@@ -81,6 +81,7 @@ namespace MideNex.ViewModels.Friends
             {
                 SetProperty(ref _profile, value, nameof(Profile));
                 RaisePropertyChanged(() => PhotoUrl);
+                RaisePropertyChanged(() => SubTitleText);
             }
         }
 
