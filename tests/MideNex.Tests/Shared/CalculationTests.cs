@@ -4,6 +4,7 @@ using System.Linq;
 using MideNex.Shared.Logic;
 using MideNex.Shared.Models.Course;
 using MideNex.Shared.Models.ScoreCard;
+using MideNex.ViewModels.MyGame.Scores;
 using Xunit;
 
 namespace MideNex.Tests.Shared
@@ -41,6 +42,19 @@ namespace MideNex.Tests.Shared
 
             Assert.False(Card(12).CanSubmit());
             Assert.True(Card(11, 12).CanSubmit());
+        }
+
+        [Fact]
+        public void The_markees_total_is_marked_adjusted_by_the_markees_own_scores()
+        {
+            var card = new ScoreCard
+            {
+                Scores = new List<Score> { new Score { NumberOfStrokes = 9, AdjustedStrokes = 7 } },
+                ScoresOfMarkee = new List<Score> { new Score { NumberOfStrokes = 5, AdjustedStrokes = 5 } }
+            };
+
+            Assert.Equal("5", card.GetTotalHitsText(true));
+            Assert.Equal("9 > ", card.GetTotalHitsText(false));
         }
     }
 }

@@ -24,13 +24,13 @@ namespace MideNex.ViewModels.MyGame.Scores
                 return "-";
             }
 
-            // IsAdjusted below always reads Scores, even when the markee's hits are shown.
             var hits = markeeHits ? scorecard.ScoresOfMarkee : scorecard.Scores;
             if (hits != null)
             {
                 var totalHits = hits.Sum(c => c.NumberOfStrokes);
 
-                if (!IsAdjusted(scorecard) || skipAdjustment)
+                // Adjusted as IsAdjusted counts it, on the hits shown.
+                if (totalHits == hits.Sum(c => c.AdjustedStrokes) || skipAdjustment)
                 {
                     if(totalHits != 0)
                     {
