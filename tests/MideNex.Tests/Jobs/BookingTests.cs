@@ -39,6 +39,7 @@ do SelectCourseCommand Courses[1]");
             var times = output.After("> do SelectCourseCommand Courses[1]");
             Assert.Equal("SearchTimeViewModel", times.Top());
             Assert.Contains("CourseOrCityTitle = Het Rietveld", times);
+            Assert.DoesNotContain("Problem seen during binding", times);
         }
 
         [Fact]

@@ -52,8 +52,8 @@ namespace MideNex.Droid.Views.GolfGo
             SetupStatusBar();
 
             InitializeBinding();
-            // The Show* setters dereference _sheet, _pickerOverview and _coordinatorLayout. These
-            // must be assigned before any setter runs.
+            // The binding's first push into the Show* setters comes before _sheet exists and is
+            // skipped, so the screen opens with the sheet hidden.
             SetupBottomSheet();
         }
 
@@ -101,7 +101,7 @@ namespace MideNex.Droid.Views.GolfGo
             }
             set
             {
-                _sheet.UpdateInteraction(_pickerOverview, ViewModel.PickupPlayers);
+                _sheet?.UpdateInteraction(_pickerOverview, ViewModel.PickupPlayers);
                 _coordinatorLayout.Invalidate();
             }
         }
@@ -117,7 +117,7 @@ namespace MideNex.Droid.Views.GolfGo
             }
             set
             {
-                _sheet.UpdateInteraction(_pickerOverview, ViewModel.PickupPartOfDay);
+                _sheet?.UpdateInteraction(_pickerOverview, ViewModel.PickupPartOfDay);
                 _coordinatorLayout.Invalidate();
             }
         }
@@ -133,7 +133,7 @@ namespace MideNex.Droid.Views.GolfGo
             }
             set
             {
-                _sheet.UpdateInteraction(_pickerOverview, ViewModel.PickupHoles);
+                _sheet?.UpdateInteraction(_pickerOverview, ViewModel.PickupHoles);
                 _coordinatorLayout.Invalidate();
             }
         }
