@@ -76,7 +76,7 @@ namespace MideNex.Core.ViewModels
         /// </summary>
         private async Task ReloadSingleItemData(int id)
         {
-            var response = await TimelineService.GetTimelineItemAsync(SettingsService.MemberId, id).ConfigureAwait(false);
+            var response = await TimelineService.GetTimelineItemAsync(SettingsService.MemberId, id);
             if (response?.Timelines != null && response.Timelines.Any())
             {
                 var presentableitem = PresentableTimelineHelper.GetTimelineItem(response.Timelines.FirstOrDefault(),
@@ -227,7 +227,7 @@ namespace MideNex.Core.ViewModels
 
             try
             {
-                var timeline = await TimelineService.GetTimelineAsync(SettingsService.MemberId, _offset, _limit).ConfigureAwait(false);
+                var timeline = await TimelineService.GetTimelineAsync(SettingsService.MemberId, _offset, _limit);
 
                 if (timeline != null && timeline.Timelines != null && timeline.Timelines.Any())
                 {
