@@ -213,7 +213,7 @@ namespace MideNex.Shared.Helpers.Services
 
                     AddVersioningHeader(httpClient);
 
-                    var response = await ExecuteApiCall<T>(client => PostAsync(client, path, httpContent).ConfigureAwait(AsyncHelper.Parameters.DefaultConfigureAwait), httpClient);
+                    var response = await ExecuteApiCall<T>(client => PostAsync(client, path, CopyOf(httpContent)).ConfigureAwait(AsyncHelper.Parameters.DefaultConfigureAwait), httpClient);
 
                     return response;
                 }
@@ -282,7 +282,7 @@ namespace MideNex.Shared.Helpers.Services
                     AddVersioningHeader(httpClient);
 
                     var response = await ExecuteApiCall<T>(client =>
-                        client.PutAsync(path, httpContent).ConfigureAwait(AsyncHelper.Parameters.DefaultConfigureAwait),
+                        client.PutAsync(path, CopyOf(httpContent)).ConfigureAwait(AsyncHelper.Parameters.DefaultConfigureAwait),
                         httpClient);
 
                     return response;
@@ -500,7 +500,7 @@ namespace MideNex.Shared.Helpers.Services
                     if (typeof(T) == typeof(BinaryResponse))
                     {
                         // The delegate is invoked again with the retry client. For MakePost and
-                        // MakePut, the same HttpContent object is sent a second time.
+                        // MakePut, it sends a new copy of the same body.
                         var httpResponse = await RetryUnauthorizedApiCall(retryHttpClient, execute);
                         var binaryResponse = await GetBinaryResponse<BinaryResponse>(httpResponse);
                         App.OnDownloadEnded(this, EventArgs.Empty);
@@ -644,6 +644,21 @@ namespace MideNex.Shared.Helpers.Services
             }
 
             return retryHttpClient;
+        }
+
+        /// <summary>
+        /// A copy of a request body for one send: a runtime may dispose the content it has sent,
+        /// and a 401 retry sends the body again.
+        /// </summary>
+        private static HttpContent CopyOf(HttpContent content)
+        {
+            var copy = new ByteArrayContent(content.ReadAsByteArrayAsync().GetAwaiter().GetResult());
+            foreach (var header in content.Headers)
+            {
+                copy.Headers.TryAddWithoutValidation(header.Key, header.Value);
+            }
+
+            return copy;
         }
 
         private void AddVersioningHeader(HttpClient httpClient)
